@@ -1,0 +1,55 @@
+namespace Simple.FileEditor.Client {
+    partial class ImageViewer {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private global::System.ComponentModel.IContainer components;
+
+        private System.Windows.Forms.Integration.ElementHost imgEditHost;
+        private Simple.ImageControls.ImageEditor imgEdit;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent() {
+            this.imgEditHost = new System.Windows.Forms.Integration.ElementHost();
+            this.imgEdit = new Simple.ImageControls.ImageEditor();
+            this.SuspendLayout();
+            // 
+            // imgEditHost
+            // 
+            this.imgEditHost.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.imgEditHost.Location = new System.Drawing.Point(0, 0);
+            this.imgEditHost.Name = "imgEditHost";
+            this.imgEditHost.Size = new System.Drawing.Size(801, 548);
+            this.imgEditHost.TabIndex = 0;
+            this.imgEditHost.Child = this.imgEdit;
+            // 
+            // ImageViewer
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.imgEditHost);
+            this.Name = "ImageViewer";
+            this.Size = new System.Drawing.Size(801, 548);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

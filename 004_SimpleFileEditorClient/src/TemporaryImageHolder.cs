@@ -1,0 +1,31 @@
+using Atalasoft.Imaging;
+using Atalasoft.Imaging.WinControls;
+
+namespace Simple.FileEditor.Client
+{
+    /// <summary>
+    /// Pairs a thumbnail with its temporary image; holders compare by reference, as Equals is not
+    /// overridden.
+    /// </summary>
+    class TemporaryImageHolder
+    {
+        private Thumbnail _thumnbail;
+        private AtalaImage _image;
+
+        public TemporaryImageHolder(Thumbnail thumbnail, AtalaImage image)
+        {
+            _thumnbail = thumbnail;
+            _image = image;
+        }
+
+        public AtalaImage Image
+        {
+            get { return _image; }
+        }
+
+        public Thumbnail Thumbnail
+        {
+            get { return _thumnbail; }
+        }
+    }
+}
