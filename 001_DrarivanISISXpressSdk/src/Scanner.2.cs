@@ -7,7 +7,7 @@ namespace Drarivan.ISISXpressSdk
     /// <summary>
     /// Represents a scanner device.
     /// </summary>
-    public class Scanner
+    public partial class Scanner
     {
         /// <summary>
         /// Handle of the native worker instance; every call in this class passes it unchanged, so

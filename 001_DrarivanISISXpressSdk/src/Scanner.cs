@@ -10,18 +10,8 @@ namespace Drarivan.ISISXpressSdk
 	//Class definitions
     ///<summary>Provides setting and querying options on the scanner.</summary>
     ///<remarks>This class contains the methods and properties needed to wrap scanner related functionality.</remarks>
-	public class Scanner
+	public partial class Scanner
 	{
-        /// <summary>
-        /// Shares the handle with IsisXpress; it becomes invalid after that component is disposed.
-        /// </summary>
-        private IntPtr ISISid;
-		///<summary>Constructor for the code behind the Isis Xpress Scanner object</summary>
-        ///<param name="instanceId">An identifier for the number of instances in the application</param>
-		public Scanner(IntPtr instanceId)
-		{
-			ISISid=instanceId;
-		}
 
 		///<summary>The specified resolution to scan in dpi in the x direction.</summary>
 		public int DesiredXResolution

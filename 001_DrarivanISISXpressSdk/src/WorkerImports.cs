@@ -10,7 +10,7 @@ namespace Drarivan.ISISXpressSdk
 	/// Static holder for the native worker library's entry points and for the shared load state.
 	/// The library is loaded once per process and unloaded only when the last user releases it.
 	/// </summary>
-	internal class WorkerImports
+	internal partial class WorkerImports
 	{
 		#region Private Variables
 
