@@ -344,10 +344,7 @@ namespace Simple.ImageEdit
         {
             get
             {
-                // The getter always assigns 4 and returns it, so whatever was set is replaced on
-                // the next read. The private methods that read the field directly see the set
-                // value only until the getter is called.
-                return _FileNumberLength = 4;
+                return _FileNumberLength;
             }
             set
             {
@@ -668,8 +665,8 @@ namespace Simple.ImageEdit
             string[] Files = SplitFile(SourceFile, DestFile, _FileSeparator,
                 _FileNumberLength, FileSize);
 
-            // The original is deleted even if the split returned nothing or failed part way.
-            if (DeleteOriginal)
+            // The original is deleted only when every part was written.
+            if (DeleteOriginal && Files != null && !Files.Contains(null))
                 Simple.FileFunctions.Files.Delete(SourceFile);
 
             return Files;
@@ -721,10 +718,14 @@ namespace Simple.ImageEdit
             try
             {
                 // Only TIFF or PDF sources are handled in this branch; any other source writes
-                // nothing, but the method can still go on to delete pages and return true.
+                // nothing and fails, as its temp document of selected pages is never written.
                 if (FileTypes.IsInType(DestFile,"jpg,jpe,gif,png"))
                 {
-                    using (AtalaFileStream fs = new AtalaFileStream(SourceFile, FileMode.Open, FileAccess.Read))
+                    // The image sources yield every page, so the selected pages are copied to a
+                    // temp document first and only that is written out as images.
+                    string selectedPages = Files.TempFileExt(SourceFile, "Simple Software");
+                    ExtractPages(SourceFile, selectedPages, pages, false);
+                    using (AtalaFileStream fs = new AtalaFileStream(selectedPages, FileMode.Open, FileAccess.Read))
                     {
                         //Depends on the filetype.
                         if (FileTypes.IsTIFF(SourceFile))
@@ -744,6 +745,7 @@ namespace Simple.ImageEdit
                             }
                         }
                     }
+                    Files.Delete(selectedPages);
                 }
                 else if (FileTypes.IsPDF(SourceFile) || FileTypes.IsTIFF(SourceFile))
                 {
@@ -842,8 +844,8 @@ namespace Simple.ImageEdit
                             TiffDocument tiffIn = new TiffDocument(infstr);
                             TiffDocument tiffOut = new TiffDocument();
 
-                            // The TIFF branch does not sort, so the caller must pass ascending
-                            // indexes; an index smaller than one already passed is never matched.
+                            // Sorted as in the PDF branch: the walk below expects ascending indexes.
+                            Array.Sort(pages);
                             int p = 0;
                             int pageToCheck = pages[0];
                             for (int page = 0; page < tiffIn.Pages.Count; page++)
@@ -1313,9 +1315,10 @@ namespace Simple.ImageEdit
                         this.ConvertMultiPage(fileName,
                             FileTypes.SetType(fileName, FileType));
 
-                        // The original is deleted even if the conversion wrote nothing, for
-                        // example for a pair that ConvertMultiPage does not convert.
-                        Files.Delete(fileName);
+                        // The original is deleted only when the conversion wrote the new file;
+                        // ConvertMultiPage converts TIFF and PDF only.
+                        if (File.Exists(FileTypes.SetType(fileName, FileType)))
+                            Files.Delete(fileName);
                     }
                 }
 
@@ -1362,14 +1365,14 @@ namespace Simple.ImageEdit
                 int totalPageSize = FileSize;
                 int pagecount = this.GetPageCount(SourceFile);
                 // A one-page file is copied rather than split. If DestFile already exists, the
-                // copy gets a numbered name, but Files[0] still records DestFile.
+                // copy gets a numbered name, which Files[0] records.
                 if (pagecount == 1)
                 {
                     Files[0] = DestFile;
                     if (!File.Exists(DestFile))
                         File.Copy(SourceFile, DestFile);
                     else
-                        File.Copy(SourceFile,
+                        File.Copy(SourceFile, Files[0] =
                             Simple.FileFunctions.Files.UniqueFile(DestFile,
                             PageNumberLength, Separator, true));
                 }
@@ -2037,9 +2040,9 @@ namespace Simple.ImageEdit
         {
             try
             {
-                // The byte offset is set from the page number. The frame itself is chosen by the
-                // index passed to AtalaImage.
-                afs.Seek(PageNumber - 1, SeekOrigin.Begin);
+                // Decoding starts at the start of the file; the frame is chosen by the index
+                // passed to AtalaImage.
+                afs.Seek(0, SeekOrigin.Begin);
                 using (AtalaImage image = new AtalaImage(afs, PageNumber - 1, null))
                 {
                     image.Save(DestFile, GetImageEncoder(DestFile), null);
@@ -2115,10 +2118,9 @@ namespace Simple.ImageEdit
                     {
                         foreach (int pageNum in PageNumbers)
                         {
-                            // PageNumbers are 0-based and SaveImageAs expects 1-based. Every page
-                            // is written to the same DestFile, so each save replaces the one
-                            // before.
-                            this.SaveImageAs(SourceFile, DestFile, pageNum + 1);
+                            // PageNumbers are 0-based and SaveImageAs expects 1-based. Each page
+                            // gets its own numbered file named after DestFile.
+                            this.SaveImageAs(SourceFile, Files.UniqueFile(DestFile, _FileNumberLength, _FileSeparator, true), pageNum + 1);
                         }
                     }
                     retVal = true;

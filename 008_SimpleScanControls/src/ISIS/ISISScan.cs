@@ -54,7 +54,7 @@ namespace Simple.ScanControls.ISIS
             // even if setup failed.
             try
             {
-                ix.Scanner.Setup((int)hWnd, SetupOptions.Default);
+                ix.Scanner.Setup((int)hWnd, SetupOptions.Normal);
             }
             catch
             { }

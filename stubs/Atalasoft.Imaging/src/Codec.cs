@@ -112,7 +112,11 @@ namespace Atalasoft.Imaging.Codec
         protected abstract void SaveFrames(Stream stream, IEnumerable<AtalaImage> images, ProgressEventHandler progress);
     }
 
-    public class DecoderCollection : Collection<ImageDecoder> { }
+    /// <summary>Adds wait while a lookup holds the list (lookups lock it), as clients register decoders from any thread.</summary>
+    public class DecoderCollection : Collection<ImageDecoder>
+    {
+        protected override void InsertItem(int index, ImageDecoder item) { lock (this) base.InsertItem(index, item); }
+    }
 
     /// <summary>The process-wide list of decoders. TIFF, JPEG, PNG, BMP and GIF are registered from the start.</summary>
     public static class RegisteredDecoders

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Atalasoft.Annotate;
+using Atalasoft.Annotate.Pdf;
+using Atalasoft.Annotate.Wpf;
+using Atalasoft.Annotate.Wpf.Pdf;
+using Atalasoft.Imaging;
+using Atalasoft.Pdf.TextExtract;
+using Atalasoft.Utils.Geometry;
+using Simple.FileFunctions;
+using Simple.ImageEdit;
+
+namespace Simple.ControlLibrary.Pdf
+{
+	/// <summary>
+	/// 	Marks the text that PdfDocumentSearch finds. Its two handlers match PdfDocumentSearch.FindTextHandler:
+	/// 	HighlightAllFoundText marks every hit on a page in its own viewer and, at the end-of-page signal
+	/// 	(page null, page number -2), saves the marked page to a new file listed in SavedFiles;
+	/// 	HighlightFoundText shows one hit in the editor's viewer and moves the editor's SearchPageNumber to it.
+	/// 	Hits are marked with a PDF markup of the chosen type, or with an opaque black box when redacting.
+	/// </summary>
+	public class PdfFindHighlighter
+	{
+		public System.Drawing.Color HighlightColor = System.Drawing.Color.Yellow;
+		public PdfMarkupType markup = PdfMarkupType.Highlight;
+		public string[] SavedFiles;
+
+		private readonly AnnoEditor _editor;
+		private readonly AtalaAnnotationViewer _av;
+		private readonly int _resolution;
+		private readonly string _file;
+		private readonly bool _redact;
+		private readonly HashSet<long> _marked = new HashSet<long>();
+		private int _openPage = -1;
+
+		/// <summary>
+		/// 	Automatic marking of the pages of file, shown in av (a viewer of its own).
+		/// </summary>
+		public PdfFindHighlighter(AnnoEditor editor, AtalaAnnotationViewer av, int resolution, string file, bool redact)
+		{
+			_editor = editor;
+			_av = av;
+			_resolution = resolution;
+			_file = file;
+			_redact = redact;
+		}
+
+		/// <summary>
+		/// 	Interactive search: hits are shown in the editor's own viewer.
+		/// </summary>
+		public PdfFindHighlighter(AnnoEditor editor, int resolution, string file, bool redact) : this(editor, editor.ataAnno, resolution, file, redact)
+		{
+		}
+
+		public void HighlightAllFoundText(PdfTextPage pdfPage, int pageNum, int charIndex, int len, AtalaFileStream fileStream)
+		{
+			if (pdfPage == null) {
+				if (pageNum == -2 && _openPage >= 0) SaveMarkedPage();
+				return;
+			}
+			// The search comes back round to the page's first hit before it signals the end, so a
+			// hit is marked once only.
+			if (!_marked.Add(((long)pageNum << 32) | (uint)charIndex)) return;
+			if (_openPage != pageNum) OpenPage(fileStream, pageNum);
+			Mark(pdfPage, pageNum, charIndex, len, fileStream);
+		}
+
+		public void HighlightFoundText(PdfTextPage pdfPage, int pageNum, int charIndex, int len, AtalaFileStream fileStream)
+		{
+			if (pdfPage == null) return;
+			// The viewer shows the page at SearchPageNumber; another page is opened first.
+			if (_av.ImageViewer.Image == null || _editor.SearchPageNumber != pageNum + 1) OpenPage(fileStream, pageNum);
+			System.Windows.Rect shown = Mark(pdfPage, pageNum, charIndex, len, fileStream);
+			if (!shown.IsEmpty) _av.ImageViewer.CenterInViewer(shown, false);
+			_editor.SearchPageNumber = pageNum + 1;
+		}
+
+		private void OpenPage(AtalaFileStream fileStream, int pageNum)
+		{
+			fileStream.Seek(0, SeekOrigin.Begin);
+			_av.Open(fileStream, pageNum);
+			_openPage = pageNum;
+		}
+
+		/// <summary>
+		/// 	Adds the marks for the characters charIndex..charIndex+len-1 of page pageNum to the current layer,
+		/// 	one per word piece, and returns the area they cover in image pixels.
+		/// </summary>
+		private System.Windows.Rect Mark(PdfTextPage pdfPage, int pageNum, int charIndex, int len, AtalaFileStream fileStream)
+		{
+			// The viewer's page image fixes the pixel scale; the given resolution is used only without one.
+			Dpi dpi = _av.ImageViewer.Image != null ? _av.ImageViewer.Image.Resolution : new Dpi(_resolution, _resolution, ResolutionUnit.DotsPerInch);
+			System.Windows.Rect all = System.Windows.Rect.Empty;
+			foreach (QuadrilateralF quad in TextBoxes(pdfPage, pageNum, charIndex, len, fileStream)) {
+				System.Windows.Rect r = AtaFunctions.GetPDFRect(pdfPage, quad, dpi, 1);
+				QuadrilateralF pixels = new QuadrilateralF(new System.Drawing.PointF((float)r.Left, (float)r.Bottom), new System.Drawing.PointF((float)r.Right, (float)r.Bottom),
+					new System.Drawing.PointF((float)r.Left, (float)r.Top), new System.Drawing.PointF((float)r.Right, (float)r.Top));
+				if (_redact) {
+					_av.Annotations.CreateAnnotation(new WpfRectangleAnnotation(r, new AnnotationBrush(System.Drawing.Color.Black), new AnnotationPen(System.Drawing.Color.Black)));
+				} else if (markup == PdfMarkupType.Highlight) {
+					_av.Annotations.CreateAnnotation(new WpfPdfMarkupAnnotation(new[] { pixels }, markup, new AnnotationBrush(System.Drawing.Color.FromArgb(120, HighlightColor)), null, "", Environment.UserName, DateTime.Now));
+				} else {
+					_av.Annotations.CreateAnnotation(new WpfPdfMarkupAnnotation(new[] { pixels }, markup, null, new AnnotationPen(HighlightColor, 1), "", Environment.UserName, DateTime.Now));
+				}
+				all.Union(r);
+			}
+			return all;
+		}
+
+		/// <summary>
+		/// 	Saves the marked page into a copy of the file. Redaction burns the boxes into the page image and
+		/// 	replaces the page with that image, so the covered text is gone.
+		/// </summary>
+		private void SaveMarkedPage()
+		{
+			if (_redact) {
+				_av.Burn();
+				while (_av.Annotations.CurrentLayer.Items.Count > 0) {
+					_av.Annotations.CurrentLayer.Items.RemoveAt(0);
+				}
+			}
+			string saved = Files.TempFileExt("pdf", "Contoso Apps");
+			_editor.SaveImage(_file, _openPage + 1, _av, null, saved, _redact);
+			if (File.Exists(saved)) SavedFiles = (SavedFiles ?? new string[0]).Concat(new[] { saved }).ToArray();
+		}
+
+		/// <summary>
+		/// 	The boxes (PDF units) of the characters charIndex..charIndex+len-1, one per word piece. The page
+		/// 	text holds the page's words in order, split by white space, so the n-th word of the text is the
+		/// 	n-th word PdfPig reads from the same page, and each of its characters has that word's letter box.
+		/// </summary>
+		private static List<QuadrilateralF> TextBoxes(PdfTextPage pdfPage, int pageNum, int charIndex, int len, Stream pdf)
+		{
+			string text = pdfPage.GetText(0, pdfPage.CharCount);
+			List<List<System.Drawing.RectangleF>> words = new List<List<System.Drawing.RectangleF>>();
+			long pos = pdf.Position;
+			pdf.Seek(0, SeekOrigin.Begin);
+			byte[] bytes = new byte[pdf.Length];
+			int read = 0;
+			while (read < bytes.Length) read += pdf.Read(bytes, read, bytes.Length - read);
+			pdf.Position = pos;
+			using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(bytes)) {
+				foreach (UglyToad.PdfPig.Content.Word w in doc.GetPage(pageNum + 1).GetWords()) {
+					List<System.Drawing.RectangleF> chars = new List<System.Drawing.RectangleF>();
+					foreach (UglyToad.PdfPig.Content.Letter l in w.Letters) {
+						foreach (char c in l.Value) {
+							chars.Add(new System.Drawing.RectangleF((float)l.BoundingBox.Left, (float)l.BoundingBox.Bottom, (float)l.BoundingBox.Width, (float)l.BoundingBox.Height));
+						}
+					}
+					words.Add(chars);
+				}
+			}
+			List<QuadrilateralF> quads = new List<QuadrilateralF>();
+			int word = -1, offset = 0;
+			System.Drawing.RectangleF piece = System.Drawing.RectangleF.Empty;
+			for (int i = 0; i < charIndex + len && i < text.Length; i++) {
+				if (char.IsWhiteSpace(text[i])) {
+					offset = 0;
+					continue;
+				}
+				if (offset == 0) {
+					word++;
+					if (!piece.IsEmpty) quads.Add(Quad(piece));
+					piece = System.Drawing.RectangleF.Empty;
+				}
+				if (i >= charIndex && word < words.Count && offset < words[word].Count) {
+					System.Drawing.RectangleF box = words[word][offset];
+					piece = piece.IsEmpty ? box : System.Drawing.RectangleF.Union(piece, box);
+				}
+				offset++;
+			}
+			if (!piece.IsEmpty) quads.Add(Quad(piece));
+			return quads;
+		}
+
+		/// <summary>
+		/// 	A box in PDF units (origin bottom left, Y = bottom edge) as a quadrilateral.
+		/// </summary>
+		private static QuadrilateralF Quad(System.Drawing.RectangleF box)
+		{
+			return new QuadrilateralF(new System.Drawing.PointF(box.Left, box.Top), new System.Drawing.PointF(box.Right, box.Top),
+				new System.Drawing.PointF(box.Left, box.Bottom), new System.Drawing.PointF(box.Right, box.Bottom));
+		}
+	}
+}
