@@ -318,9 +318,9 @@ namespace Simple.BarcodeEdit {
         // place for later calls. EnhancedAnalysis also stays on.
         BarcodeOptions.Symbology = Symbologies.All;
         RecognizeBarcodes();
-        // Only the Atalasoft results are read here, even when Barcode Xpress did the scanning.
-        if(ataResult != null && ataResult.Length>0) {
-            return ataResult[0].DataString;
+        // The results of the engine that did the scanning.
+        if(BarcodeResults != null && BarcodeResults.Length>0) {
+            return BarcodeResults[0].Value;
             }
         return string.Empty;
         }

@@ -39,7 +39,7 @@ namespace Simple.OCREdit
             // In this expansion "\A" makes a literal 'A' in the simple template syntax, where a
             // bare A would match any letter. For example, "\AZ#####" matches "AZ85001".
             sTemplate = Strings.Replace(sTemplate, "%USZIP%", @"\AH#####|\AN#####|\AS#####|CO#####|D\A#####|DC#####|DO#####|EE#####|EY#####|HO#####|I\A#####|II#####|IN#####|IO#####|IS#####|K\A#####|KY#####|M\A#####|N\A#####|ND#####|NE#####|NG#####|NT#####|ON#####|PI#####|RE#####|RI#####|RK#####|T\A#####|TS#####|UT#####|W\A#####|\AL#####|\AK#####|\AZ#####|\AR#####|C\A#####|CO#####|CT#####|DE#####|FL#####|G\A#####|HI#####|ID#####|IL#####|KS#####|L\A#####|ME#####|MD#####|MI#####|MN#####|MS#####|MO#####|MT#####|NE#####|NV#####|NH#####|NJ#####|NM#####|NY#####|NC#####|ND#####|OH#####|OK#####|OR#####|P\A#####|RI#####|SC#####|SD#####|TN#####|TX#####|VT#####|V\A#####|WV#####|WI#####|WY#####|DC#####", true);
-            sTemplate = Strings.Replace(sTemplate, "%EMAIL%", @"\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", true);
+            sTemplate = Strings.Replace(sTemplate, "%EMAIL%", @"^^^(?i)\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", true);
          }
          catch { }
 
@@ -98,15 +98,15 @@ namespace Simple.OCREdit
             else
             {
                bMatch = true;
-               // Text must be at least as long as the template once the '?' count, less the '\'
-               // count, is taken off. For example, "##/##" needs 5 characters.
-               if (text.Length >= (template.Length) - (Strings.CountChar(template, "?") - Strings.CountChar(template, @"\")))
+               // Text must be at least as long as the template once the '?' count and the '\'
+               // count are taken off. For example, "##/##" needs 5 characters.
+               if (text.Length >= (template.Length) - (Strings.CountChar(template, "?") + Strings.CountChar(template, @"\")))
                {
                   skip = 0;
                   // Only text.Length positions are checked, so extra template characters after the
                   // text are never checked. The skip counter keeps the template index in step
                   // after each '\' escape.
-                  for (i = 1; i <= text.Length - skip; ++i)
+                  for (i = 1; i <= text.Length; ++i)
                   {
                      curtmpl = template.Substring(i + skip - 1, 1);
                      curtext = text.Substring(i - 1, 1);
@@ -218,13 +218,11 @@ namespace Simple.OCREdit
                // Each alternative is tried in order and the first match wins. tl1 is left holding
                // the alternative that matched, and the stripping code below uses it.
                split = template.Split('|');
-               for (i = 0; i <= split.GetUpperBound(0); ++i)
+               for (i = 0; i <= split.GetUpperBound(0) && matchdata.Length == 0; ++i)
                {
                   tl1 = split[i];
-                  // The arguments here are in the opposite order to the CountChar(template, "?")
-                  // call in MatchTemplate. Whatever it returns is used as the number of escape
-                  // characters that take up no width in the text.
-                  hold = Strings.CountChar(@"\", tl1);
+                  // The number of escape characters, which take up no width in the text.
+                  hold = Strings.CountChar(tl1, @"\");
                   if (text == tl1)
                   {
                      matchdata = text;
@@ -247,7 +245,7 @@ namespace Simple.OCREdit
                   {
                      // Scan from the right if we are on a partial match (This comes up in the case of texts that are
                      // a combination of actual target characters and garbage characters. End matches are where the Acutal chars are
-                     for (var j = text.Length; j >= (tl1.Length - hold + 1); --j)
+                     for (var j = text.Length - (tl1.Length - hold) + 1; j >= 1; --j)
                      {
                         var s = text.Substring((j - 1), tl1.Length - hold);
                         if (MatchTemplate(s, tl1, bUseRegex))
@@ -262,9 +260,9 @@ namespace Simple.OCREdit
                      // This scan runs left to right, so the first window that matches wins. For
                      // example, text "ab12345" with "#####" tries "ab123", then "b1234", then
                      // "12345".
-                     for (var j = 1; j <= (text.Length - (tl1.Length - Strings.CountChar(@"\", tl1)) + 1); ++j)
+                     for (var j = 1; j <= (text.Length - (tl1.Length - Strings.CountChar(tl1, @"\")) + 1); ++j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - Strings.CountChar(@"\", tl1));
+                        var s = text.Substring((j - 1), tl1.Length - Strings.CountChar(tl1, @"\"));
                         if (MatchTemplate(s, tl1, bUseRegex))
                         {
                            matchdata = s;
@@ -278,7 +276,7 @@ namespace Simple.OCREdit
             if (!(matchdata.Length == 0))
             {
                // Strip preceeding or trailing chars if there are any template chars that match
-               if (tl1.IndexOf("#") > 0 | tl1.IndexOf("A") > 0 | tl1.IndexOf("?") > 0 | tl1.IndexOf("X") > 0 | tl1.IndexOf("*") > 0)
+               if (tl1.IndexOf("#") >= 0 | tl1.IndexOf("A") >= 0 | tl1.IndexOf("?") >= 0 | tl1.IndexOf("X") >= 0 | tl1.IndexOf("*") >= 0)
                {
                   if (bStripCharsBeforeVars)
                   {
@@ -466,7 +464,7 @@ namespace Simple.OCREdit
                      }
                      else if (w == 0)
                      {
-                        retText += tl[i].Substring(X);
+                        retText += tl[i].Substring(X - 1);
                      }
                      else
                      {
@@ -562,7 +560,8 @@ namespace Simple.OCREdit
       /// An entry looks like "Value|term1|term2&amp;&amp;term3|^term4". Field 0 is the value
       /// returned, and the fields after it are tried from last to first. "&amp;&amp;" joins
       /// sub-terms that must all match, and '^' marks a negative term. A matched negative term
-      /// clears the result. Because the loop runs downward, field 1 has the final say.
+      /// clears the result. Because the loop runs downward, the lowest field that matches has the
+      /// final say; a field that does not match leaves the result as it was.
       /// </summary>
       public string SearchDictEntry(string text, string DictEntry, bool Exact = false, double MaxErrors = 0)
       {
@@ -571,7 +570,7 @@ namespace Simple.OCREdit
          string[] tl;
          int i1;
          string[] comps = { "&&" };
-         string tmp;
+         string tmp, ret = string.Empty;
          int j, start;
          tmp = string.Empty;
 
@@ -616,18 +615,18 @@ namespace Simple.OCREdit
                if (sRet.Length > 0)
                {
                   if (bNeg)
-                     tmp = "";
+                     ret = "";
                   else
-                     tmp = sRet;
+                     ret = sRet;
                }
             }
          }
          catch
          {
-            tmp = "";
+            ret = "";
          }
 
-         return tmp;
+         return ret;
       }
 
       /// <summary>
@@ -682,7 +681,7 @@ namespace Simple.OCREdit
             // The reader is never disposed here, so it keeps the file handle until garbage
             // collection.
             theText = File.OpenText(fPath).ReadToEnd();
-            OCRDict = theText.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            OCRDict = theText.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
          }
          else
          {
