@@ -27,7 +27,9 @@ namespace Simple.ImageControls {
         }
         #region Context Menu list items
         private void listFiles_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-
+            // The selected file is displayed; a relative name is taken from bd.DisplayFolder.
+            if (bd != null && this.listFiles.SelectedItem != null)
+                bd.DisplayFile = this.listFiles.SelectedItem.ToString();
         }
 
         private void Open_Click(object sender, RoutedEventArgs e) {

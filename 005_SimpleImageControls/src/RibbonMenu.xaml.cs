@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using System.Windows.Media;
 using System.Windows.Automation;
 
@@ -105,6 +105,14 @@ namespace Simple.ImageControls {
         /// </summary>
         private void EmptyEvent(object sender, RoutedEventArgs e) {
             //Do not do anything.
+        }
+
+        /// <summary>
+        /// A folder picked from the favorites list becomes the displayed folder.
+        /// </summary>
+        private void FolderFavorite_SelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e) {
+            if (bd != null && e.NewValue != null)
+                bd.DisplayFolder = e.NewValue.ToString();
         }
         #endregion // events
 

@@ -210,10 +210,11 @@ namespace Simple.Settings.Wizard
                 {
                     _ConfigType = value;
                     // Config types 0 and 2 force scan input on in the batch settings. This goes
-                    // through the root's ConfigFile.Job, so SettingsRoot must already be assigned.
+                    // through the root's ConfigFile.Job, so it is skipped while no root is set (a
+                    // job being read from XML, whose file holds SCAN_INPUT itself).
                     // The flag is only turned on here and is not turned back off when the type
                     // changes again.
-                    if (_ConfigType == 0 || _ConfigType == 2)
+                    if ((_ConfigType == 0 || _ConfigType == 2) && this._SettingsRoot != null)
                     {
                         this._SettingsRoot.ConfigFile.Job.Batch.ScanInput = true;
                     }

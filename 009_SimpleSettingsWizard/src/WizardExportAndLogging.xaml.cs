@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Simple.ControlLibrary;
-using Simple.Export;
 using Simple.FileFunctions;
 
 namespace Simple.Settings.Wizard

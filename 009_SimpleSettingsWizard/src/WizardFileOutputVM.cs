@@ -5,7 +5,6 @@ using Simple.ControlLibrary.Wizard.Models;
 using Simple.ControlLibrary;
 using Simple.Settings.Wizard;
 using Simple.Settings.Wizard.SettingsGroup;
-using Simple.Export;
 
 namespace Simple.Settings.Wizard
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Simple.ControlLibrary.Wizard.Models;
-using WindowsLibrary1;
 using Simple.FileFunctions;
 namespace Simple.Settings.Wizard
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Simple.ControlLibrary.Wizard.Models;
-using WindowsLibrary1;
 using Simple.FileFunctions;
 namespace Simple.Settings.Wizard
 {

@@ -230,10 +230,11 @@ namespace Simple.ImageControls.FileModel
 				SelHeight = (int)r.Height;
 
 				// On a PDF page with a text layer, OCR click mode reads the text under the
-				// rectangle from the PDF itself. The page index is zero-based, hence _PageNumber -
+				// rectangle from the PDF itself, and CopyText (sender null) copies it to the
+				// clipboard. The page index is zero-based, hence _PageNumber -
 				// 1. The status shows at most 35 characters, with line breaks flattened to spaces.
 				if (_NativePDFPage) {
-					if (OCRClickMode) {
+					if (OCRClickMode || sender == null) {
 						string pdfResult = annoEdit.GetPDFTextRect (_DisplayFile, _PageNumber - 1, r, ataViewer.Image.Resolution);
 						if (pdfResult.Length > 0) {
 							StatusMessage = pdfResult.Replace (System.Environment.NewLine, " ");
@@ -2774,8 +2775,9 @@ namespace Simple.ImageControls.FileModel
 					annoEdit.SaveImageAs (SourceFile, TempFile, 1);				
 				}
 				
+				// A JPEG, GIF or PNG destination was written in place and takes no appended pages.
 				if (File.Exists (DestFile) && !Overwrite) {
-					if (File.Exists (TempFile)) {
+					if (File.Exists (TempFile) && TempFile != DestFile) {
 						annoEdit.AppendFiles (TempFile, DestFile);
 						Files.Delete (TempFile, true, false, 0);
 					}
@@ -3283,6 +3285,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _MouseNone) {
 					_MouseNone = value;
 					if (value) {
+						MouseZoom = MousePan = MouseSelect = false;
 						// No mouse tool and no annotation interaction.
 						ataViewer.MouseTool = null;
 						ataAnno.Annotations.InteractMode = AnnotateInteractMode.None;
@@ -3300,6 +3303,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _MouseZoom) {
 					_MouseZoom = value;
 					if (value) {
+						MouseNone = MousePan = MouseSelect = false;
 						ZoomMouseTool t = new ZoomMouseTool (0.2, true, true, MouseToolBehavior.Default, null, System.Windows.Media.Colors.White, null, true);
 						t.LeftButtonTool = ZoomToolMode.ZoomSelect;
 						t.AutoZoomSelection = true;
@@ -3318,6 +3322,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _MousePan) {
 					_MousePan = value;
 					if (value) {
+						MouseNone = MouseZoom = MouseSelect = false;
 						ataViewer.MouseTool = new PanningMouseTool ();
 					}
 					NotifyPropertyChanged ("MousePan");
@@ -3333,6 +3338,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _MouseSelect) {
 					_MouseSelect = value;
 					if (value) {
+						MouseNone = MouseZoom = MousePan = false;
 						SelectionMouseTool t = new SelectionMouseTool ();
 						t.SelectionChanged += new EventHandler<SelectionMouseToolChangedEventArgs> (ataAnno_SelectionChanged);
 						ataViewer.MouseTool = t;
