@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using Simple.ImageEdit;
 using Simple.FileFunctions;
-using Simple.OCREditor;
 
 using Atalasoft.Imaging;
 using Atalasoft.Imaging.ImageProcessing;
@@ -1805,11 +1804,11 @@ namespace Simple.FileEditor.Client
                         // Exactly one page size and one resolution are given, both taken from the
                         // viewer's image in pixel units, so the target file is expected to hold a
                         // single page of that size.
-                        Size sz = ((ImageViewer)av).Image.Size;
+                        Size sz = av.Image.Size;
 
                         SizeF[] images = { new SizeF(sz.Width, sz.Height) };
 
-                        Dpi[] dpi = { ((ImageViewer)av).Image.Resolution };
+                        Dpi[] dpi = { av.Image.Resolution };
 
                         // Annotations already on that page are replaced rather than added to.
                         pdfe.OverwriteExistingAnnotations = true;

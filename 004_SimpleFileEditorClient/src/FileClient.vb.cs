@@ -239,7 +239,7 @@ namespace Simple.FileEditor.Client
 		
 		public string ReplaceRegEx( string FindExpression, string ReplaceExpresion, string TextToSearch, bool IgnoreCase = true )
 		{
-			return Strings.Replace( FindExpression, ReplaceExpresion, TextToSearch, IgnoreCase );
+			return Strings.Replace( TextToSearch, FindExpression, ReplaceExpresion, IgnoreCase );
 		}
 		
 		public string ConfigFile
