@@ -348,7 +348,7 @@ namespace Atalasoft.Imaging.Codec
             var fi = t.FindFieldInfo(id, LT.TiffType.ANY);
             if (fi.PassCount && arr != null)
                 t.SetField(id, arr.Length, arr);
-            else if (tag.Data is string)
+            else if (tag.Data is string || (arr != null && !(arr is object[])))
                 t.SetField(id, tag.Data);
             else
                 t.SetField(id, arr != null ? arr.Cast<object>().ToArray() : new[] { tag.Data });
