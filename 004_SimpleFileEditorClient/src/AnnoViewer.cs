@@ -853,7 +853,7 @@ namespace Simple.FileEditor.Client
             AtalaFileStream advStream = null;
             try
             {
-                if (this.PageNumber != e.ImageIndex)
+                if (this.PageNumber - 1 != e.ImageIndex)
                 {
                     // Any page other than the one compared above is decoded from the file on disk,
                     // one frame per call.

@@ -48,8 +48,9 @@ namespace Simple.ImageControls {
             DataContext = bd;
 
             // The layout events are attached before SetDataObject, which wires them to the menu.
-            menu.OpenLayout += (s, e) => LoadLayout(Dialogs.OpenDialog(LayoutFile, "Layout files|*.layout", ".layout"));
-            menu.SaveLayout += (s, e) => SaveLayout(Dialogs.SaveDialog(LayoutFile, "Layout files|*.layout", ".layout"));
+            // A cancelled dialog gives "", which would mean LayoutFile: then nothing is done.
+            menu.OpenLayout += (s, e) => { string f = Dialogs.OpenDialog(LayoutFile, "Layout files|*.layout", ".layout"); if (f != "") LoadLayout(f); };
+            menu.SaveLayout += (s, e) => { string f = Dialogs.SaveDialog(LayoutFile, "Layout files|*.layout", ".layout"); if (f != "") SaveLayout(f); };
             menu.DefaultLayout += (s, e) => LoadLayout("default");
             menu.ShowActivation += (s, e) => { if (ShowActivation != null) ShowActivation(s, e); };
             menu.SetDataObject(bd);

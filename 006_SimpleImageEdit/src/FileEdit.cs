@@ -1,5 +1,5 @@
 // Namespace Simple.FileEdit: imported by ThumbnailEdit.cs, which uses no type from it.
 namespace Simple.FileEdit
 {
-	internal class Placeholder { }
+    internal class Placeholder { }
 }

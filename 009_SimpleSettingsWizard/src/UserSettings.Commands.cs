@@ -59,17 +59,18 @@ namespace Simple.Settings.Wizard
 
         public ICommand SaveCommand { get { return new SimpleCommand { ExecuteDelegate = x => SaveConfigFile(string.Empty, true) }; } }
 
-        public ICommand SaveAsCommand { get { return new SimpleCommand { ExecuteDelegate = x => SaveConfigFile(AskConfigFileName(), false) }; } }
+        public ICommand SaveAsCommand { get { return new SimpleCommand { ExecuteDelegate = x => { string file = AskConfigFileName(); if (file.Length > 0) SaveConfigFile(file, false); } }; } }
         #endregion
 
         #region Methods
         /// <summary>
         /// Loads the tables of the job's database into tableControl and keeps them for the field
-        /// lists.
+        /// lists. WizardReferences loads a source other than the control's last one into a new
+        /// control, so the tables are handed back to tableControl.
         /// </summary>
         public void LoadDataSource(DatabaseTableFields tableControl)
         {
-            WizardReferences.FieldMappingsDatasource = WizardReferences.LoadDataSource(ConfigFile.Job.Database.DataSource, tableControl, ConfigFile.Job.Database.DataTable);
+            WizardReferences.FieldMappingsDatasource = tableControl.TableFields = WizardReferences.LoadDataSource(ConfigFile.Job.Database.DataSource, tableControl, ConfigFile.Job.Database.DataTable);
         }
 
         private string AskConfigFileName()

@@ -28,11 +28,12 @@ namespace Simple.FileFunctions
         }
 
         /// <summary>
-        /// The file of the first selected page, or null when nothing is selected.
+        /// The file of the selected pages; null when nothing is selected or the pages come from
+        /// more than one file.
         /// </summary>
         public string SourceFile
         {
-            get { return Items == null || Items.Count == 0 ? null : Items[0].FileName; }
+            get { return Items == null || Items.Count == 0 || Items.Any(f => f.FileName != Items[0].FileName) ? null : Items[0].FileName; }
         }
     }
 }

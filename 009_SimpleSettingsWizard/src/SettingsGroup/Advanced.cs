@@ -271,6 +271,7 @@ namespace Simple.Settings.Wizard.SettingsGroup
                     // SelectedFileTypes matches the new string.
                     _SelectedFileTypes = null;
                     ObservableCollection<string> x = SelectedFileTypes;
+                    PropertyChanged.Notify(() => SelectedFileTypes);
                 }
             }
         }

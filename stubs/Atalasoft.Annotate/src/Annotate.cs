@@ -37,9 +37,7 @@ namespace Atalasoft.Annotate
 
     public class AnnotationLineCap
     {
-        public AnnotationLineCap(AnnotationLineCapStyle style, SizeF size) { Style = style; Size = size; }
-        public AnnotationLineCapStyle Style { get; }
-        public SizeF Size { get; }
+        public AnnotationLineCap(AnnotationLineCapStyle style, SizeF size) { }
     }
 
     public class AnnotationFont
@@ -59,8 +57,7 @@ namespace Atalasoft.Annotate
 
     public class AnnotationImage
     {
-        public AnnotationImage(string fileName) { FileName = fileName; }
-        public string FileName { get; }
+        public AnnotationImage(string fileName) { }
     }
 
     /// <summary>The data of one annotation: its name, place and size.</summary>

@@ -12,13 +12,12 @@ namespace Atalasoft.Imaging.Codec
 {
     public class ImageInfo
     {
-        public ImageInfo(Size size, Dpi resolution, int colorDepth, int frameCount)
+        public ImageInfo(Size size, Dpi resolution, int frameCount)
         {
-            Size = size; Resolution = resolution; ColorDepth = colorDepth; FrameCount = frameCount;
+            Size = size; Resolution = resolution; FrameCount = frameCount;
         }
         public Size Size { get; }
         public Dpi Resolution { get; }
-        public int ColorDepth { get; }
         public int FrameCount { get; internal set; }
     }
 
@@ -176,7 +175,7 @@ namespace Atalasoft.Imaging.Codec
             using (var img = Read(stream, null))
             {
                 stream.Position = pos;
-                return new ImageInfo(img.Size, img.Resolution, img.ColorDepth, 1);
+                return new ImageInfo(img.Size, img.Resolution, 1);
             }
         }
 
@@ -224,7 +223,7 @@ namespace Atalasoft.Imaging.Codec
             using (var img = Read(stream, frameIndex, null))
             {
                 stream.Position = pos;
-                return new ImageInfo(img.Size, img.Resolution, img.ColorDepth, 1);
+                return new ImageInfo(img.Size, img.Resolution, 1);
             }
         }
 

@@ -23,12 +23,7 @@ namespace Atalasoft.Imaging
         public override string ToString() { return X + "x" + Y + " " + Units; }
     }
 
-    public class ProgressEventArgs : EventArgs
-    {
-        public ProgressEventArgs(int current, int total) { Current = current; Total = total; }
-        public int Current { get; }
-        public int Total { get; }
-    }
+    public class ProgressEventArgs : EventArgs { }
 
     public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
 
@@ -180,7 +175,6 @@ namespace Atalasoft.Imaging
         }
 
         public int Count { get { return _list.Count; } }
-        public AtalaImage this[int index] { get { return _list[index]; } }
         public void Add(AtalaImage image) { _list.Add(image); }
         public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
         public void Dispose()

@@ -112,7 +112,7 @@ namespace Atalasoft.Imaging.Codec.Pdf
             {
                 var pages = p.Pages();
                 var s = pages[frameIndex];
-                return new ImageInfo(new Size((int)Math.Ceiling(s.Width * Resolution / 72), (int)Math.Ceiling(s.Height * Resolution / 72)), new Dpi(Resolution, Resolution, ResolutionUnit.DotsPerInch), 24, pages.Count);
+                return new ImageInfo(new Size((int)Math.Ceiling(s.Width * Resolution / 72), (int)Math.Ceiling(s.Height * Resolution / 72)), new Dpi(Resolution, Resolution, ResolutionUnit.DotsPerInch), pages.Count);
             }
         }
 

@@ -47,8 +47,7 @@ namespace Atalasoft.Imaging.Codec
         {
             using (var t = TiffIO.Open(stream, frameIndex))
             {
-                int bps = t.GetFieldDefaulted(LT.TiffTag.BITSPERSAMPLE)[0].ToInt(), spp = t.GetFieldDefaulted(LT.TiffTag.SAMPLESPERPIXEL)[0].ToInt();
-                return new ImageInfo(new Size(t.GetField(LT.TiffTag.IMAGEWIDTH)[0].ToInt(), t.GetField(LT.TiffTag.IMAGELENGTH)[0].ToInt()), TiffIO.Resolution(t), bps * spp, t.NumberOfDirectories());
+                return new ImageInfo(new Size(t.GetField(LT.TiffTag.IMAGEWIDTH)[0].ToInt(), t.GetField(LT.TiffTag.IMAGELENGTH)[0].ToInt()), TiffIO.Resolution(t), t.NumberOfDirectories());
             }
         }
 
@@ -360,7 +359,7 @@ namespace Atalasoft.Imaging.Codec.Tiff
 {
     public enum TiffTagDataType { Byte = 1, Ascii = 2, Short = 3, Long = 4, Rational = 5, SByte = 6, Undefined = 7, SShort = 8, SLong = 9, SRational = 10, Float = 11, Double = 12 }
 
-    public enum TiffTagID { Compression = 259, ImageDescription = 270, Xmp = 700, WangAnnotation = 32932 }
+    public enum TiffTagID { Xmp = 700 }
 
     /// <summary>One TIFF tag; tags are equal when their ids are.</summary>
     public class TiffTag

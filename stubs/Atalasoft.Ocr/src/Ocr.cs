@@ -78,24 +78,19 @@ namespace Atalasoft.Ocr
 
     public class OcrWord
     {
-        public OcrWord(string text, Rectangle bounds, int confidence) { Text = text; Bounds = bounds; Confidence = confidence; }
+        public OcrWord(string text, Rectangle bounds) { Text = text; Bounds = bounds; }
         public string Text { get; }
         /// <summary>In image pixels.</summary>
         public Rectangle Bounds { get; }
-        public int Confidence { get; }
     }
 
     public class OcrLine
     {
-        public OcrLine(Rectangle bounds) { Bounds = bounds; }
-        public Rectangle Bounds { get; }
         public Collection<OcrWord> Words { get; } = new Collection<OcrWord>();
     }
 
     public class OcrTextRegion
     {
-        public OcrTextRegion(Rectangle bounds) { Bounds = bounds; }
-        public Rectangle Bounds { get; }
         public Collection<OcrLine> Lines { get; } = new Collection<OcrLine>();
     }
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -52,11 +51,11 @@ namespace Atalasoft.Ocr.Tesseract
                         continue;
                     var box = new Rectangle(int.Parse(f[6]), int.Parse(f[7]), int.Parse(f[8]), int.Parse(f[9]));
                     if (f[0] == "2")
-                        page.Regions.Add(new OcrTextRegion(box));
+                        page.Regions.Add(new OcrTextRegion());
                     else if (f[0] == "4" && page.Regions.Count > 0)
-                        page.Regions.Last().Lines.Add(new OcrLine(box));
+                        page.Regions.Last().Lines.Add(new OcrLine());
                     else if (f[0] == "5" && f[11].Trim().Length > 0 && page.Regions.Count > 0 && page.Regions.Last().Lines.Count > 0)
-                        page.Regions.Last().Lines.Last().Words.Add(new OcrWord(f[11], box, (int)double.Parse(f[10], CultureInfo.InvariantCulture)));
+                        page.Regions.Last().Lines.Last().Words.Add(new OcrWord(f[11], box));
                 }
                 return page;
             }

@@ -8,7 +8,6 @@ namespace Atalasoft.Twain
 {
     public class AcquireEventArgs : EventArgs
     {
-        public AcquireEventArgs(Bitmap image) { Image = image; }
         public Bitmap Image { get; }
     }
 

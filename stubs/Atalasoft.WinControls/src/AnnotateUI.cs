@@ -135,7 +135,6 @@ namespace Atalasoft.Annotate.UI
 
     public class TextAnnotation : AnnotationUI
     {
-        public string Text { get; set; }
         public AnnotationFont Font { get; set; }
         public AnnotationBrush FontBrush { get; set; }
         public AnnotationBrush Fill { get; set; }
@@ -145,7 +144,6 @@ namespace Atalasoft.Annotate.UI
 
     public class CalloutAnnotation : AnnotationUI
     {
-        public string Text { get; set; }
         public AnnotationFont Font { get; set; }
         public AnnotationBrush FontBrush { get; set; }
         public AnnotationBrush Fill { get; set; }

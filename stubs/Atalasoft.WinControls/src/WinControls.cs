@@ -137,11 +137,7 @@ namespace Atalasoft.Imaging.WinControls
 
     public class Margin
     {
-        public Margin(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-        public int Left { get; }
-        public int Top { get; }
-        public int Right { get; }
-        public int Bottom { get; }
+        public Margin(int left, int top, int right, int bottom) { }
     }
 
     public class Thumbnail
@@ -151,13 +147,12 @@ namespace Atalasoft.Imaging.WinControls
 
         public Thumbnail(string filePath, int frameIndex, string text, string toolTipText)
         {
-            FilePath = filePath; FrameIndex = frameIndex; Text = text; ToolTipText = toolTipText;
+            FilePath = filePath; FrameIndex = frameIndex; Text = text;
         }
 
         public string FilePath { get; }
         public int FrameIndex { get; }
         public string Text { get; set; }
-        public string ToolTipText { get; set; }
         public object Tag { get; set; }
         public AtalaImage Image { get; set; }
 
@@ -218,14 +213,12 @@ namespace Atalasoft.Imaging.WinControls
 
     public class ThumbnailEventArgs : EventArgs
     {
-        public ThumbnailEventArgs(Thumbnail thumbnail) { Thumbnail = thumbnail; }
         public Thumbnail Thumbnail { get; }
     }
     public delegate void ThumbnailEventHandler(object sender, ThumbnailEventArgs e);
 
     public class ThumbnailDropEventArgs : EventArgs
     {
-        public ThumbnailDropEventArgs(int insertIndex) { InsertIndex = insertIndex; }
         public int InsertIndex { get; }
     }
     public delegate void ThumbnailDropEventHandler(object sender, ThumbnailDropEventArgs e);

@@ -1,6 +1,6 @@
 // Plain stand-in for the Atalasoft SDK's WPF annotation viewer and annotations (Atalasoft.Annotate.Wpf,
 // Atalasoft.Annotate.Wpf.Pdf): the viewer shows an AtalaImageViewer and holds layers of annotations, each annotation
-// holding the data it was made with. Annotations are not drawn or burned in; no annotation format is read or written,
+// holding its area, fill and outline. Annotations are not drawn or burned in; no annotation format is read or written,
 // so a page opens with one empty layer.
 using System;
 using System.Collections;
@@ -193,32 +193,23 @@ namespace Atalasoft.Annotate.Wpf
 
     public class WpfLinesAnnotation : WpfAnnotationUI
     {
-        public WpfLinesAnnotation(Point[] points, AnnotationPen outline) : base(Around(points), null, outline) { Points = points; }
-        public Point[] Points { get; }
+        public WpfLinesAnnotation(Point[] points, AnnotationPen outline) : base(Around(points), null, outline) { }
     }
 
     public class WpfPolygonAnnotation : WpfAnnotationUI
     {
-        public WpfPolygonAnnotation(Point[] points, AnnotationBrush fill, AnnotationPen outline, object shadow, Point shadowOffset) : base(Around(points), fill, outline) { Points = points; }
-        public Point[] Points { get; }
+        public WpfPolygonAnnotation(Point[] points, AnnotationBrush fill, AnnotationPen outline, object shadow, Point shadowOffset) : base(Around(points), fill, outline) { }
     }
 
     public class WpfFreehandAnnotation : WpfAnnotationUI
     {
-        public WpfFreehandAnnotation(AnnotationPen outline, WpfFreehandLineType lineType, bool closed) : base(Rect.Empty, null, outline) { LineType = lineType; }
-        public WpfFreehandLineType LineType { get; }
+        public WpfFreehandAnnotation(AnnotationPen outline, WpfFreehandLineType lineType, bool closed) : base(Rect.Empty, null, outline) { }
         public AnnotationGripMode GripMode { get; set; }
     }
 
     public class WpfTextAnnotation : WpfAnnotationUI
     {
-        public WpfTextAnnotation(string text, AnnotationFont font, AnnotationBrush fontBrush, AnnotationBrush fill, AnnotationPen outline) : base(Rect.Empty, fill, outline)
-        {
-            Text = text; Font = font; FontBrush = fontBrush;
-        }
-        public string Text { get; set; }
-        public AnnotationFont Font { get; set; }
-        public AnnotationBrush FontBrush { get; set; }
+        public WpfTextAnnotation(string text, AnnotationFont font, AnnotationBrush fontBrush, AnnotationBrush fill, AnnotationPen outline) : base(Rect.Empty, fill, outline) { }
         public AnnotationBrush Shadow { get; set; }
         public Point ShadowOffset { get; set; }
         public bool CanEditMirrored { get; set; }
@@ -229,11 +220,8 @@ namespace Atalasoft.Annotate.Wpf
     {
         public WpfCalloutAnnotation(string text, AnnotationFont font, AnnotationBrush fontBrush, AnnotationPen outline, int margin, AnnotationBrush fill, AnnotationPen leader) : base(Rect.Empty, fill, outline)
         {
-            Text = text; Font = font; FontBrush = fontBrush; Leader = leader;
+            Leader = leader;
         }
-        public string Text { get; set; }
-        public AnnotationFont Font { get; set; }
-        public AnnotationBrush FontBrush { get; set; }
         public AnnotationPen Leader { get; }
         public bool CanEditMirrored { get; set; }
         public bool CanEditRotated { get; set; }
@@ -241,25 +229,17 @@ namespace Atalasoft.Annotate.Wpf
 
     public class WpfRubberStampAnnotation : WpfAnnotationUI
     {
-        public WpfRubberStampAnnotation(string text, AnnotationFont font, AnnotationBrush fontBrush, AnnotationBrush fill, AnnotationPen outline, int cornerRadius, int margin) : base(Rect.Empty, fill, outline)
-        {
-            Text = text; Font = font; FontBrush = fontBrush;
-        }
-        public string Text { get; set; }
-        public AnnotationFont Font { get; set; }
-        public AnnotationBrush FontBrush { get; set; }
+        public WpfRubberStampAnnotation(string text, AnnotationFont font, AnnotationBrush fontBrush, AnnotationBrush fill, AnnotationPen outline, int cornerRadius, int margin) : base(Rect.Empty, fill, outline) { }
     }
 
     public class WpfEmbeddedImageAnnotation : WpfAnnotationUI
     {
-        public WpfEmbeddedImageAnnotation(AnnotationImage image, Point location, object shadow, Point shadowOffset) : base(Around(location), null, null) { Image = image; }
-        public AnnotationImage Image { get; }
+        public WpfEmbeddedImageAnnotation(AnnotationImage image, Point location, object shadow, Point shadowOffset) : base(Around(location), null, null) { }
     }
 
     public class WpfReferencedImageAnnotation : WpfAnnotationUI
     {
-        public WpfReferencedImageAnnotation(string fileName, Point location, object shadow, Point shadowOffset) : base(Around(location), null, null) { FileName = fileName; }
-        public string FileName { get; }
+        public WpfReferencedImageAnnotation(string fileName, Point location, object shadow, Point shadowOffset) : base(Around(location), null, null) { }
     }
 }
 
@@ -271,23 +251,11 @@ namespace Atalasoft.Annotate.Wpf.Pdf
         public WpfPdfMarkupAnnotation(QuadrilateralF[] quadrilaterals, PdfMarkupType markupType, AnnotationBrush fill, AnnotationPen outline, string contents, string author, DateTime created)
             : base(Around((quadrilaterals ?? new QuadrilateralF[0]).SelectMany(q => new[] { new Point(q.Bounds.Left, q.Bounds.Top), new Point(q.Bounds.Right, q.Bounds.Bottom) }).ToArray()), fill, outline)
         {
-            Quadrilaterals = quadrilaterals; MarkupType = markupType; Contents = contents; Author = author; Created = created;
         }
-        public QuadrilateralF[] Quadrilaterals { get; }
-        public PdfMarkupType MarkupType { get; }
-        public string Contents { get; set; }
-        public string Author { get; set; }
-        public DateTime Created { get; }
     }
 
     public class WpfPdfLineAnnotation : WpfAnnotationUI
     {
-        public WpfPdfLineAnnotation(Point start, Point end, bool open, object lineStyle, AnnotationPen outline, string contents, string author, DateTime created) : base(Around(start, end), null, outline)
-        {
-            Contents = contents; Author = author; Created = created;
-        }
-        public string Contents { get; set; }
-        public string Author { get; set; }
-        public DateTime Created { get; }
+        public WpfPdfLineAnnotation(Point start, Point end, bool open, object lineStyle, AnnotationPen outline, string contents, string author, DateTime created) : base(Around(start, end), null, outline) { }
     }
 }

@@ -36,9 +36,8 @@ namespace Atalasoft.Imaging.Wpf
     {
         public ZoomMouseTool(double zoomStep, bool zoomIn, bool zoomOut, MouseToolBehavior behavior, object cursor, Color selectionColor, object selectionFill, bool autoZoomSelection)
         {
-            ZoomStep = zoomStep; AutoZoomSelection = autoZoomSelection;
+            AutoZoomSelection = autoZoomSelection;
         }
-        public double ZoomStep { get; }
         public bool AutoZoomSelection { get; set; }
         public ZoomToolMode LeftButtonTool { get; set; }
     }

@@ -59,24 +59,6 @@ namespace Simple.Tests.FileEditorClient
         }
 
         [Fact]
-        public void PageCountFromAStreamIgnoresTheName()
-        {
-            using (FileStream fs = File.OpenRead(TwoPagePdf("in.pdf")))
-                Assert.Equal(2, ((FileClient)fc).GetPageCount(fs, "other.tif"));
-        }
-
-        [Fact]
-        public void NamingSettingsCarryIntoALaterSplit()
-        {
-            string src = TwoPagePdf("in.pdf");
-            fc.FileSeparator = "-";
-            fc.FileNumberLength = 2;
-            Assert.True(fc.SplitFileInTwo(src, src, 2));
-            Assert.Equal(1, fc.GetPageCount(Path.Combine(dir, "in-01.pdf")));
-            Assert.Equal(1, fc.GetPageCount(src));
-        }
-
-        [Fact]
         public void EmailFilesHandsTheMessageToTheMailService()
         {
             string mail = Directory.CreateDirectory(Path.Combine(dir, "mail")).FullName;

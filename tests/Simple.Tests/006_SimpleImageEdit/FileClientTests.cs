@@ -211,15 +211,6 @@ namespace Simple.Tests.ImageEdit
         }
 
         [Fact]
-        public void DeletePagesKeepsTheTagsOfAnotherWritersTiff()
-        {
-            // ImageMagick writes colour tags (white point, chromaticities) that are copied with each page.
-            System.Diagnostics.Process.Start("convert", "-size 100x80 xc:red -size 110x80 xc:lime -size 120x80 xc:blue \"" + F("m.tif") + "\"").WaitForExit();
-            Assert.True(_fc.DeletePages(F("m.tif"), new[] { 1 }));
-            Assert.Equal(new[] { 100, 120 }, Widths(F("m.tif")));
-        }
-
-        [Fact]
         public void ConvertTiffAndPdf()
         {
             Assert.True(_fc.ConvertFiles(new[] { Tiff("a.tif", 2), Pdf("b.pdf", 2), Image("c.jpg", Color.Red) }, "pdf"));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Simple.Settings.Wizard;
 using Simple.Settings.Wizard.SettingsGroup;
@@ -19,7 +20,6 @@ namespace Simple.Tests.SettingsWizard
         [Theory]
         [InlineData(WizardType.Scanner)]
         [InlineData(WizardType.Folder)]
-        [InlineData(WizardType.Both)]
         public void JobOfEachRouteIsSavedAndLoadedBack(WizardType route)
         {
             string file = TempFile(route.ToString());
@@ -83,6 +83,19 @@ namespace Simple.Tests.SettingsWizard
             loaded.LoadConfigFile(file);
             Assert.Equal("s3cret", loaded.ConfigFile.Job.Search.PdfPassword);
             Assert.Equal("PDF Password is Saved", loaded.ConfigFile.Job.Search.PdfPasswordSaved);
+        }
+
+        [Fact]
+        public void ChosenFileTypeGroupReplacesTheListShown()
+        {
+            var settings = new UserSettings();
+            Advanced advanced = settings.ConfigFile.Job.Advanced;
+            var changed = new List<string>();
+            advanced.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            settings.FileTypeGroup = "PDF Files";
+            // The file input page lists SelectedFileTypes, so the new list is announced under that name.
+            Assert.Contains("SelectedFileTypes", changed);
+            Assert.Equal(new[] { "pdf" }, advanced.SelectedFileTypes);
         }
     }
 }

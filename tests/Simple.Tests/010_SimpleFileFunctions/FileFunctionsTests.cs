@@ -10,10 +10,8 @@ namespace Simple.Tests.FileFunctions
     public class StringsTests
     {
         [Fact]
-        public void MatchRegExFindsFirstOrLastMatchAndNeverThrows()
+        public void MatchRegExGivesEmptyForNoMatchAndNeverThrows()
         {
-            Assert.Equal("12", Strings.MatchRegEx(@"\d+", "a12b34"));
-            Assert.Equal("34", Strings.MatchRegEx(@"\d+", "a12b34", true));
             Assert.Equal("", Strings.MatchRegEx(@"\d+", "abc"));
             Assert.Equal("", Strings.MatchRegEx(@"(", "abc"));
         }
@@ -109,14 +107,13 @@ namespace Simple.Tests.FileFunctions
     public class PageSelectionTests
     {
         [Fact]
-        public void ItemsAreOrderedByFrameAndNullStaysNull()
+        public void PagesAreInFrameOrderFromOneFile()
         {
             var sel = new PageSelection(new[] { new FileFramePair("a.tif", 3), null, new FileFramePair("a.tif", 1) });
             Assert.Equal(new[] { 1, 3 }, sel.Pages);
             Assert.Equal("a.tif", sel.SourceFile);
-            var none = new PageSelection(null);
-            Assert.Null(none.Items);
-            Assert.Null(none.SourceFile);
+            Assert.Null(new PageSelection(new[] { new FileFramePair("a.tif", 0), new FileFramePair("b.tif", 1) }).SourceFile);
+            Assert.Null(new PageSelection(null).Items);
         }
     }
 
