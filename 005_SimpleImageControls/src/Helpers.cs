@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Windows;
 using Simple.FileFunctions;
@@ -59,20 +57,6 @@ namespace Simple.ImageControls {
         public static bool IsControlVisibleToUser(object control) {
             System.Windows.Forms.Control c = control as System.Windows.Forms.Control;
             return c != null && c.Visible && (!c.IsHandleCreated || !IsIconic(GetAncestor(c.Handle, 2)));
-        }
-    }
-
-    /// <summary>
-    /// PropertyChanged.Notify(() => Property) raises PropertyChanged for the named property,
-    /// with the object the lambda reads it from as sender. No subscriber, no call.
-    /// </summary>
-    internal static class NotificationExtensions {
-        public static void Notify<T>(this PropertyChangedEventHandler handler, Expression<Func<T>> property) {
-            if (handler == null)
-                return;
-            MemberExpression member = (MemberExpression)property.Body;
-            ConstantExpression owner = member.Expression as ConstantExpression;
-            handler(owner == null ? null : owner.Value, new PropertyChangedEventArgs(member.Member.Name));
         }
     }
 

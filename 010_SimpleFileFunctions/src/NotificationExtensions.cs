@@ -2,13 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
 
-namespace Simple.Settings.Wizard
+namespace Simple
 {
     /// <summary>
     /// PropertyChanged.Notify(() => Property): raises the event for the property the lambda names,
-    /// with the object the lambda reads it from as sender. Does nothing without subscribers.
+    /// with the object the lambda reads it from as sender. Does nothing without subscribers. In the
+    /// enclosing namespace Simple, so that every part's code sees it without a using.
     /// </summary>
-    internal static class NotificationExtensions
+    public static class NotificationExtensions
     {
         public static void Notify<T>(this PropertyChangedEventHandler handler, Expression<Func<T>> property)
         {
