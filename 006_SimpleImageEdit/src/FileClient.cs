@@ -724,7 +724,8 @@ namespace Simple.ImageEdit
                     // The image sources yield every page, so the selected pages are copied to a
                     // temp document first and only that is written out as images.
                     string selectedPages = Files.TempFileExt(SourceFile, "Simple Software");
-                    ExtractPages(SourceFile, selectedPages, pages, false);
+                    if (FileTypes.IsMultiPage(SourceFile))
+                        ExtractPages(SourceFile, selectedPages, pages, false);
                     using (AtalaFileStream fs = new AtalaFileStream(selectedPages, FileMode.Open, FileAccess.Read))
                     {
                         //Depends on the filetype.

@@ -93,7 +93,7 @@ namespace Simple.ControlLibrary.Pdf
 			// The viewer's page image fixes the pixel scale; the given resolution is used only without one.
 			Dpi dpi = _av.ImageViewer.Image != null ? _av.ImageViewer.Image.Resolution : new Dpi(_resolution, _resolution, ResolutionUnit.DotsPerInch);
 			System.Windows.Rect all = System.Windows.Rect.Empty;
-			foreach (QuadrilateralF quad in TextBoxes(pdfPage, pageNum, charIndex, len, fileStream)) {
+			foreach (QuadrilateralF quad in TextBoxes(pdfPage, charIndex, len)) {
 				System.Windows.Rect r = AtaFunctions.GetPDFRect(pdfPage, quad, dpi, 1);
 				QuadrilateralF pixels = new QuadrilateralF(new System.Drawing.PointF((float)r.Left, (float)r.Bottom), new System.Drawing.PointF((float)r.Right, (float)r.Bottom),
 					new System.Drawing.PointF((float)r.Left, (float)r.Top), new System.Drawing.PointF((float)r.Right, (float)r.Top));
@@ -127,49 +127,22 @@ namespace Simple.ControlLibrary.Pdf
 		}
 
 		/// <summary>
-		/// 	The boxes (PDF units) of the characters charIndex..charIndex+len-1, one per word piece. The page
-		/// 	text holds the page's words in order, split by white space, so the n-th word of the text is the
-		/// 	n-th word PdfPig reads from the same page, and each of its characters has that word's letter box.
+		/// 	The boxes (PDF units) of the characters charIndex..charIndex+len-1, one per word piece: white space
+		/// 	between words starts a new piece.
 		/// </summary>
-		private static List<QuadrilateralF> TextBoxes(PdfTextPage pdfPage, int pageNum, int charIndex, int len, Stream pdf)
+		private static List<QuadrilateralF> TextBoxes(PdfTextPage pdfPage, int charIndex, int len)
 		{
 			string text = pdfPage.GetText(0, pdfPage.CharCount);
-			List<List<System.Drawing.RectangleF>> words = new List<List<System.Drawing.RectangleF>>();
-			long pos = pdf.Position;
-			pdf.Seek(0, SeekOrigin.Begin);
-			byte[] bytes = new byte[pdf.Length];
-			int read = 0;
-			while (read < bytes.Length) read += pdf.Read(bytes, read, bytes.Length - read);
-			pdf.Position = pos;
-			using (UglyToad.PdfPig.PdfDocument doc = UglyToad.PdfPig.PdfDocument.Open(bytes)) {
-				foreach (UglyToad.PdfPig.Content.Word w in doc.GetPage(pageNum + 1).GetWords()) {
-					List<System.Drawing.RectangleF> chars = new List<System.Drawing.RectangleF>();
-					foreach (UglyToad.PdfPig.Content.Letter l in w.Letters) {
-						foreach (char c in l.Value) {
-							chars.Add(new System.Drawing.RectangleF((float)l.BoundingBox.Left, (float)l.BoundingBox.Bottom, (float)l.BoundingBox.Width, (float)l.BoundingBox.Height));
-						}
-					}
-					words.Add(chars);
-				}
-			}
 			List<QuadrilateralF> quads = new List<QuadrilateralF>();
-			int word = -1, offset = 0;
 			System.Drawing.RectangleF piece = System.Drawing.RectangleF.Empty;
-			for (int i = 0; i < charIndex + len && i < text.Length; i++) {
+			for (int i = charIndex; i < charIndex + len && i < text.Length; i++) {
 				if (char.IsWhiteSpace(text[i])) {
-					offset = 0;
-					continue;
-				}
-				if (offset == 0) {
-					word++;
 					if (!piece.IsEmpty) quads.Add(Quad(piece));
 					piece = System.Drawing.RectangleF.Empty;
+					continue;
 				}
-				if (i >= charIndex && word < words.Count && offset < words[word].Count) {
-					System.Drawing.RectangleF box = words[word][offset];
-					piece = piece.IsEmpty ? box : System.Drawing.RectangleF.Union(piece, box);
-				}
-				offset++;
+				System.Drawing.RectangleF box = pdfPage.GetCharBounds(i);
+				piece = piece.IsEmpty ? box : System.Drawing.RectangleF.Union(piece, box);
 			}
 			if (!piece.IsEmpty) quads.Add(Quad(piece));
 			return quads;

@@ -67,7 +67,7 @@ namespace Simple.FileEditor
         public string FileBeingProcessed { get; set; }
         public int CurrentProgress { get; set; }
         public int ProgressMax { get; set; }
-        public int TotalPages { get; private set; }
+        public int TotalPages { get { return ProgressMax; } }
         public bool CancelCurrentOp { get; set; }
         public bool ProcessComplete { get; private set; }
 
@@ -129,7 +129,6 @@ namespace Simple.FileEditor
                 return false;
             _inProgress = true;
             ProgressMax = max;
-            TotalPages = max;
             CurrentProgress = 0;
             CancelCurrentOp = false;
             ProcessComplete = false;
@@ -172,7 +171,6 @@ namespace Simple.FileEditor
         {
             CurrentProgress = 0;
             ProgressMax = 0;
-            TotalPages = 0;
             StatusMessage = "";
             FileBeingProcessed = "";
             CancelCurrentOp = false;

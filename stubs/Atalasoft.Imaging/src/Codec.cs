@@ -18,7 +18,7 @@ namespace Atalasoft.Imaging.Codec
         }
         public Size Size { get; }
         public Dpi Resolution { get; }
-        public int FrameCount { get; internal set; }
+        public int FrameCount { get; }
     }
 
     public abstract class ImageDecoder
@@ -149,12 +149,7 @@ namespace Atalasoft.Imaging.Codec
             try
             {
                 var md = dec as MultiFramedImageDecoder;
-                if (md == null)
-                    return dec.GetImageInfo(stream);
-                var info = md.GetImageInfo(stream, frameIndex);
-                stream.Position = pos;
-                info.FrameCount = md.GetFrameCount(stream);
-                return info;
+                return md == null ? dec.GetImageInfo(stream) : md.GetImageInfo(stream, frameIndex);
             }
             finally { stream.Position = pos; }
         }
@@ -223,7 +218,7 @@ namespace Atalasoft.Imaging.Codec
             using (var img = Read(stream, frameIndex, null))
             {
                 stream.Position = pos;
-                return new ImageInfo(img.Size, img.Resolution, 1);
+                return new ImageInfo(img.Size, img.Resolution, GetFrameCount(stream));
             }
         }
 

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -58,16 +57,7 @@ namespace Atalasoft.Imaging.Codec.Pdf
         internal string Run(string tool, string args)
         {
             string pw = string.IsNullOrEmpty(_pw) ? "" : "-opw \"" + _pw.Replace("\"", "\\\"") + "\" -upw \"" + _pw.Replace("\"", "\\\"") + "\" ";
-            var psi = new ProcessStartInfo(tool, pw + args.Replace("{f}", "\"" + File + "\"")) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (var p = Process.Start(psi))
-            {
-                var err = p.StandardError.ReadToEndAsync();
-                string o = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0)
-                    throw new ImageLoadException(tool + " failed: " + err.Result.Trim());
-                return o;
-            }
+            return Pixels.Run(tool, pw + args.Replace("{f}", "\"" + File + "\""), err => new ImageLoadException(tool + " failed: " + err));
         }
 
         /// <summary>Page sizes in points, as displayed (rotation applied).</summary>

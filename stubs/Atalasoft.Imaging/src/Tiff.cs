@@ -200,7 +200,7 @@ namespace Atalasoft.Imaging.Codec
                     int c = raster[i];
                     raster[i] = (int)((uint)c & 0xFF00FF00u) | ((c & 0xFF) << 16) | ((c >> 16) & 0xFF);
                 }
-                using (var argb = Pixels.FromArgb(raster, w, h, new Bitmap(1, 1)))
+                using (var argb = Pixels.FromArgb(raster, w, h, null))
                     b = Pixels.Draw(argb, w, h, spp == 4 || spp == 2 ? SD.PixelFormat.Format32bppArgb : SD.PixelFormat.Format24bppRgb);
                 if (bps == 1 && spp == 1)
                 {
@@ -286,7 +286,7 @@ namespace Atalasoft.Imaging.Codec
             LT.TiffTag.FILLORDER, LT.TiffTag.ORIENTATION, LT.TiffTag.SAMPLESPERPIXEL, LT.TiffTag.ROWSPERSTRIP, LT.TiffTag.XRESOLUTION, LT.TiffTag.YRESOLUTION,
             LT.TiffTag.PLANARCONFIG, LT.TiffTag.RESOLUTIONUNIT, LT.TiffTag.PREDICTOR, LT.TiffTag.COLORMAP, LT.TiffTag.TILEWIDTH, LT.TiffTag.TILELENGTH,
             LT.TiffTag.EXTRASAMPLES, LT.TiffTag.SAMPLEFORMAT, LT.TiffTag.T4OPTIONS, LT.TiffTag.T6OPTIONS, LT.TiffTag.JPEGTABLES, LT.TiffTag.YCBCRSUBSAMPLING,
-            LT.TiffTag.YCBCRPOSITIONING, LT.TiffTag.REFERENCEBLACKWHITE, LT.TiffTag.THRESHHOLDING,
+            LT.TiffTag.YCBCRPOSITIONING, LT.TiffTag.REFERENCEBLACKWHITE, LT.TiffTag.THRESHHOLDING, LT.TiffTag.PAGENUMBER,
         };
 
         /// <summary>Copies the current directory of src (fields and compressed strips) into t, with the given extra tags (null: those of src).</summary>
@@ -298,8 +298,6 @@ namespace Atalasoft.Imaging.Codec
                 if (v != null)
                     t.SetField(tag, v.Select(x => x.Value).ToArray());
             }
-            if (src.GetField(LT.TiffTag.PAGENUMBER) != null)
-                t.SetField(LT.TiffTag.PAGENUMBER, src.GetField(LT.TiffTag.PAGENUMBER).Select(x => x.Value).ToArray());
             foreach (var tag in tags ?? ReadTags(src))
                 WriteTag(t, tag);
             bool tiled = src.IsTiled();

@@ -26,8 +26,6 @@ namespace Atalasoft.PdfDoc
     /// <summary>A list of pages: those of the opened file, or pages of other documents added to it.</summary>
     public class PdfDocument
     {
-        Sharp.PdfDocument _doc;
-
         public PdfDocument() { }
         public PdfDocument(string fileName) : this(null, new MemoryStream(File.ReadAllBytes(fileName))) { }
         public PdfDocument(Stream stream) : this(null, stream) { }
@@ -36,10 +34,10 @@ namespace Atalasoft.PdfDoc
             Source = stream;
             if (stream.CanSeek)
                 stream.Position = 0;
-            _doc = string.IsNullOrEmpty(password) ? PdfReader.Open(stream, PdfDocumentOpenMode.Import) : PdfReader.Open(stream, password, PdfDocumentOpenMode.Import);
+            var doc = string.IsNullOrEmpty(password) ? PdfReader.Open(stream, PdfDocumentOpenMode.Import) : PdfReader.Open(stream, password, PdfDocumentOpenMode.Import);
             if (stream.CanSeek)
                 stream.Position = 0;
-            foreach (Sharp.PdfPage p in _doc.Pages)
+            foreach (Sharp.PdfPage p in doc.Pages)
                 Pages.Add(new PdfPage(this, p));
         }
 
@@ -65,8 +63,8 @@ namespace Atalasoft.PdfDoc
             output.Save(stream, false);
         }
 
-        /// <summary>Lets go of the opened file; pages already added to other documents stay usable.</summary>
-        public void Close() { _doc = null; }
+        /// <summary>The file was read whole when opened, so nothing is held; pages added to other documents stay usable.</summary>
+        public void Close() { }
 
         /// <summary>Writes the pages of files, in order, to one new file.</summary>
         public static void Combine(string outputFile, string[] files)

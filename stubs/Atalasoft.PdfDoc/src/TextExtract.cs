@@ -88,6 +88,9 @@ namespace Atalasoft.Pdf.TextExtract
             return new PdfSearchResults(_text, startIndex, text, matchCase, wholeWord);
         }
 
+        /// <summary>The box of the character at index (PDF units); empty for a separator.</summary>
+        public RectangleF GetCharBounds(int index) { return _boxes[index]; }
+
         /// <summary>The text of the characters whose centre lies in box (PDF units; a negative width or height is allowed).</summary>
         public string GetTextInBox(RectangleF box)
         {

@@ -196,6 +196,7 @@ namespace Simple.Tests.ImageEdit
             Assert.True(_fc.ExtractPages(Tiff("a.tif", 4), F("x.png"), new[] { 2 }, false));
             Assert.Equal(new[] { F("x_0001.png") }, Directory.GetFiles(_dir, "x*.png"));
             AssertColor(Colors[2], F("x_0001.png"));
+            Assert.False(_fc.ExtractPages(Image("i.jpg", Colors[0]), F("y.png"), new[] { 0 }, false));
 
             Assert.True(_fc.DeletePages(F("a.tif"), new[] { 3, 0 }));
             Assert.Equal(new[] { 110, 120 }, Widths(F("a.tif")));
