@@ -25,11 +25,6 @@ namespace Simple.ImageControls {
         ThumbnailView thumbPages = new ThumbnailView();
         FolderThumbnailView thumbFolder = new FolderThumbnailView();
 
-        /// <summary>
-        /// Raised by the ribbon's Activation menu item; the host shows its licence dialog.
-        /// </summary>
-        public event EventHandler<RoutedEventArgs> ShowActivation;
-
         public ImageEditor() {
             this.InitializeComponent();
             viewerHost.Content = ataAnno;
@@ -52,7 +47,6 @@ namespace Simple.ImageControls {
             menu.OpenLayout += (s, e) => { string f = Dialogs.OpenDialog(LayoutFile, "Layout files|*.layout", ".layout"); if (f != "") LoadLayout(f); };
             menu.SaveLayout += (s, e) => { string f = Dialogs.SaveDialog(LayoutFile, "Layout files|*.layout", ".layout"); if (f != "") SaveLayout(f); };
             menu.DefaultLayout += (s, e) => LoadLayout("default");
-            menu.ShowActivation += (s, e) => { if (ShowActivation != null) ShowActivation(s, e); };
             menu.SetDataObject(bd);
             fileList.SetDataObject(bd);
 

@@ -34,7 +34,11 @@ namespace Simple.Settings.Wizard
         /// </summary>
         public List<string> Tables
         {
-            get { return WizardReferences.AutofillDatasource == null ? new List<string>() : WizardReferences.AutofillDatasource.Keys.ToList(); }
+            get
+            {
+                var source = WizardReferences.AutofillDatasource;
+                return source == null ? new List<string>() : source.Keys.ToList();
+            }
         }
 
         /// <summary>

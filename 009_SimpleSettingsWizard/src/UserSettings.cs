@@ -125,7 +125,6 @@ namespace Simple.Settings.Wizard
             if (ConfigFile.Job.ConfigType >= 0 && ConfigFile.Job.ConfigType <= 2)
                 WizType = (WizardType)ConfigFile.Job.ConfigType;
             IsConfigFileLoaded = true;
-            BarcodeSetSelected(ConfigFile.Job.Barcode.BarcodeType);
             CalculateOutput();
         }
 

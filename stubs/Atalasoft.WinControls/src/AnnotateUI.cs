@@ -1,7 +1,7 @@
 // Plain stand-in for the Atalasoft SDK's WinForms annotation UI (Atalasoft.Annotate.UI, the UI types of
 // Atalasoft.Annotate.Pdf, Atalasoft.Annotate.Icons): the annotation viewer is an image viewer whose controller holds
-// layers of annotations, each holding its data. Annotations are added, selected, copied, removed and undone here;
-// they are not drawn, burned in or read from or written to any format. The icons are blank.
+// layers of annotations, each holding its data. Annotations are added, selected and removed here; there is no undo
+// and no clipboard, and they are not drawn, burned in or read from or written to any format. The icons are blank.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,37 +22,18 @@ namespace Atalasoft.Annotate
     }
     public delegate void AnnotationEventHandler(object sender, AnnotationEventArgs e);
 
-    /// <summary>Undo and redo of the annotations added through the controller.</summary>
+    /// <summary>The undo list: this stand-in records no steps, so there is never one to undo or redo.</summary>
     public class UndoManager
     {
-        readonly List<Action[]> _undo = new List<Action[]>(), _redo = new List<Action[]>();
-
+#pragma warning disable 67 // raised when steps are recorded, which this stand-in has none of
         public event EventHandler UndoListChanged;
-        /// <summary>0 keeps every step.</summary>
+#pragma warning restore 67
         public int Levels { get; set; }
-        public int UndoCount { get { return _undo.Count; } }
-        public int RedoCount { get { return _redo.Count; } }
-        public void Undo() { Move(_undo, _redo, 0); }
-        public void Redo() { Move(_redo, _undo, 1); }
-        public void Clear() { _undo.Clear(); _redo.Clear(); }
-
-        internal void Add(Action undo, Action redo)
-        {
-            _undo.Add(new[] { undo, redo });
-            _redo.Clear();
-            if (Levels > 0 && _undo.Count > Levels) _undo.RemoveAt(0);
-            UndoListChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        void Move(List<Action[]> from, List<Action[]> to, int step)
-        {
-            if (from.Count == 0) return;
-            Action[] a = from[from.Count - 1];
-            from.RemoveAt(from.Count - 1);
-            a[step]();
-            to.Add(a);
-            UndoListChanged?.Invoke(this, EventArgs.Empty);
-        }
+        public int UndoCount { get { return 0; } }
+        public int RedoCount { get { return 0; } }
+        public void Undo() { }
+        public void Redo() { }
+        public void Clear() { }
     }
 }
 
@@ -173,7 +154,6 @@ namespace Atalasoft.Annotate.UI
     /// <summary>The annotations of a viewer: layers, selection, clipboard and creation.</summary>
     public class AnnotationController
     {
-        AnnotationUI[] _clip = new AnnotationUI[0];
         internal Action<AnnotationUI> Created;
 
         internal AnnotationController(UndoManager undoManager) { UndoManager = undoManager; }
@@ -209,9 +189,7 @@ namespace Atalasoft.Annotate.UI
         /// <summary>Adds the annotation to the current layer at once (there is no mouse to draw it with).</summary>
         public void CreateAnnotation(AnnotationUI annotation, CreateAnnotationMode mode)
         {
-            LayerAnnotation layer = CurrentLayer;
-            layer.Items.Add(annotation);
-            UndoManager.Add(() => annotation.Remove(), () => layer.Items.Add(annotation));
+            CurrentLayer.Items.Add(annotation);
             Created?.Invoke(annotation);
         }
 
@@ -222,10 +200,11 @@ namespace Atalasoft.Annotate.UI
         }
 
         public void ClearSelection() { foreach (AnnotationUI a in All) a.Selected = false; }
-        public bool CanPaste() { return _clip.Length > 0; }
-        public void Copy() { _clip = SelectedAnnotations; }
-        public void Cut() { Copy(); foreach (AnnotationUI a in _clip) a.Remove(); }
-        public void Paste() { foreach (AnnotationUI a in _clip) CreateAnnotation(a.Duplicate()); }
+        /// <summary>There is no annotation clipboard here: nothing is copied, so nothing can be pasted.</summary>
+        public bool CanPaste() { return false; }
+        public void Copy() { }
+        public void Cut() { }
+        public void Paste() { }
     }
 
     /// <summary>An image viewer with a layer of annotations over the image.</summary>
