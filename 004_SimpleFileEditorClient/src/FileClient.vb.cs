@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows;
 using Atalasoft.Imaging.Codec;
 using Simple.FileFunctions;
@@ -239,7 +240,7 @@ namespace Simple.FileEditor.Client
 		
 		public string ReplaceRegEx( string FindExpression, string ReplaceExpresion, string TextToSearch, bool IgnoreCase = true )
 		{
-			return Strings.Replace( TextToSearch, FindExpression, ReplaceExpresion, IgnoreCase );
+			return Regex.Replace( TextToSearch, FindExpression, ReplaceExpresion, IgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None );
 		}
 		
 		public string ConfigFile

@@ -1181,7 +1181,7 @@ namespace Simple.ImageEdit
                         }
                         else
                             retVal = SaveImageAs(multiPageDoc, 
-                                Files.UniqueFile(DestFile, _FileNumberLength,_FileSeparator, true), 0);
+                                Files.UniqueFile(DestFile, _FileNumberLength,_FileSeparator, true), 1);
                     }
                 }
 
@@ -1527,10 +1527,11 @@ namespace Simple.ImageEdit
                     else if (FileTypes.IsInType(DestFile, "txt"))
                         foreach (string file in SourceFiles)
                             TextFiles.AppendTextFiles(DestFile, file);
+                    else if (SourceFiles.Length == 1)
+                        SaveImageAs(SourceFiles[0], DestFile, 1);
 
-                    // Sources are deleted even when DestFile's type matched none of the branches
-                    // and nothing was written.
-                    if (RemoveSource)
+                    // Sources are deleted only when DestFile was written.
+                    if (RemoveSource && File.Exists(DestFile))
                         foreach (string file in SourceFiles)
                             Simple.FileFunctions.Files.Delete(file);
 

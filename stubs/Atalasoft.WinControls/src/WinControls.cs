@@ -1,6 +1,7 @@
 // Plain stand-in for the Atalasoft SDK's WinForms controls (Atalasoft.Imaging.WinControls): the image viewer holds and
-// paints its image at its zoom, the thumbnail views hold their items and selection (a folder view lists the folder's
-// files), and the print document prints its images. No thumbnail images are made, no mouse tools are drawn.
+// paints its image at its zoom, the thumbnail views hold their items (frame -1: one per page) and selection (a folder
+// view lists the folder's files), and the print document prints its images. No thumbnail images are made, no mouse
+// tools are drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Atalasoft.Imaging.Codec;
 
 namespace Atalasoft.Imaging.WinControls
 {
@@ -180,8 +182,16 @@ namespace Atalasoft.Imaging.WinControls
         internal IEnumerable<Thumbnail> All { get { return _items; } }
 
         public void Add(Thumbnail item) { item.Owner = _owner; _items.Add(item); _owner.Invalidate(); }
-        public void Add(string filePath, int frameIndex, string text) { Add(new Thumbnail(filePath, frameIndex, text, "")); }
-        public void Add(string filePath, int frameIndex, string text, string toolTipText) { Add(new Thumbnail(filePath, frameIndex, text, toolTipText)); }
+        public void Add(string filePath, int frameIndex, string text) { Add(filePath, frameIndex, text, ""); }
+
+        /// <summary>Frame -1 adds one item per page of the file (frames 0..n-1).</summary>
+        public void Add(string filePath, int frameIndex, string text, string toolTipText)
+        {
+            int first = frameIndex == -1 ? 0 : frameIndex;
+            int last = frameIndex == -1 ? RegisteredDecoders.GetImageInfo(filePath).FrameCount - 1 : frameIndex;
+            for (int i = first; i <= last; i++)
+                Add(new Thumbnail(filePath, i, text, toolTipText));
+        }
         public void Remove(Thumbnail item) { if (_items.Remove(item)) Removed(item); }
         public void RemoveAt(int index) { var item = _items[index]; _items.RemoveAt(index); Removed(item); }
         public void Clear() { var items = _items.ToArray(); _items.Clear(); foreach (var t in items) Removed(t); }

@@ -39,7 +39,9 @@ namespace Simple.Tests.FileEditorClient
         {
             Assert.Equal("42", fc.MatchRegEx(@"\d+", "page 42 of 99"));
             Assert.Equal("99", fc.MatchRegEx(@"\d+", "page 42 of 99", true));
-            Assert.Equal("Sheet 1 of Sheet", fc.ReplaceRegEx("page", "Sheet", "Page 1 of PAGE"));
+            Assert.Equal("page # of #", fc.ReplaceRegEx(@"\d+", "#", "page 12 of 30"));
+            Assert.Equal("Sheet 1 of Sheet", fc.ReplaceRegEx("pa(g)e", "Sheet", "Page 1 of PAGE"));
+            Assert.Equal("Sheet 1 of PAGE", fc.ReplaceRegEx("Page", "Sheet", "Page 1 of PAGE", false));
         }
 
         [Fact]

@@ -164,6 +164,11 @@ namespace Simple.Tests.ImageEdit
             Assert.True(_fc.MergeFile(new[] { Pdf("a.pdf", 1), Pdf("b.pdf", 2, 1) }, F("m.pdf")));
             Assert.Equal(new[] { 200, 210, 220 }, Widths(F("m.pdf")));
             Assert.False(File.Exists(F("a.pdf")));
+            Assert.True(_fc.MergeFile(new[] { Image("ma.jpg", Color.Red), Image("mb.jpg", Color.Blue) }, F("mout.jpg")));
+            Assert.True(File.Exists(F("ma.jpg")) && File.Exists(F("mb.jpg")) && !File.Exists(F("mout.jpg")));
+            Assert.True(_fc.MergeFile(new[] { F("mb.jpg") }, F("mout.jpg")));
+            AssertColor(Color.Blue, F("mout.jpg"));
+            Assert.False(File.Exists(F("mb.jpg")));
 
             Assert.True(_fc.AppendFiles(Image("p.png", Color.Blue), F("new.pdf")));
             Assert.True(_fc.AppendFiles(Image("j.jpg", Color.Red), F("new.pdf")));
@@ -234,6 +239,8 @@ namespace Simple.Tests.ImageEdit
             Assert.False(File.Exists(F("a.tif")));
             Assert.True(_fc.ExportFile(Tiff("c.tif", 2), F("img.png"), true, false));
             Assert.Equal(2, Directory.GetFiles(_dir, "img_*.png").Length);
+            Assert.True(_fc.ExportSelectedFiles(new[] { Image("one.png", Color.Red) }, F("exp.jpg"), true, false));
+            AssertColor(Color.Red, Directory.GetFiles(_dir, "exp*.jpg").Single());
 
             var frames = new[] { new FileFramePair(Pdf("d.pdf", 3), 2), new FileFramePair(F("d.pdf"), 0) };
             Assert.True(_fc.ExportSelectedFrames(frames, F("frames.pdf"), true, false));
