@@ -354,9 +354,11 @@ namespace Simple.FileEditor.Client
             try
             {
                 // The PDF decoder already registered is reused when there is one, so the password
-                // set on _pdfd reaches the decoder that opens the file. If the lookup throws, a
-                // new decoder is created and registered.
+                // set on _pdfd reaches the decoder that opens the file. If the lookup throws or
+                // finds none, a new decoder is created and registered.
                 _pdfd = (AdvancedPdfDecoder)RegisteredDecoders.GetDecoderFromType(typeof(AdvancedPdfDecoder));
+                if (_pdfd == null)
+                    throw new InvalidOperationException("No AdvancedPdfDecoder is registered.");
             }
             catch {
                 _pdfd = new AdvancedPdfDecoder();

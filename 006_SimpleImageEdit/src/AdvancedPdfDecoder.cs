@@ -60,8 +60,8 @@ namespace Simple.ImageEdit
         public ImageCollection LoadAllIntoMemory(Stream s)
         {
             ImageCollection ic = new ImageCollection();
-            // Opened without Password, unlike the single-frame path.
-            using (Document doc = new Document(s))
+            // Opened with Password, as in the single-frame path.
+            using (Document doc = new Document(s, this.Password))
             {
                 int frame = 0;
                 foreach (Page page in doc.Pages)
@@ -121,6 +121,8 @@ namespace Simple.ImageEdit
                         FoundRes = Resolution;
                     }
                 }
+                foreach (ExtractedImageInfo ei in eii)
+                    ei.Image.Dispose();
                 PreRasterEventArgs pr = new PreRasterEventArgs(FoundRes, page.Height, page.Width, (eii.Length != 0));
                 // Raised with no null check, so a handler must be attached before a page is
                 // rendered or the catch below takes over.

@@ -101,7 +101,7 @@ namespace Simple.ImageEdit
 						layer = new LayerData();
 					}
 					exporter.OverwriteExistingAnnotations = true;
-					exporter.ExportOver(fs, size, AnnotationUnit.Inch, res, layer, page);
+					exporter.ExportOver(fs, size, AnnotationUnit.Pixel, res, layer, page);
 				}
 			} catch (InvalidOperationException e1) {
 				if (e1.Message.Length > 0) e1 = null;
@@ -216,8 +216,8 @@ namespace Simple.ImageEdit
 				if (FileTypes.IsInType(FileName, "pdf", "tif", "jpg,jpe")) {
 					string TempFile = Files.TempFileExt(FileTypes.GetFileExtension(FileName), "Contoso Apps");
 					// The file is split into single-page temp files, and markups are cleared per
-					// page. The original is deleted before the merge rebuilds it under the same
-					// name, so a failed merge leaves no file at FileName.
+					// page. The pages are merged into a new temp file, which replaces the original
+					// only when the merge succeeded.
 					string[] SplitFiles = SplitFile(FileName, TempFile, "_", 4, 1);
 					foreach (string tempFile in SplitFiles) {
 						ataTemp.Open(tempFile);
@@ -226,10 +226,11 @@ namespace Simple.ImageEdit
 							SavePdfAnnotations(tempFile, 0, ataTemp);
 						}
 					}
-					File.Delete(FileName);
-					MergeFile(SplitFiles, FileName, true);
+					string MergedFile = Files.TempFileExt(FileTypes.GetFileExtension(FileName), "Contoso Apps");
+					if (MergeFile(SplitFiles, MergedFile, true)) Files.Move(MergedFile, FileName, true, false, false);
 				}
-			} catch  {
+			} catch (Exception e) {
+				HandleErr(e, false);
 			}
 		}
 
@@ -264,13 +265,15 @@ namespace Simple.ImageEdit
 							}
 						}
 					}
-					File.Delete(FileName);
-					MergeFile(SplitFiles, FileName, true);
+					// As in DeleteAnnotations, the merged file replaces the original only when
+					// the merge succeeded; a failed merge or any error returns false.
+					string MergedFile = Files.TempFileExt(FileTypes.GetFileExtension(FileName), "Contoso Apps");
+					noErr = MergeFile(SplitFiles, MergedFile, true);
+					if (noErr) Files.Move(MergedFile, FileName, true, false, false);
 				}
-				// noErr starts and ends as true, and exceptions are swallowed, so callers cannot
-				// use the return value to detect failure.
-				noErr = true;
-			} catch {
+			} catch (Exception e) {
+				noErr = false;
+				HandleErr(e, false);
 			}
 			return noErr;
 		}
@@ -711,6 +714,7 @@ namespace Simple.ImageEdit
 						this.OpenPdfTextPage(frame, afs);
 					}
 				} else {
+					this.GetPDFTextDoc(SourceFile, afs);
 					this.OpenPdfTextPage(frame, afs);
 				}
 			}
@@ -868,9 +872,10 @@ namespace Simple.ImageEdit
 						if (base.CancelCurrentOp) break;
 						base.CurrentProgress += 1;
 						int j = X1;
-						// Frame 0 of each item's file is tested, and items already at SelectValue
-						// are skipped without calling ThumbCompare.
-						if ((ataThumbs.Items[j].Selected != SelectValue) && (ThumbCompare(new FileFramePair(ataThumbs.Items[j].FilePath, 0)) == CompareValue)) {
+						// In file mode frame 0 of each item's file is tested, in page mode the item's
+						// own page, and items already at SelectValue are skipped without calling
+						// ThumbCompare.
+						if ((ataThumbs.Items[j].Selected != SelectValue) && (ThumbCompare(FileMode ? new FileFramePair(ataThumbs.Items[j].FilePath, 0) : (FileFramePair)ataThumbs.Items[j].Tag) == CompareValue)) {
 							ataThumbs.Items[j].Selected = SelectValue;
 						}
 					}

@@ -22,11 +22,13 @@ namespace Simple.ImageEdit {
         /// </summary>
         public static AtalaImage ApplyCommand(ImageCommand command, AtalaImage image, bool CheckColor = true, int resX = 300, int resY = 300) {
             AtalaImage processedImage = image;
+            AtalaImage original = image;
             if (CheckColor)
                 processedImage = CheckAndConvertColor(image);
             ImageResults results = null;
             if (command is ResampleCommand) {
                 try {
+                    image = processedImage;
                     Size newSize = GetResampledImageSize(image, resX, resY);
                     // Resampling only runs when the target resolution changes the pixel size, so
                     // an image already at resX by resY is returned as is.
@@ -44,8 +46,9 @@ namespace Simple.ImageEdit {
             }
             else if (command != null) {
                 try {
-                    // From here on, "image" means the colour-checked input, so the disposal below
-                    // compares against that image rather than the caller's.
+                    // From here on, "image" means the colour-checked input (in the resample branch
+                    // too), so the disposal below compares against that image rather than the
+                    // caller's.
                     image = processedImage;
                     if (command.IsPixelFormatSupported(image.PixelFormat)) {
                         results = command.Apply(image);
@@ -59,6 +62,9 @@ namespace Simple.ImageEdit {
             // image is never disposed.
             if (processedImage != image)
                 image.Dispose();
+            // The caller's image is disposed as well when colour checking already replaced it.
+            if (original != image)
+                original.Dispose();
             return processedImage;
         }
 

@@ -73,8 +73,10 @@ namespace Simple.ImageEdit
             try
             {
                 // An AdvancedPdfDecoder that is already registered is reused. If the lookup
-                // throws, a new one is created at PDFXResolution and registered.
+                // throws or finds none, a new one is created at PDFXResolution and registered.
                 _pdfd = (AdvancedPdfDecoder)RegisteredDecoders.GetDecoderFromType(typeof(AdvancedPdfDecoder));
+                if (_pdfd == null)
+                    throw new InvalidOperationException("No AdvancedPdfDecoder is registered.");
             }
             catch
             {
@@ -666,7 +668,7 @@ namespace Simple.ImageEdit
                 _FileNumberLength, FileSize);
 
             // The original is deleted only when every part was written.
-            if (DeleteOriginal && Files != null && !Files.Contains(null))
+            if (DeleteOriginal && Files != null && Files.All(File.Exists))
                 Simple.FileFunctions.Files.Delete(SourceFile);
 
             return Files;
@@ -724,6 +726,7 @@ namespace Simple.ImageEdit
                     // The image sources yield every page, so the selected pages are copied to a
                     // temp document first and only that is written out as images.
                     string selectedPages = Files.TempFileExt(SourceFile, "Simple Software");
+                    string[] saved = null;
                     if (FileTypes.IsMultiPage(SourceFile))
                         ExtractPages(SourceFile, selectedPages, pages, false);
                     using (AtalaFileStream fs = new AtalaFileStream(selectedPages, FileMode.Open, FileAccess.Read))
@@ -734,7 +737,7 @@ namespace Simple.ImageEdit
                             using (var dIS = new TiffDocumentImageSource(
                                 new TiffDocument(fs), null, pages, 300, 300, null))
                             {
-                                this.SaveToSinglePages(dIS, DestFile);
+                                saved = this.SaveToSinglePages(dIS, DestFile);
                             }
                         }
                         else if (FileTypes.IsPDF(SourceFile)) 
@@ -742,11 +745,15 @@ namespace Simple.ImageEdit
                             using (var dIS = new PdfDocumentImageSource(
                                 new PdfDocument(fs), null, pages, 300, 300, null))
                             {
-                                this.SaveToSinglePages(dIS, DestFile);
+                                saved = this.SaveToSinglePages(dIS, DestFile);
                             }
                         }
                     }
                     Files.Delete(selectedPages);
+                    // SaveToSinglePages reports its own error; when a page file was not written,
+                    // the source is left as it was.
+                    if (saved == null || !saved.All(File.Exists))
+                        return false;
                 }
                 else if (FileTypes.IsPDF(SourceFile) || FileTypes.IsTIFF(SourceFile))
                 {
@@ -893,6 +900,7 @@ namespace Simple.ImageEdit
             {
                 FileTypes.DocFileTypes sourceType = FileTypes.GetFileType(SourceFile);
                 FileTypes.DocFileTypes destType = FileTypes.GetFileType(DestFile);
+                bool converted = sourceType == destType;
 
                 // Types that match by extension are moved, not converted, so the source file is
                 // gone afterwards.
@@ -910,7 +918,7 @@ namespace Simple.ImageEdit
                         if (sourceType == FileTypes.DocFileTypes.TIFF)
                         {
                             // Only TIFF to PDF and PDF to TIFF are converted. Other pairs write
-                            // nothing and still return true.
+                            // nothing and return false.
                             if (destType == FileTypes.DocFileTypes.PDF
                                 || destType == FileTypes.DocFileTypes.PDFX)
                             {
@@ -919,6 +927,7 @@ namespace Simple.ImageEdit
                                 {
                                     this.SaveToPdf(dIS, DestFile);
                                 }
+                                converted = true;
                             }
                         }
 
@@ -932,12 +941,13 @@ namespace Simple.ImageEdit
                                 {
                                     this.SaveToTiff(dIS, DestFile);
                                 }
+                                converted = true;
                             }
                         }
 
                     }
                 }
-                return true;
+                return converted;
             }
             catch (Exception ex)
             {
@@ -1313,12 +1323,10 @@ namespace Simple.ImageEdit
 
                     if (!FileTypes.IsInType(fileName, FileType))
                     {
-                        this.ConvertMultiPage(fileName,
-                            FileTypes.SetType(fileName, FileType));
-
-                        // The original is deleted only when the conversion wrote the new file;
+                        // The original is deleted only when the conversion succeeded;
                         // ConvertMultiPage converts TIFF and PDF only.
-                        if (File.Exists(FileTypes.SetType(fileName, FileType)))
+                        if (this.ConvertMultiPage(fileName,
+                            FileTypes.SetType(fileName, FileType)))
                             Files.Delete(fileName);
                     }
                 }

@@ -22,7 +22,7 @@ namespace Simple.ImageEdit
                 // An index past the last frame yields null.
                 if (index < LowLevelTotalImages())
                 {
-                    fs.Seek(index, SeekOrigin.Begin);
+                    fs.Seek(0, SeekOrigin.Begin);
                     var node = new ImageSourceNode(new AtalaImage(fs, index, null), null);
                     //if there's  no set of pages to process, then process away!
                     if (PagesToProcess == null)

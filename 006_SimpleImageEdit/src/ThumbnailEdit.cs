@@ -223,7 +223,7 @@ namespace Simple.ImageEdit
         }
         public static void SelectThumbnails(int[] indices, ThumbnailView ataThumbs)
         {
-            if (indices != null && ataThumbs.Items.Count > indices.Length)
+            if (indices != null && ataThumbs.Items.Count >= indices.Length)
             {
                 ataThumbs.ClearSelection();
                 foreach (int i in indices)
@@ -364,7 +364,8 @@ namespace Simple.ImageEdit
             {
                 ic = new ImageCollection();
                 FileFramePair[] pages = ThumbnailEdit.GetSelectedPages(ataThumbs);
-                foreach (FileFramePair fp in pages)
+                // GetSelectedPages returns null when nothing is selected; the collection then stays empty.
+                foreach (FileFramePair fp in pages ?? new FileFramePair[0])
                 {
                     ic.Add(new AtalaImage(fp.FileName, fp.Frame));
                 }

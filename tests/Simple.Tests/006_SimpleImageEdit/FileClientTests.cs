@@ -156,6 +156,9 @@ namespace Simple.Tests.ImageEdit
             string[] parts = _fc.SplitFile(Pdf("one.pdf", 1), F("one.pdf"), true);
             Assert.Equal(new[] { 200 }, Widths(parts[0]));
             Assert.False(File.Exists(F("one.pdf")));
+
+            _fc.SplitFile(Pdf("lone.pdf", 1), F("missing/lone.pdf"), true);
+            Assert.True(File.Exists(F("lone.pdf")));
         }
 
         [Fact]
@@ -202,6 +205,8 @@ namespace Simple.Tests.ImageEdit
             Assert.Equal(new[] { F("x_0001.png") }, Directory.GetFiles(_dir, "x*.png"));
             AssertColor(Colors[2], F("x_0001.png"));
             Assert.False(_fc.ExtractPages(Image("i.jpg", Colors[0]), F("y.png"), new[] { 0 }, false));
+            Assert.False(_fc.ExtractPages(Tiff("c.tif", 3), F("missing/x.png"), new[] { 1 }, true));
+            Assert.Equal(3, _fc.GetPageCount(F("c.tif")));
 
             Assert.True(_fc.DeletePages(F("a.tif"), new[] { 3, 0 }));
             Assert.Equal(new[] { 110, 120 }, Widths(F("a.tif")));
@@ -219,6 +224,7 @@ namespace Simple.Tests.ImageEdit
         [Fact]
         public void ConvertTiffAndPdf()
         {
+            Pdf("c.pdf", 1);
             Assert.True(_fc.ConvertFiles(new[] { Tiff("a.tif", 2), Pdf("b.pdf", 2), Image("c.jpg", Color.Red) }, "pdf"));
             Assert.Equal(new[] { 72, 79 }, Widths(F("a.pdf")));
             Assert.False(File.Exists(F("a.tif")));
@@ -305,6 +311,9 @@ namespace Simple.Tests.ImageEdit
 
             using (var fs = File.Create(F("locked.pdf")))
                 new Atalasoft.PdfDoc.PdfDocument(Pdf("open.pdf", 3)).Save("secret", fs);
+            using (var fs = File.OpenRead(F("locked.pdf")))
+            using (var pages = new AdvancedPdfDecoder(100) { Password = "secret" }.LoadAllIntoMemory(fs))
+                Assert.Equal(3, pages.Count);
             _fc.PdfPassword = "secret";
             Assert.Contains("Page 3", _fc.GetPDFText(F("locked.pdf")));
             Assert.True(_fc.DeletePages(F("locked.pdf"), new[] { 0 }));
@@ -341,6 +350,42 @@ namespace Simple.Tests.ImageEdit
 
             _fc.ProcessFile(new InvertCommand(), F("a.pdf"), null, 100, 100);
             Assert.False(_fc.IsNativePDFPage(F("a.pdf"), 1));
+        }
+
+        /// <summary>The corner colour of each image a source yields, after a reset.</summary>
+        static int[] Walk(ImageSource source)
+        {
+            source.Reset();
+            var colors = new System.Collections.Generic.List<int>();
+            while (source.HasMoreImages())
+            {
+                AtalaImage img = source.AcquireNext();
+                using (var bmp = img.ToBitmap())
+                    colors.Add(bmp.GetPixel(5, 5).ToArgb());
+                source.Release(img);
+            }
+            return colors.ToArray();
+        }
+
+        [Fact]
+        public void ImageSourcesApplyTheCommandToSelectedPagesOnEveryWalk()
+        {
+            int[] tiff = { Color.Red.ToArgb(), Color.Magenta.ToArgb(), Color.Blue.ToArgb() };
+            int[] pdf = { Color.White.ToArgb(), Color.Black.ToArgb() };
+            using (var file = new ProcessImageSource(Tiff("a.tif", 3), new InvertCommand(), new[] { 1 }))
+            using (var tiffDoc = new TiffDocumentImageSource(new Atalasoft.Imaging.Codec.Tiff.TiffDocument(F("a.tif")), new InvertCommand(), new[] { 1 }))
+            using (var pdfDoc = new PdfDocumentImageSource(new Atalasoft.PdfDoc.PdfDocument(Pdf("a.pdf", 2)), new InvertCommand(), new[] { 1 }, 50, 50))
+                for (int pass = 0; pass < 2; pass++)
+                {
+                    Assert.Equal(tiff, Walk(file));
+                    Assert.Equal(tiff, Walk(tiffDoc));
+                    Assert.Equal(pdf, Walk(pdfDoc));
+                }
+
+            // Colour checking replaces the caller's 32-bit image, which is then disposed too.
+            var red = Picture(100, Color.Red);
+            AtaFunctions.ApplyCommand(new InvertCommand(), red).Dispose();
+            Assert.ThrowsAny<Exception>(() => red.Width);
         }
     }
 }
