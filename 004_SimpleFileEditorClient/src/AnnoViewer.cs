@@ -658,7 +658,7 @@ namespace Simple.FileEditor.Client
 
         public void RefreshPage(Boolean RefreshThumbnails)
         {
-            if (_Image.Length > 0)
+            if (RefreshThumbnails && _Image.Length > 0)
             {
                 LoadPage(_PageNumber + 1);
             }
@@ -672,7 +672,7 @@ namespace Simple.FileEditor.Client
                     ataThumbPage.Items[_PageNumber].Image = ataAnno.Image;
                 }
             }
-            else
+            else if (_Image.Length > 0)
             {
                 LoadPage(_PageNumber + 1);
             }
@@ -895,8 +895,9 @@ namespace Simple.FileEditor.Client
                 {
                     ataAnno.AutoZoom = AutoZoomMode.None;
                     // PageZoom is seeded from the viewer's current zoom, so the step starts from
-                    // what is on screen, including after auto zoom.
-                    PageZoom = ataAnno.Zoom;
+                    // what is on screen, including after auto zoom. A zoom above 1 is given back
+                    // as the exponent the PageZoom setter takes, so 10 is seeded as 2.
+                    PageZoom = ataAnno.Zoom > 1 ? 1 + Math.Log10(ataAnno.Zoom) : ataAnno.Zoom;
 
                     // Each tick moves 0.02. A wheel-down lowers the zoom only while it is above
                     // 0.02, so it stays above zero, and every other tick raises it. Example: 0.50
@@ -1781,47 +1782,43 @@ namespace Simple.FileEditor.Client
         {
             // we will have a single layer in the main scan, any annotations there get exported
             // to the file.
-            try
+            // A failure in this export reaches SaveImageFile, which then stops before the original
+            // is replaced and before Modified is cleared.
+            if (av == null)
+                av = ataAnno;
+
+            if (av.Annotations.CurrentLayer != null)
             {
-                // Any failure in this export is swallowed. SaveImageFile then goes on to splice in
-                // the page copy without the annotations.
-                if (av == null)
-                    av = ataAnno;
-
-                if (av.Annotations.CurrentLayer != null)
+                using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
                 {
-                    using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
-                    {
-                        PdfAnnotationDataExporter pdfe = new PdfAnnotationDataExporter();
-                        pdfe.AlwaysEmbedAnnotationData = false;
+                    PdfAnnotationDataExporter pdfe = new PdfAnnotationDataExporter();
+                    pdfe.AlwaysEmbedAnnotationData = false;
 
-                        // ensure we aren't erroring against layers
-                        AnnotationDataCollection layerCollection = new AnnotationDataCollection();
+                    // ensure we aren't erroring against layers
+                    AnnotationDataCollection layerCollection = new AnnotationDataCollection();
 
-                        // add the layer
-                        layerCollection.Add(ataAnno.Annotations.CurrentLayer.Data);
+                    // add the layer
+                    layerCollection.Add(ataAnno.Annotations.CurrentLayer.Data);
 
-                        // Exactly one page size and one resolution are given, both taken from the
-                        // viewer's image in pixel units, so the target file is expected to hold a
-                        // single page of that size.
-                        Size sz = av.Image.Size;
+                    // Exactly one page size and one resolution are given, both taken from the
+                    // viewer's image in pixel units, so the target file is expected to hold a
+                    // single page of that size.
+                    Size sz = av.Image.Size;
 
-                        SizeF[] images = { new SizeF(sz.Width, sz.Height) };
+                    SizeF[] images = { new SizeF(sz.Width, sz.Height) };
 
-                        Dpi[] dpi = { av.Image.Resolution };
+                    Dpi[] dpi = { av.Image.Resolution };
 
-                        // Annotations already on that page are replaced rather than added to.
-                        pdfe.OverwriteExistingAnnotations = true;
+                    // Annotations already on that page are replaced rather than added to.
+                    pdfe.OverwriteExistingAnnotations = true;
 
 
-                        // The exporter reads the PDF from the start.
-                        fs.Position = 0;
+                    // The exporter reads the PDF from the start.
+                    fs.Position = 0;
 
-                        pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
-                    }
+                    pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
                 }
             }
-            catch { }
         }
 
         private void SavePdfAnnotations(string fileName, AnnotateViewer av = null)
@@ -2034,7 +2031,7 @@ namespace Simple.FileEditor.Client
             ZoneX = e.X;
             ZoneY = e.Y;
 
-            if (ZoneX > this._StartX)
+            if (ZoneX < this._StartX)
             {
                 ZoneW = _StartX - ZoneX;
                 ZoneH = _StartY - ZoneY;
@@ -2229,11 +2226,11 @@ namespace Simple.FileEditor.Client
                         // Only the first dragged index is moved.
                         TiffDirectory dir = tf.Images[dragDropIndex[0]];
                         tf.Images.RemoveAt(dragDropIndex[0]);
-                        // Removing first shrinks the list, so the insert index is clamped to the
-                        // new count. Example: with five pages, index 1 dropped at InsertIndex 5
-                        // leaves four pages after removal, so it is inserted at 4 and becomes the
-                        // last page.
-                        tf.Images.Insert(e.InsertIndex > tf.Images.Count ? tf.Images.Count : e.InsertIndex, dir);
+                        // Removing first shrinks the list, so an insert index past the moved page
+                        // is one lower. Example: with five pages, index 1 dropped at InsertIndex 3
+                        // is inserted at 2, before the page it was dropped on, and dropped at
+                        // InsertIndex 5 it is inserted at 4 and becomes the last page.
+                        tf.Images.Insert(e.InsertIndex > dragDropIndex[0] ? e.InsertIndex - 1 : e.InsertIndex, dir);
 
                         using (FileStream fs2 = new FileStream(tempFile, FileMode.Open, FileAccess.ReadWrite))
                         {
@@ -2243,8 +2240,10 @@ namespace Simple.FileEditor.Client
                 }
 
                 // The original is overwritten only after the using block has closed it, since the
-                // source stream held the file open for read and write.
-                File.Copy(tempFile, Image, true);
+                // source stream held the file open for read and write. Only a TIFF was written to
+                // the temporary file; otherwise it is still empty.
+                if (_FileIsTiff)
+                    File.Copy(tempFile, Image, true);
 
                 // This reloads the current page and gives its thumbnail the viewer's image.
                 RefreshPage(true);

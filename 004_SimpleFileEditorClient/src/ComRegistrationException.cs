@@ -7,5 +7,6 @@ namespace Simple.FileEditor.Client {
     public class ComRegistrationException : System.Exception {
         public ComRegistrationException() {}
         public ComRegistrationException(string message, Exception inner ) : base(message, inner) {}
+        protected ComRegistrationException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) {}
     }
 }

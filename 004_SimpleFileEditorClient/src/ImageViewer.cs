@@ -361,12 +361,13 @@ namespace Simple.FileEditor.Client {
         }
 
         public void Exit() {
-            // Layout is saved before bd.Exit. If SaveLayout throws, Exit is skipped and the error
-            // is swallowed.
+            // Layout is saved before bd.Exit. If SaveLayout throws, Exit still runs and the error
+            // reaches the host.
             try {
                 this.imgEdit.SaveLayout("");
+            } finally {
                 this.imgEdit.bd.Exit(null, null);
-            } catch { };
+            }
         }
 
         public void LoadLayout(string fileName = "") {

@@ -17,8 +17,9 @@ namespace Simple.FileEditor.Client
 
         public void Add(TemporaryImageHolder item)
         {
-            // Removing first keeps a holder in the list at most once.
-            Remove(item);
+            // Removing first keeps a holder in the list at most once; its image stays, as the
+            // holder is added again.
+            _items.Remove(item);
             _items.Add(item);
         }
 

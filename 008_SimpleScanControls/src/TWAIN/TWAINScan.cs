@@ -241,8 +241,10 @@ namespace Simple.ScanControls.TWAIN
 
         public void ScanCloseUI()
         {
-            _deviceUI.Dispose();
-            _acquisitionUI.Dispose();
+            // Either may be missing when no device was chosen; both are cleared so a later
+            // ScanSelectUI starts afresh.
+            if (_deviceUI != null) { _deviceUI.Dispose(); _deviceUI = null; }
+            if (_acquisitionUI != null) { _acquisitionUI.Dispose(); _acquisitionUI = null; }
         }
         #endregion
 
