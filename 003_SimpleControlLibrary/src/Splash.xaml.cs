@@ -38,17 +38,17 @@ namespace Simple.ControlLibrary
 
                 if (File.Exists(SplashImg))
                 {
-                    // The pack URI uses only the file name, resolved against the site of origin
-                    // rather than the combined path.
-                    Uri uri = new Uri("pack://siteoforigin:,,,/"+Files.GetFileName(SplashImg), UriKind.Absolute);
+                    // The image is loaded from the combined path whose existence was checked.
+                    Uri uri = new Uri(SplashImg, UriKind.Absolute);
                     SplashImage.Source = new BitmapImage(uri);
                 }
             }
             catch
             {
                 // Any failure, including the missing-file exception above, closes the window
-                // instead of propagating, so a constructor can return an already closed window.
+                // and is passed on to the caller with its cause.
                 Close();
+                throw;
             }
 
         }

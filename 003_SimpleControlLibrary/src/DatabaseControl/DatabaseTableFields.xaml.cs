@@ -94,13 +94,14 @@ namespace Simple.ControlLibrary.DatabaseControl
 						Tables.Sort();
 						
 						foreach(String item in Tables) {
-							// A table whose field lookup throws is left out of the dictionary and
-							// will not appear in the drop-down.
+							// A table whose field lookup throws is kept with an empty list, so its
+							// fields are fetched again when it is selected.
 							if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 								try {
 									tableTypes.Add(item, GetTableFields(connString, item));
 								}
 								catch {
+									tableTypes.Add(item, new List<String>());
 									}
 							else
 								tableTypes.Add(item, new List<String>());
@@ -273,13 +274,13 @@ namespace Simple.ControlLibrary.DatabaseControl
 							foreach (var item in item2) {
 								if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 									try {
-										// The result is discarded and nothing is added to
-										// tableTypes, so on the MySQL path TableFields ends up
-										// empty.
-										GetTableFields(sqlConnectionString, item);
+										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
 										}
 									catch {
+										tableTypes.Add(item, new List<String>());
 										}
+								else
+									tableTypes.Add(item, new List<String>());
 								}
 							}
 						}
@@ -315,6 +316,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
 										}
 									catch {
+										tableTypes.Add(item, new List<String>());
 										}
 								else
 									tableTypes.Add(item, new List<String>());
@@ -375,7 +377,11 @@ namespace Simple.ControlLibrary.DatabaseControl
 					if (fields.Count > 0)
 						Fields = fields;
 					}
-				catch {
+				catch (Exception exceptionError) {
+					// The fields of the previous table are not left showing for this one.
+					FieldsAndTypes = new List<string>();
+					Fields = new List<string>();
+					MessageBox.Show(exceptionError.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
 					}
 				}
 			}

@@ -330,6 +330,7 @@ namespace Simple.ImageControls.FileModel
 							if (pd.ShowDialog().Value) {
 								ipd.ScaleMode = PrintScaleMode.ShrinkToFit;
 								_PrintMax = pd.PageRange.PageTo;
+								ipd.PrinterSettings.PrinterName = pd.PrintQueue.FullName;
 								ipd.Print ();
 							}
 						}
@@ -1344,10 +1345,13 @@ namespace Simple.ImageControls.FileModel
 		{
 			try {
 				// Polling stops at once on the calling thread, and the final status update is
-				// queued to the dispatcher.
+				// queued to the dispatcher. A timer that a StartTimer still queued there creates
+				// is stopped there too, before that update.
 				if (StatusTimer != null)
 					StatusTimer.Dispose ();
 				ProgressDispatcher.BeginInvoke (new Action (() => {
+					if (StatusTimer != null)
+						StatusTimer.Dispose ();
 					StopTimerInvoke(ModuleName, RefreshFolder);
 				}));
 				CommandManager.InvalidateRequerySuggested ();
@@ -2731,8 +2735,11 @@ namespace Simple.ImageControls.FileModel
 				// and the export is shown if nothing else is open.
 				if (DestFile.ToLower().Contains(_DisplayFolder.ToLower())) {
 					StopTimer ("Export", true);
+					// Export runs on a worker thread, so the file is shown through the dispatcher.
 					if (string.IsNullOrEmpty (_DisplayFile) || !File.Exists (_DisplayFile))
-						DisplayFile = DestFile;
+						ProgressDispatcher.BeginInvoke (new Action (() => {
+							DisplayFile = DestFile;
+						}));
 				} else {
 					StopTimer ("Export", false);
 				}
@@ -2747,9 +2754,10 @@ namespace Simple.ImageControls.FileModel
 		    {
 		        string TempFile,
 				SourceFile = string.Empty;
-				// JPEG, GIF and PNG destinations are written directly. Other types go through a
-				// temp file with the destination's extension, which is then appended to an
-				// existing destination or moved into place.
+				// JPEG, GIF and PNG destinations are written directly (an existing one that is not
+				// overwritten is kept, and the pages go beside it under numbered names). Other
+				// types go through a temp file with the destination's extension, which is then
+				// appended to an existing destination or moved into place.
 				if (FileTypes.IsInType (DestFile, "jpg,jpe,gif,png")) {
 					TempFile = DestFile;
 				} else {
@@ -2772,10 +2780,10 @@ namespace Simple.ImageControls.FileModel
 				if (FileTypes.IsInType (SourceFile, "tif,pdf")) {
 					annoEdit.ExtractPages (SourceFile, TempFile, SelPages.Pages, RemoveOriginals);
 				} else if (FileTypes.IsInType (SourceFile, "jpg,jpe,gif,png,bmp,tif,ico")) {
-					annoEdit.SaveImageAs (SourceFile, TempFile, 1);				
+					annoEdit.SaveImageAs (SourceFile, Overwrite ? TempFile : Files.UniqueFile (TempFile), 1);				
 				}
 				
-				// A JPEG, GIF or PNG destination was written in place and takes no appended pages.
+				// A JPEG, GIF or PNG destination is the temp file itself and takes no appended pages.
 				if (File.Exists (DestFile) && !Overwrite) {
 					if (File.Exists (TempFile) && TempFile != DestFile) {
 						annoEdit.AppendFiles (TempFile, DestFile);
@@ -2844,11 +2852,11 @@ namespace Simple.ImageControls.FileModel
                             annoEdit.DeletePages (SourceFile, SelPages.Pages);
                             ThumbnailEdit.RemoveThumbnails (ataThumbPage, SelPages);
                             // The page count is re-read from the file after deletion and the
-                            // thumbnails are renumbered. A page number at or past the new count
-                            // moves to the last page.
+                            // thumbnails are renumbered. A page number past the new count moves
+                            // to the last page; otherwise the current page is reopened.
                             PageCount = annoEdit.GetPageCount (SourceFile);
                             ThumbnailEdit.RenumberThumbnails (ataThumbPage, SourceFile);
-                            if (_PageNumber >= _PageCount) 
+                            if (_PageNumber > _PageCount) 
                                 PageNumber = _PageCount;
                             else
                                 ataAnno.Open(_DisplayFile, this._PageNumber - 1);
