@@ -31,7 +31,7 @@ namespace Simple.BarcodeEdit {
         private int _BarcodeCount = 1;                                    // maximum number of barcodes to find
 
         private AtalaImage _ataImage;                                     // the image to check for barcodes
-        public BarcodeStats[] BarcodeResults;                             // overall results from an image
+        public BarcodeStats[] BarcodeResults = new BarcodeStats[0];       // overall results from an image
 
         private BarCode[] ataResult;
         private Result[] bxResult;
@@ -64,6 +64,7 @@ namespace Simple.BarcodeEdit {
                     _Image = value;
                     // Assigning ataImage also builds a new reader, so the reader always points at
                     // the image just loaded.
+                    if(_ataImage != null) _ataImage.Dispose();   // release the previous image
                     ataImage = new AtalaImage(_Image);   // tie the image to the image engine
                     }
                 }
@@ -241,7 +242,8 @@ namespace Simple.BarcodeEdit {
         Rectangle r = new Rectangle(0,0,0,0);
             _barX.reader.Area = r;     // the area of the image to use
             try  {
-                bxResult = _barX.reader.Analyze(_ataImage.ToBitmap());
+                using(Bitmap bmp = _ataImage.ToBitmap())
+                    bxResult = _barX.reader.Analyze(bmp);
                 }
             catch {                                                  // ignore errors for images we cannot work on
                 bxResult = new Result[0];

@@ -79,6 +79,7 @@ namespace Simple.OCREdit
 
       public void OCRImages(string[] FileList, string OutFile)
       {
+         var TempFile = string.Empty;
          try
          {
             if (!_batchMode)
@@ -87,8 +88,9 @@ namespace Simple.OCREdit
             }
 
             // Output is first written to a temp file, and it is moved to OutFile only if the run
-            // was not cancelled. This way a cancelled run never replaces OutFile.
-            var TempFile = Files.TempFileExt(FileTypes.GetFileExtension(OutFile), "Contoso Imaging");
+            // was not cancelled. This way a cancelled run never replaces OutFile. A cancelled or
+            // failed run deletes the temp file.
+            TempFile = Files.TempFileExt(FileTypes.GetFileExtension(OutFile), "Contoso Imaging");
 
             using (iSource = new OCRImageSource(FileList, true, null))
             {
@@ -109,8 +111,13 @@ namespace Simple.OCREdit
             {
                Files.Move(TempFile, OutFile, true, true, false);
             }
+            else
+            {
+               Files.Delete(TempFile);
+            }
 
             // After about 100 files shut the engine down to deallocate memory
+            _FileCount += FileList.Length;
             if (_FileCount > 100)
             {
                _FileCount = 0;
@@ -126,6 +133,7 @@ namespace Simple.OCREdit
          }
          catch (Exception ex)
          {
+            Files.Delete(TempFile);
             LastException = ex;
             // Writing "throw ex" resets the stack trace. LastException keeps the same object.
             throw ex;
@@ -253,6 +261,10 @@ namespace Simple.OCREdit
                else
                   _LastOCRImage = img;
                _LastOCRPage = eng.Recognize(_LastOCRImage);
+               eng.ShutDown();
+               eng.Dispose();
+               if (_LastOCRImage != img)
+                  _LastOCRImage.Dispose();
             }
 
             // The original image is stored here, not the converted one, so the next call with the

@@ -458,9 +458,8 @@ namespace Simple.OCREdit
                   {
                      if (X == 0)
                      {
-                        // Substring throws if w is longer than the line. The catch below then
-                        // returns whatever had been built before the throw.
-                        retText += tl[i].Substring(0, w);
+                        // A w longer than the line takes the line up to its end.
+                        retText += tl[i].Substring(0, Math.Min(w, tl[i].Length));
                      }
                      else if (w == 0)
                      {
@@ -468,7 +467,7 @@ namespace Simple.OCREdit
                      }
                      else
                      {
-                        retText += tl[i].Substring(X - 1, w);
+                        retText += tl[i].Substring(X - 1, Math.Min(w, tl[i].Length - X + 1));
                      }
                   }
                }
@@ -777,9 +776,9 @@ namespace Simple.OCREdit
                {
                   if (lt <= tl[i].Length)
                   {
-                     // This keeps lt-1 characters, not lt. For example, lt=5 on "ABCDEFG" gives
-                     // "ABCD".
-                     match = tl[i].Substring(0, (lt - 1));
+                     // This keeps the first lt characters. For example, lt=5 on "ABCDEFG" gives
+                     // "ABCDE".
+                     match = tl[i].Substring(0, lt);
                   }
                   else
                   {

@@ -51,6 +51,7 @@ namespace Simple.Tests.BarcodeEdit
         public void RecognizeBarcodesReadsEveryCodeOfThePageAndTheFirstOfAFile()
         {
             var ed = new BarcodeEditor(_page);
+            Assert.Equal("", ed.GetResultString());
             ed.BarcodeTypes = "Code 128|QR Code|Code 39";
             ed.EnhancedAnalysis = true;
             ed.RecognizeBarcodes();

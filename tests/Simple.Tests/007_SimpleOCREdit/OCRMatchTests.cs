@@ -49,6 +49,7 @@ namespace Simple.Tests.OCREdit
             Assert.Equal("Globex", _m.SearchDict("xx GLOBEX yy"));
             Assert.Equal("Acme", _m.SearchDict("the acme inc office"));
             Assert.Equal("Globex", _m.SearchDict("GL0BEX", "|", 0.2));
+            Assert.Equal("Globex", _m.SearchDict("GLOBEXX", "|", 0, "6"));
             Assert.Equal("Tax", _m.SearchDict("FORM 1040"));
             Assert.Equal("", _m.SearchDict("FORM 1099"));
             Assert.Equal("", _m.SearchDict("nothing here"));
@@ -63,6 +64,8 @@ namespace Simple.Tests.OCREdit
             Assert.Equal(@"D:\in\a.tif" + nl + text, _m.GetTextRegion(text, @"C:\tmp\a.tif", @"C:\tmp", @"D:\in", 0, 0, 0, 0));
             Assert.Equal("one" + nl + "two", _m.GetTextRegion(text, "a.tif", "", "", 6, 1, 3, 2));
             Assert.Equal("two" + nl + "three", _m.GetTextRegion(text, "a.tif", "", "", 6, 2, 0, 0));
+            Assert.Equal("line one" + nl + "line two" + nl + "line thre", _m.GetTextRegion(text, "a.tif", "", "", 0, 1, 9, 3));
+            Assert.Equal("one" + nl + "two" + nl + "three", _m.GetTextRegion(text, "a.tif", "", "", 6, 1, 5, 0));
         }
     }
 }
