@@ -22,7 +22,7 @@ namespace Simple.Settings.Wizard
    {
     if (value != _Source)
     {
-     _Source = Folders.InsertKeywordsForDefaultFolders(value, WizardReferences.UserSettingsRef.ConfigFilePath);
+     _Source = value;
      PropertyChanged.Notify(() => Source);
     }
    }

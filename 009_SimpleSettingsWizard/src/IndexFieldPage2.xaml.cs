@@ -177,7 +177,8 @@ namespace Simple.Settings.Wizard
                 base.BusinessObject.MatchType = ov.GetValue();
 
                 // Each branch sets both flags so pattern and dictionary are never on together, and
-                // adds one follow-up step while removing the other.
+                // adds one follow-up step while removing the other. None clears both flags and puts
+                // both steps back, so the None option alone decides which of them are skipped.
                 if (base.BusinessObject.MatchType == MatchingType.Dictionary)
                 {
                     base.BusinessObject.IndexField.UseDictionary = true;
@@ -193,6 +194,14 @@ namespace Simple.Settings.Wizard
                     
 
                     base.BusinessObject.WizModel.RemoveStep(typeof(IndexFieldDict));
+                    base.BusinessObject.WizModel.AddStep(typeof(IndexFieldTemplate));
+                }
+                else
+                {
+                    base.BusinessObject.IndexField.UsePattern = false;
+                    base.BusinessObject.IndexField.UseDictionary = false;
+
+                    base.BusinessObject.WizModel.AddStep(typeof(IndexFieldDict));
                     base.BusinessObject.WizModel.AddStep(typeof(IndexFieldTemplate));
                 }
             }

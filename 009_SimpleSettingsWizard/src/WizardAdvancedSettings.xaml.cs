@@ -25,8 +25,6 @@ namespace Simple.Settings.Wizard
             if (pdfPassword.Password.Length > 0)
             {
                 Search search = ((UserSettings)DataContext).ConfigFile.Job.Search;
-                // Cleared first: the setter encrypts only a password set while none is held.
-                search.PdfPassword = string.Empty;
                 search.PdfPassword = pdfPassword.Password;
             }
             DialogResult = true;

@@ -668,13 +668,13 @@ namespace Simple.Settings.Wizard
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software");
             if (rk != null)
             {
-                rk = rk.OpenSubKey("ODBC");
+                using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC");
                 if (rk != null)
                 {
-                    rk = rk.OpenSubKey("ODBC.INI");
+                    using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC.INI");
                     if (rk != null)
                     {
-                        rk = rk.OpenSubKey("ODBC Data Sources");
+                        using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC Data Sources");
                         if (rk != null)
                         {
                             foreach (string name in rk.GetValueNames())
@@ -683,10 +683,9 @@ namespace Simple.Settings.Wizard
                             }
                         }
 
-                        // rk still refers to the ODBC.INI key here when the "ODBC Data Sources"
-                        // subkey is missing, so the Close call is reached only while rk is
-                        // non-null; failures while closing are ignored. The intermediate keys
-                        // opened on the way are not closed here.
+                        // Each key on the way is closed once its subkey is open. rk is null here
+                        // when the "ODBC Data Sources" subkey is missing, and the failed Close is
+                        // ignored like any failure while closing.
                         try
                         {
                             rk.Close();
@@ -703,13 +702,13 @@ namespace Simple.Settings.Wizard
             rk = Registry.CurrentUser.OpenSubKey("Software");
             if (rk != null)
             {
-                rk = rk.OpenSubKey("ODBC");
+                using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC");
                 if (rk != null)
                 {
-                    rk = rk.OpenSubKey("ODBC.INI");
+                    using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC.INI");
                     if (rk != null)
                     {
-                        rk = rk.OpenSubKey("ODBC Data Sources");
+                        using (RegistryKey parent = rk) rk = parent.OpenSubKey("ODBC Data Sources");
                         if (rk != null)
                         {
                             foreach (string name in rk.GetValueNames())

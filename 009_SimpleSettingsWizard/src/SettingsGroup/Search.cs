@@ -126,7 +126,7 @@ namespace Simple.Settings.Wizard.SettingsGroup
             }
         }
 
-        [XmlElement("PDF_PASSWORD")]
+        [XmlIgnore]
         public string PdfPassword
         {
             // The field holds the encrypted form and the getter decrypts it. An empty field
@@ -148,13 +148,9 @@ namespace Simple.Settings.Wizard.SettingsGroup
                 {
                     this._PdfPassword = "";
                 }
-                else if (string.IsNullOrEmpty(this._PdfPassword))
-                {
-                    this._PdfPassword = Dialogs.EncryptString(value);
-                }
                 else
                 {
-                    this._PdfPassword = value;
+                    this._PdfPassword = Dialogs.EncryptString(value);
                 }
 
                 // Both events are raised on every set, even when the value is unchanged.
@@ -163,6 +159,17 @@ namespace Simple.Settings.Wizard.SettingsGroup
                 NotificationExtensions.Notify(PropertyChanged, () => PdfPassword);
                 NotificationExtensions.Notify(PropertyChanged, () => PdfPasswordSaved);
             }
+        }
+
+        /// <summary>
+        /// The password as the settings file holds it: the encrypted form, written and read
+        /// without decrypting, so the file never holds the password itself.
+        /// </summary>
+        [XmlElement("PDF_PASSWORD")]
+        public string PdfPasswordEncrypted
+        {
+            get { return _PdfPassword; }
+            set { _PdfPassword = value ?? ""; }
         }
 
         [XmlElement("PDF_USER_PASSWORD")]

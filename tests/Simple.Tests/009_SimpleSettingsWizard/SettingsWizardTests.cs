@@ -70,14 +70,17 @@ namespace Simple.Tests.SettingsWizard
         }
 
         [Fact]
-        public void PdfPasswordIsWrittenAsReadAndKeptEncrypted()
+        public void PdfPasswordIsSavedEncryptedAndReadBack()
         {
             string file = TempFile("password");
             var settings = new UserSettings();
+            settings.ConfigFile.Job.Search.PdfPassword = "first";
+            // A new password replaces the one held.
             settings.ConfigFile.Job.Search.PdfPassword = "s3cret";
+            Assert.Equal("s3cret", settings.ConfigFile.Job.Search.PdfPassword);
             Assert.True(settings.SaveConfigFile(file, false));
-            // The file holds what the getter gives, the password itself.
-            Assert.Contains("<PDF_PASSWORD>s3cret</PDF_PASSWORD>", File.ReadAllText(file));
+            // The file holds the encrypted form, never the password itself.
+            Assert.DoesNotContain("s3cret", File.ReadAllText(file));
 
             var loaded = new UserSettings();
             loaded.LoadConfigFile(file);
