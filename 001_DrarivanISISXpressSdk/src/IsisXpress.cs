@@ -96,9 +96,12 @@ namespace Drarivan.ISISXpressSdk
             // native code still holds the callback pointer.
             ptrDesignRun = new WorkerImports.DesignRunProc(OnDesignRun);
 
-            // The status from workspace init is overwritten by the next call, so a failure here is
-            // never reported on its own.
+            // A failed workspace init is reported before the scan init is given its workspace.
             int status = WorkerImports.WrkrWorkspaceInit(out workSpaceId, "ISISXpress6", 0, ptrDesignRun, IntPtr.Zero);
+            if (status != 0)
+            {
+                ErrorHandler.HandleIsisError(status, ISISid);
+            }
 
             status = WorkerImports.WrkrScanInit(out pISISid, isDesignTime, workSpaceId);
 

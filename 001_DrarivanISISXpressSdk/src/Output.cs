@@ -462,9 +462,11 @@ namespace Drarivan.ISISXpressSdk
 			get
 			{
 				int iBitDepth;
-				// The status is ignored here, unlike every other getter, so a failure returns
-				// whatever the native call left in iBitDepth.
-				WorkerImports.WrkrGethDibBitDepth(ISISid, out iBitDepth);
+				int status = WorkerImports.WrkrGethDibBitDepth(ISISid, out iBitDepth);
+				if (status!=0)
+				{
+                    ErrorHandler.HandleIsisError(status, ISISid);
+				}
 				return iBitDepth;
 			}
 		}

@@ -402,9 +402,10 @@ namespace Drarivan.ISISXpressSdk
 				// The count goes up before the load is attempted. A failed first load still leaves
 				// this caller counted.
 				Interlocked.Increment(ref _Instance);
-				// A new loader replaces the shared field on every call. UnloadWorkerDll terminates
-				// whichever loader was created last, not necessarily the one that did the loading.
-				workerLoader = new WorkerLoader();
+				// A new loader is made only while the library is not loaded, so UnloadWorkerDll
+				// terminates the loader that did the loading.
+				if (!workerDllLoaded)
+					workerLoader = new WorkerLoader();
 				try
 				{
 					if (!workerDllLoaded)
@@ -456,14 +457,13 @@ namespace Drarivan.ISISXpressSdk
 		{
 			lock(typeof(WorkerImports))
 			{
-				// When nothing is loaded the count is left untouched, so calls made after a failed
-				// load do not decrement it.
-				if (workerDllLoaded)
+				// A call paired with a failed load releases its user too, since that load counted
+				// it. Extra calls past zero leave the count at zero.
+				if (_Instance > 0)
 				{
-					// Only the call that brings the count to exactly zero terminates the loader.
-					// Extra calls past zero never reach this branch because the flag is then
-					// false.
-					if (Interlocked.Decrement(ref _Instance) == 0)
+					// Only the call that brings the count to exactly zero terminates the loader,
+					// and only while the library is loaded.
+					if (Interlocked.Decrement(ref _Instance) == 0 && workerDllLoaded)
 					{
 						workerLoader.WorkerLoaderTerminate();
 						workerDllLoaded = false;
