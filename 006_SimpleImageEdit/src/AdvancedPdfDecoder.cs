@@ -141,9 +141,11 @@ namespace Simple.ImageEdit
                 }
                 catch
                 {
-                    // Last retry at 96; this changes Resolution for every later page as well.
+                    // Last retry at 96; Resolution is given back for later pages.
+                    int res = Resolution;
                     Resolution = 96;
-                    img = new AtalaImage(stream, frame, decoder, null);
+                    try { img = new AtalaImage(stream, frame, decoder, null); }
+                    finally { Resolution = res; }
                 }
                 return img;
             }

@@ -180,16 +180,15 @@ namespace Simple.ImageEdit
                     {
                         ProcessCommandOnPages(command, extractedPages, tempFile, null, resX, resY);
 
-                        // If processing produced no output, the extracted temp file is left on
-                        // disk and the source is not changed.
+                        // If processing produced no output, the source is not changed.
                         if (File.Exists(tempFile))
                         {
-                            Files.Delete(extractedPages, false);
                             // The processed file holds only the selected pages, in order, so
                             // ReplacePages maps its page j to pages[j] of the source.
                             this.ReplacePages(tempFile, SourceFile, pages);
                         }
 
+                        Files.Delete(extractedPages, false);
                         Files.Delete(tempFile);
                     }
                 }
