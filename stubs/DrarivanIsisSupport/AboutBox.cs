@@ -1,5 +1,5 @@
 // Stand-in for outside code: Drarivan.Common.Net.AboutBox (the SDK's about dialog).
-// Plain replacement written from the caller in 001_DrarivanISISXpressSdk/src/IsisXpress.cs.
+// Plain replacement written from the caller in Drarivan.ISISXpressSdk/src/IsisXpress.cs.
 using System.Reflection;
 using System.Windows.Forms;
 

@@ -1,5 +1,5 @@
 // Stand-in for outside code: Drarivan.HdibMethods (the SDK's shared HDIB transfer helper).
-// Plain replacement written from the callers in 001_DrarivanISISXpressSdk/src/Output.cs.
+// Plain replacement written from the callers in Drarivan.ISISXpressSdk/src/Output.cs.
 using System;
 using System.Reflection;
 

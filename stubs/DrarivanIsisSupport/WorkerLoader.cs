@@ -1,5 +1,5 @@
 // Stand-in for outside code: Drarivan.Loader.Net (the worker loader that ships with the ISIS Xpress SDK).
-// Plain replacement written from the callers in 001_DrarivanISISXpressSdk/src/WorkerImports.cs.
+// Plain replacement written from the callers in Drarivan.ISISXpressSdk/src/WorkerImports.cs.
 using System;
 using System.IO;
 using System.Reflection;
