@@ -1,5 +1,5 @@
 // Stand-in for the Atalasoft barcode reader (Atalasoft.Barcoding.Reading): ReadOpts, BarCodeReader and the
-// symbology/direction enums, written from the callers in 002_SimpleBarcodeEdit. The reading is handed on to
+// symbology/direction enums, written from the callers in Simple.BarcodeEdit. The reading is handed on to
 // ZXing.Net. Symbologies ZXing has no reader for (Code 11, Code 32, Industrial 2 of 5, Micro QR, Patch, Planet,
 // PostNet, the 4-state mail codes, RSS Limited, Telepen, the EAN add-ons on their own) are never found.
 using System;

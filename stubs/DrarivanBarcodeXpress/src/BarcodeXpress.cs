@@ -1,5 +1,5 @@
 // Stand-in for outside code: Drarivan.BarcodeXpressSdk (the Barcode Xpress barcode SDK). Plain replacement written
-// from the callers in 002_SimpleBarcodeEdit/src/BarcodeEditor.cs. Its licensing accepts no key, so the engine is never
+// from the callers in Simple.BarcodeEdit/src/BarcodeEditor.cs. Its licensing accepts no key, so the engine is never
 // licensed here and refuses to analyze.
 using System;
 using System.Drawing;
