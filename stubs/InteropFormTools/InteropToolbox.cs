@@ -1,5 +1,5 @@
 // Stand-in for outside code: Microsoft.InteropFormTools.InteropToolbox (Interop Forms Toolkit).
-// Plain replacement written from its only caller, 004_SimpleFileEditorClient/src/My.cs, which
+// Plain replacement written from its only caller, Simple.FileEditor.Client/src/My.cs, which
 // creates one and keeps it; nothing calls a member of it.
 namespace Microsoft.InteropFormTools
 {
