@@ -1,5 +1,5 @@
 // Stand-in for the Atalasoft OCR SDK (Atalasoft.Ocr): the engine base, the page/region/line/word model, the text and
-// searchable-PDF translators and the document progress event, written from the callers in 007_SimpleOCREdit. The engine
+// searchable-PDF translators and the document progress event, written from the callers in Simple.OCREdit. The engine
 // itself (Atalasoft.Ocr.Tesseract) hands the work on to Debian's `tesseract` command (packages tesseract-ocr,
 // tesseract-ocr-eng).
 using System;
