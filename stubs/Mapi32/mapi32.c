@@ -1,5 +1,5 @@
 /* Stand-in for outside code: the Simple MAPI mail service (MAPI32.DLL, MAPISendMail).
- * Plain replacement written from its caller, 010_SimpleFileFunctions/src/MAPIMail.cs. Instead of
+ * Plain replacement written from its caller, Simple.FileFunctions/src/MAPIMail.cs. Instead of
  * opening a mail program it writes each message it is handed (recipients, subject, attachment
  * paths, body) to a new file in the folder that the environment variable MAPI_MAIL_DIR names.
  * Built and installed by .ci/run: gcc -shared -fPIC -o /usr/local/lib/libmapi32.so stubs/Mapi32/mapi32.c && ldconfig
