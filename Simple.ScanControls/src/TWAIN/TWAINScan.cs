@@ -54,7 +54,7 @@ namespace Simple.ScanControls.TWAIN
             set 
             { 
                 _inserting = value;
-                if (_inserting) { _rescanning = false; ; }
+                if (_inserting) { _rescanning = false; }
             }
         }
 
