@@ -1,4 +1,4 @@
-// Namespace Simple.ScanControls.TwainLib: imported by 009's SettingsWizard.cs, which uses no type from it.
+// Namespace Simple.ScanControls.TwainLib: imported by the settings wizard (SettingsWizard.cs), which uses no type from it.
 namespace Simple.ScanControls.TwainLib
 {
     internal class Placeholder { }
