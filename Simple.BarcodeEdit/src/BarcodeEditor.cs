@@ -239,8 +239,7 @@ namespace Simple.BarcodeEdit {
         _barX.reader.BarcodeTypes = _bxTypes;
 
         // The read area is reset on every call so that an earlier area does not carry over.
-        Rectangle r = new Rectangle(0,0,0,0);
-            _barX.reader.Area = r;     // the area of the image to use
+            _barX.reader.Area = new Rectangle(0,0,0,0);     // the area of the image to use
             try  {
                 using(Bitmap bmp = _ataImage.ToBitmap())
                     bxResult = _barX.reader.Analyze(bmp);
