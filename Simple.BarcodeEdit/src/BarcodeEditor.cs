@@ -251,18 +251,18 @@ namespace Simple.BarcodeEdit {
             // the engine's result order.
             BarcodeResults = new BarcodeStats[bxResult.Length]; // 0/1/n barcodes found
             int j=0;
-            foreach (Result r1 in bxResult) { // pull out the barcode info
+            foreach (Result result in bxResult) { // pull out the barcode info
                 BarcodeStats bs = new BarcodeStats();
                 bs.Sequence = j;
-                bs.Value = r1.BarcodeValue;
-                bs.BarcodeType = r1.BarcodeType.ToString();
-                bs.CheckSumOK = r1.ValidCheckSum;
-                bs.Confidence = r1.Confidence;
+                bs.Value = result.BarcodeValue;
+                bs.BarcodeType = result.BarcodeType.ToString();
+                bs.CheckSumOK = result.ValidCheckSum;
+                bs.Confidence = result.Confidence;
                 bs.Engine = "Drarivan";
-                bs.x = r1.Area.X;
-                bs.y = r1.Area.Y;
-                bs.w = r1.Area.Width;
-                bs.h = r1.Area.Height;
+                bs.x = result.Area.X;
+                bs.y = result.Area.Y;
+                bs.w = result.Area.Width;
+                bs.h = result.Area.Height;
                 BarcodeResults[j] = bs;
                 j++;
                 }
