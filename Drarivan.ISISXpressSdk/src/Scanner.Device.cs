@@ -13,14 +13,14 @@ namespace Drarivan.ISISXpressSdk
         /// Handle of the native worker instance; every call in this class passes it unchanged, so
         /// this object is only as valid as that instance.
         /// </summary>
-        nint ISISid;
+        IntPtr ISISid;
         Setting lclScannerSetting;
 
         /// <summary>
         /// Returns a Scanner object.
         /// </summary>
         /// <param name="instanceId">Instance of ISIS object.</param>
-        public Scanner(nint instanceId)
+        public Scanner(IntPtr instanceId)
         {
             ISISid = instanceId;
             // The Setting object shares the same instance handle, so settings read or written
@@ -65,7 +65,7 @@ namespace Drarivan.ISISXpressSdk
             {
                 int errorCode;
                 string name = "";
-                nint ptrName;
+                IntPtr ptrName;
                 errorCode = WorkerImports.WrkrGetScanName(ISISid, out ptrName);
                 if (errorCode != 0)
                 {
@@ -104,7 +104,7 @@ namespace Drarivan.ISISXpressSdk
         /// Opens a dialog box from which the user can select a data source and return a selected data source.
         /// </summary>
         /// <param name="hWnd">Handle of the window for the dialog box.</param>
-        public void Select(nint hWnd)
+        public void Select(IntPtr hWnd)
         {
             int errorCode = WorkerImports.WrkrSetScanName(ISISid, hWnd);
             if (errorCode != 0)
@@ -128,7 +128,7 @@ namespace Drarivan.ISISXpressSdk
         /// Opens a dialog box from which the user can select a connected data source and return a selected data source.
         /// </summary>
         /// <param name="hWnd">Handle of the window for the dialog box.</param>
-        public void SelectConnected(nint hWnd)
+        public void SelectConnected(IntPtr hWnd)
         {
             int errorCode = WorkerImports.WrkrSetScanNameConnected(ISISid, hWnd);
             if (errorCode != 0)
@@ -351,8 +351,8 @@ namespace Drarivan.ISISXpressSdk
             driverAndScannerList = new DriverAndScannerList();
 
             int errorCode;
-            nint ptrdrivername;
-            nint ptrscannermodel;
+            IntPtr ptrdrivername;
+            IntPtr ptrscannermodel;
 
             errorCode = WorkerImports.WrkrGetFirstDriverAndScanner(ISISid, out ptrdrivername, out ptrscannermodel);
             if (errorCode != 0)
@@ -388,8 +388,8 @@ namespace Drarivan.ISISXpressSdk
             driverAndScannerList = new DriverAndScannerList();
 
             int errorCode;
-            nint ptrdrivername;
-            nint ptrscannermodel;
+            IntPtr ptrdrivername;
+            IntPtr ptrscannermodel;
 
             // Same loop as GetDriversAndScannerModels, but it uses the worker's connected-device
             // enumeration, so only devices it reports as connected appear.
@@ -423,7 +423,7 @@ namespace Drarivan.ISISXpressSdk
             {
                 int errorCode;
                 string driverDirectory = "";
-                nint ptrDriverDirectory;
+                IntPtr ptrDriverDirectory;
                 errorCode = WorkerImports.WrkrGetDriverDirectory(ISISid, out ptrDriverDirectory);
                 if (errorCode != 0)
                 {
@@ -452,7 +452,7 @@ namespace Drarivan.ISISXpressSdk
             {
                 int errorCode;
                 string defDriverDirectory = "";
-                nint ptrDefDriverDirectory;
+                IntPtr ptrDefDriverDirectory;
                 errorCode = WorkerImports.WrkrGetDriverDirectoryDefault(ISISid, out ptrDefDriverDirectory);
                 if (errorCode != 0)
                 {

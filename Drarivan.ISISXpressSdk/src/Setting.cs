@@ -9,8 +9,8 @@ namespace Drarivan.ISISXpressSdk
     /// </summary>
     public class Setting
     {
-        nint ISISid;
-        public Setting(nint instanceId)
+        IntPtr ISISid;
+        public Setting(IntPtr instanceId)
         {
             ISISid = instanceId;
         }
@@ -116,7 +116,7 @@ namespace Drarivan.ISISXpressSdk
             {
                 int errorCode;
                 string rvalue = "";
-                nint ptrRvalue;
+                IntPtr ptrRvalue;
                 errorCode = WorkerImports.WrkrGetScanSettingAscii(ISISid, out ptrRvalue);
                 if (errorCode != 0)
                 {
@@ -253,7 +253,7 @@ namespace Drarivan.ISISXpressSdk
         {
             int errorCode;
             string returnDefault = "";
-            nint ptrReturnDefault;
+            IntPtr ptrReturnDefault;
             // This call takes no index; the summary asks for ListIndex to be set to 0 beforehand.
             errorCode = WorkerImports.WrkrGetScanSettingAsciiDefault(ISISid, out ptrReturnDefault);
             if (errorCode != 0)
@@ -428,7 +428,7 @@ namespace Drarivan.ISISXpressSdk
         {
             int errorCode;
             string rvalue = "";
-            nint ptrRvalue;
+            IntPtr ptrRvalue;
             errorCode = WorkerImports.WrkrGetScanChoiceAscii(ISISid, out ptrRvalue);
             if (errorCode != 0)
             {
