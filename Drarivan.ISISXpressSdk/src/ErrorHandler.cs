@@ -11,7 +11,7 @@ namespace Drarivan.ISISXpressSdk
 		/// <summary>
 		/// Status raised by the wrapper itself (not by the worker) when ListIndex is read.
 		/// </summary>
-		private const int ListIndexNotReadable = 10005;
+		internal const int ListIndexNotReadable = 10005;
 
 		/// <summary>
 		/// Throws for every non-zero status; returns only for 0.

@@ -97,7 +97,7 @@ namespace Drarivan.ISISXpressSdk
             ptrDesignRun = new WorkerImports.DesignRunProc(OnDesignRun);
 
             // A failed workspace init is reported before the scan init is given its workspace.
-            int status = WorkerImports.WrkrWorkspaceInit(out workSpaceId, "ISISXpress6", 0, ptrDesignRun, IntPtr.Zero);
+            int status = WorkerImports.WrkrWorkspaceInit(out workSpaceId, "ISISXpress6", CONTROL_TYPE_DotNet, ptrDesignRun, IntPtr.Zero);
             if (status != 0)
             {
                 ErrorHandler.HandleIsisError(status, ISISid);

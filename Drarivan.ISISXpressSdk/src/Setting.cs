@@ -403,7 +403,7 @@ namespace Drarivan.ISISXpressSdk
             get
             {
                 // Since you can't get the list index from ISIS, always throw an error
-                ErrorHandler.HandleIsisError(10005, ISISid);
+                ErrorHandler.HandleIsisError(ErrorHandler.ListIndexNotReadable, ISISid);
                 // Compiler wants a return value in C#, but one of the .handle errors is logically supposed to
                 // happen here (because you're in a property)
                 return -1;
