@@ -483,15 +483,15 @@ namespace Drarivan.ISISXpressSdk
             get
             {
                 int status;
-                bool bSaveFileInMemross;
+                bool bSaveFileInMemory;
 
-                status = WorkerImports.WrkrGetCreateFileInMemory(ISISid, out bSaveFileInMemross);
+                status = WorkerImports.WrkrGetCreateFileInMemory(ISISid, out bSaveFileInMemory);
                 if (status != 0)
                 {
                     ErrorHandler.HandleIsisError(status, ISISid);
                 }
 
-                return bSaveFileInMemross;
+                return bSaveFileInMemory;
             }
             set
             {
