@@ -369,7 +369,7 @@ namespace Drarivan.ISISXpressSdk
 		// Helper method that returns the worker dll name
 		private static string GetWorkerDllName()
 		{
-			return "Drarivan.ISISXpress6.Common.6.0.2.2.ssm";
+			return Drarivan.Common.WorkerName.workerDLL;
 		}
 
 		// Helper method that returns the embedded resource name of the worker dll
