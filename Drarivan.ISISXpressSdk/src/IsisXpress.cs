@@ -77,10 +77,7 @@ namespace Drarivan.ISISXpressSdk
         /// </summary>
         public IsisXpress()
         {
-            // The instance is never used; only the static loader below is needed, and the worker
-            // DLL must be loaded before any Wrkr call is made.
-            WorkerImports wi = new WorkerImports();
-
+            // The worker DLL must be loaded before any Wrkr call is made.
             WorkerImports.LoadWorkerDllFromResource();
 
             // The native scan init takes the inverse of DesignMode: 0 is passed at design time and
