@@ -77,10 +77,7 @@ namespace Drarivan.ISISXpressSdk
         /// </summary>
         public IsisXpress()
         {
-            // The instance is never used; only the static loader below is needed, and the worker
-            // DLL must be loaded before any Wrkr call is made.
-            WorkerImports wi = new WorkerImports();
-
+            // The worker DLL must be loaded before any Wrkr call is made.
             WorkerImports.LoadWorkerDllFromResource();
 
             // The native scan init takes the inverse of DesignMode: 0 is passed at design time and
@@ -97,7 +94,7 @@ namespace Drarivan.ISISXpressSdk
             ptrDesignRun = new WorkerImports.DesignRunProc(OnDesignRun);
 
             // A failed workspace init is reported before the scan init is given its workspace.
-            int status = WorkerImports.WrkrWorkspaceInit(out workSpaceId, "ISISXpress6", 0, ptrDesignRun, IntPtr.Zero);
+            int status = WorkerImports.WrkrWorkspaceInit(out workSpaceId, "ISISXpress6", CONTROL_TYPE_DotNet, ptrDesignRun, IntPtr.Zero);
             if (status != 0)
             {
                 ErrorHandler.HandleIsisError(status, ISISid);
