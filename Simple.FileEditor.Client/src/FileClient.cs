@@ -92,7 +92,7 @@ namespace Simple.FileEditor.Client
 		
 		public bool IsNativePDFPage( string fileName, int PageNum )
 		{
-			return ( (FileBase)fc ).IsNativePDFPage( fileName, PageNum );
+			return fc.IsNativePDFPage( fileName, PageNum );
 		}
 		
 		public void PrintPDF( string fileName, bool showDialog = false )
@@ -112,12 +112,12 @@ namespace Simple.FileEditor.Client
 		
 		public bool AppendFiles( string SourceFile, string DestFile )
 		{
-			return ( (FileBase)fc ).AppendFiles( SourceFile, DestFile );
+			return fc.AppendFiles( SourceFile, DestFile );
 		}
 		
 		public bool ExportSelectedFiles( string[] SourceFiles, string DestFile, bool Overwrite, bool RemoveOriginals )
 		{
-			return ( (FileBase)fc ).ExportSelectedFiles( SourceFiles, DestFile, Overwrite, RemoveOriginals );
+			return fc.ExportSelectedFiles( SourceFiles, DestFile, Overwrite, RemoveOriginals );
 		}
 		
 		/// <summary>
@@ -136,17 +136,17 @@ namespace Simple.FileEditor.Client
 		
 		public bool ConvertTiffFile( string SourceFile, string DestFile )
 		{
-			return ( (FileBase)fc ).ConvertTiffFile( SourceFile, DestFile );
+			return fc.ConvertTiffFile( SourceFile, DestFile );
 		}
 		
 		public bool ConvertFiles( string[] SourceFiles, string FileType )
 		{
-			return ( (FileBase)fc ).ConvertFiles( SourceFiles, FileType );
+			return fc.ConvertFiles( SourceFiles, FileType );
 		}
 		
 		public string[] SplitFile( string SourceFile, string DestFile, string Separator = "_", int PageNumberLength = 4, int FileSize = 1 )
 		{
-			return ( (FileBase)fc ).SplitFile( SourceFile, DestFile, Separator, PageNumberLength, FileSize );
+			return fc.SplitFile( SourceFile, DestFile, Separator, PageNumberLength, FileSize );
 		}
 		
 		public bool SplitFileInTwo( string SourceFile, string DestFile, int PageNumber )
@@ -156,22 +156,22 @@ namespace Simple.FileEditor.Client
 		
 		public bool MergeFile( string[] SourceFiles, string DestFile, bool RemoveSource = true )
 		{
-			return ( (FileBase)fc ).MergeFile( SourceFiles, DestFile, RemoveSource );
+			return fc.MergeFile( SourceFiles, DestFile, RemoveSource );
 		}
 		
 		public bool InsertPages( string SourceFile, string DestFile, int InsertBeforePage )
 		{
-			return ( (FileBase)fc ).InsertPages( SourceFile, DestFile, InsertBeforePage );
+			return fc.InsertPages( SourceFile, DestFile, InsertBeforePage );
 		}
 		
 		public bool ReplacePDFPage( string SourceFile, string DestFile, int InPageNumber, int OutPageNumber )
 		{
-			return ( (FileBase)fc ).ReplacePDFPage( SourceFile, DestFile, InPageNumber, OutPageNumber );
+			return fc.ReplacePDFPage( SourceFile, DestFile, InPageNumber, OutPageNumber );
 		}
 		
 		public int GetPageCount( string SourceFile )
 		{
-			return ( (FileBase)fc ).GetPageCount( SourceFile );
+			return fc.GetPageCount( SourceFile );
 		}
 		
 		/// <summary>
@@ -189,7 +189,7 @@ namespace Simple.FileEditor.Client
 		
 		public bool SaveTiffPage( string SourceFile, string DestFile, int PageNumber, int NewDPIX = 0, int NewDPIY = 0, bool ConvertPages = false )
 		{
-			return ( (FileBase)fc ).SaveTiffPage( SourceFile, DestFile, PageNumber, NewDPIX, NewDPIY, ConvertPages );
+			return fc.SaveTiffPage( SourceFile, DestFile, PageNumber, NewDPIX, NewDPIY, ConvertPages );
 		}
 		
 		/// <summary>
@@ -199,38 +199,38 @@ namespace Simple.FileEditor.Client
 		/// </summary>
 		public bool SplitPDFToTiff( string SourceFile, string DestFile, string Separator = "_", int PageNumberLength = 4 )
 		{
-			string[] InFiles = ( (FileBase)fc ).SplitFile( SourceFile, FileTypes.SetType( DestFile, "pdf" ), Separator, PageNumberLength, 1 );
-			return ( (FileBase)fc ).ConvertFiles( InFiles, "tif" );
+			string[] InFiles = fc.SplitFile( SourceFile, FileTypes.SetType( DestFile, "pdf" ), Separator, PageNumberLength, 1 );
+			return fc.ConvertFiles( InFiles, "tif" );
 		}
 		
 		public bool SavePDFPage( string SourceFile, string DestFile, int PageNumber )
 		{
-			return ( (FileBase)fc ).SavePDFPage( SourceFile, DestFile, PageNumber );
+			return fc.SavePDFPage( SourceFile, DestFile, PageNumber );
 		}
 		
 		public bool SaveImageAs( string SourceFile, string DestFile, int PageNumber )
 		{
-			return ( (FileBase)fc ).SaveImageAs( SourceFile, DestFile, PageNumber );
+			return fc.SaveImageAs( SourceFile, DestFile, PageNumber );
 		}
 		
 		public bool SavePagesAs( string SourceFile, string DestFile, int[] PageNumbers )
 		{
-			return ( (FileBase)fc ).SavePagesAs( SourceFile, DestFile, PageNumbers );
+			return fc.SavePagesAs( SourceFile, DestFile, PageNumbers );
 		}
 		
 		public void SetJpegQuality( int NewValue, int BWCompType, int ColorCompType )
 		{
-			( (FileBase)fc ).SetJpegQuality( NewValue, BWCompType, ColorCompType );
+			fc.SetJpegQuality( NewValue, BWCompType, ColorCompType );
 		}
 		
 		public void SetPDFResolution( int xres, int yres )
 		{
-			( (FileBase)fc ).SetPDFResolution( xres, yres );
+			fc.SetPDFResolution( xres, yres );
 		}
 		
 		public void SetColorConvertOption( int ColorConvertSetting )
 		{
-			( (FileBase)fc ).SetColorConvertOption( ColorConvertSetting );
+			fc.SetColorConvertOption( ColorConvertSetting );
 		}
 		
 		public string MatchRegEx( string Expression, string TextToSearch, bool Reverse = false )
