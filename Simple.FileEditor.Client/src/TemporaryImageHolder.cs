@@ -9,12 +9,12 @@ namespace Simple.FileEditor.Client
     /// </summary>
     class TemporaryImageHolder
     {
-        private Thumbnail _thumnbail;
+        private Thumbnail _thumbnail;
         private AtalaImage _image;
 
         public TemporaryImageHolder(Thumbnail thumbnail, AtalaImage image)
         {
-            _thumnbail = thumbnail;
+            _thumbnail = thumbnail;
             _image = image;
         }
 
@@ -25,7 +25,7 @@ namespace Simple.FileEditor.Client
 
         public Thumbnail Thumbnail
         {
-            get { return _thumnbail; }
+            get { return _thumbnail; }
         }
     }
 }
