@@ -201,7 +201,7 @@ namespace Simple.FileEditor.Client {
                     base.OnEnter(EventArgs.Empty);
                 }
             }
-            else if (m.Msg == 0x02) {
+            else if (m.Msg == ActiveXControlHelpers.WM_DESTROY) {
                 // Runs base.Dispose at most once: it is skipped while a dispose is in progress or
                 // after it has finished.
                 if (!IsDisposed && !Disposing) {
