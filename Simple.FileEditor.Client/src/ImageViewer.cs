@@ -385,22 +385,22 @@ namespace Simple.FileEditor.Client {
         /// </summary>
         public int left {
             get { return this.Location.X; }
-            set { this.Location = new System.Drawing.Point((int)Support.TwipsToPixelsX(((double)value)), this.top); }
+            set { this.Location = new System.Drawing.Point((int)Support.TwipsToPixelsX(value), this.top); }
         }
 
         public int top {
             get { return this.Location.Y; }
-            set { Location = new System.Drawing.Point(this.left, (int)Support.TwipsToPixelsY((double)value) ); }
+            set { Location = new System.Drawing.Point(this.left, (int)Support.TwipsToPixelsY(value) ); }
         }
 
         public int width {
             get { return this.Size.Width; }
-            set { this.Size = new System.Drawing.Size((int)Support.TwipsToPixelsX((double)value), this.height); }
+            set { this.Size = new System.Drawing.Size((int)Support.TwipsToPixelsX(value), this.height); }
         }
 
         public int height {
             get { return this.Size.Height; }
-            set { this.Size = new System.Drawing.Size(this.width, (int)Support.TwipsToPixelsY((double)value)); }
+            set { this.Size = new System.Drawing.Size(this.width, (int)Support.TwipsToPixelsY(value)); }
         }
 
         public void BurnAnnotations() {
