@@ -1707,7 +1707,7 @@ namespace Simple.FileEditor.Client
             // copy out in our newly constructed layer
             foreach (LayerAnnotation layer in origLayers)
             {
-                data.Add(ConverPdfLayer(layer).Data);
+                data.Add(ConvertPdfLayer(layer).Data);
             }
 
             // return the modified layers
@@ -1719,7 +1719,7 @@ namespace Simple.FileEditor.Client
         /// </summary>
         /// <param name="layer"></param>
         /// <returns></returns>
-        private LayerAnnotation ConverPdfLayer(LayerAnnotation layer)
+        private LayerAnnotation ConvertPdfLayer(LayerAnnotation layer)
         {
             LayerAnnotation newLayer = new LayerAnnotation();
 
