@@ -159,7 +159,7 @@ namespace Simple.FileEditor.Client
             this.ataThumbPage.ThumbnailSize = new System.Drawing.Size(100, 100);
             this.ataThumbPage.SelectedIndexChanged += new System.EventHandler(this.ataThumbPage_SelectedIndexChanged);
             this.ataThumbPage.ThumbnailDrop += new Atalasoft.Imaging.WinControls.ThumbnailDropEventHandler(this.ataThumbPage_DragDrop);
-            this.ataThumbPage.ThumbnailCreated += new Atalasoft.Imaging.WinControls.ThumbnailEventHandler(this.thumbnailView1_ThumbnailCreated);
+            this.ataThumbPage.ThumbnailCreated += new Atalasoft.Imaging.WinControls.ThumbnailEventHandler(this.ataThumbPage_ThumbnailCreated);
             this.ataThumbPage.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.ataThumbPage_ItemDrag);
             this.ataThumbPage.Click += new System.EventHandler(this.ataThumbPage_Click);
             // 

@@ -833,7 +833,7 @@ namespace Simple.FileEditor.Client
                 {
                     // Only the dialog path supplies pages through GetImage. Without a dialog the
                     // pages come from the collection above.
-                    printImage.GetImage += new PrintImageEventHandler(this.imagePrintDocument1_GetImage);
+                    printImage.GetImage += new PrintImageEventHandler(this.printImage_GetImage);
 
                     if (printDlg.ShowDialog(this) == DialogResult.OK)
                     {
@@ -850,7 +850,7 @@ namespace Simple.FileEditor.Client
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void imagePrintDocument1_GetImage(object sender, PrintImageEventArgs e)
+        private void printImage_GetImage(object sender, PrintImageEventArgs e)
         {
             AtalaFileStream advStream = null;
             try
@@ -1658,7 +1658,7 @@ namespace Simple.FileEditor.Client
             }
         }
 
-        private void thumbnailView1_ThumbnailCreated(object sender, ThumbnailEventArgs e)
+        private void ataThumbPage_ThumbnailCreated(object sender, ThumbnailEventArgs e)
         {
             // Thumbnails of temporary images skip annotation loading and are removed from the
             // tracking set, so each one is skipped only once.
