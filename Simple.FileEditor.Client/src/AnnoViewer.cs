@@ -408,11 +408,11 @@ namespace Simple.FileEditor.Client
                     {
                         if (CloseCurrentFile())
                         {
-                            AtalaFileStream ms = new AtalaFileStream(_Image, FileMode.Open, FileAccess.Read);
+                            AtalaFileStream fs = new AtalaFileStream(_Image, FileMode.Open, FileAccess.Read);
 
                             // Reading the frame count moves the stream position. The Seek below
                             // rewinds it before the viewer opens the same stream.
-                            _PageCount = RegisteredDecoders.GetImageInfo(ms).FrameCount;
+                            _PageCount = RegisteredDecoders.GetImageInfo(fs).FrameCount;
 
                             // clear temp images
                             _tempImages.Clear();
@@ -425,9 +425,9 @@ namespace Simple.FileEditor.Client
                                 _pdfd.Password = _PDFPW;
                             }
 
-                            ms.Seek(0, SeekOrigin.Begin);
-                            ataAnno.Open(ms, 0, true);
-                            ms.Close();
+                            fs.Seek(0, SeekOrigin.Begin);
+                            ataAnno.Open(fs, 0, true);
+                            fs.Close();
 
                             LoadThumbs();
 
@@ -820,8 +820,8 @@ namespace Simple.FileEditor.Client
 
                 // The collection is built from the file path, so it reflects the file as last
                 // saved rather than the viewer.
-                ImageCollection icColors = new ImageCollection(this.Image, null);
-                printImage.SetImagesFromImageCollection(icColors);
+                ImageCollection pages = new ImageCollection(this.Image, null);
+                printImage.SetImagesFromImageCollection(pages);
 
                 printImage.ScaleMode = PrintScaleMode.ScaleToFit;            
 
