@@ -1772,9 +1772,7 @@ namespace Simple.FileEditor.Client
             PointF ll = new PointF(anno.Bounds.X, (anno.Bounds.Y - (anno.Bounds.Height)));
             PointF lr = new PointF(anno.Bounds.X + (anno.Bounds.Width), (anno.Bounds.Y - (anno.Bounds.Height)));
 
-            QuadrilateralF quad = new QuadrilateralF(ll, lr, ul, ur);
-
-            return quad;
+            return new QuadrilateralF(ll, lr, ul, ur);
         }
 
         /// <summary>
