@@ -8,7 +8,7 @@ using Xunit;
 namespace Simple.Tests.FileEditorClient
 {
     /// <summary>
-    /// 004's COM FileClient called through iFileClient, as a COM host calls it. Its constructor
+    /// The COM FileClient called through iFileClient, as a COM host calls it. Its constructor
     /// stops at the licence line, so the jobs run on an object made behind that line.
     /// </summary>
     public class FileClientTests : IDisposable
