@@ -408,11 +408,11 @@ namespace Simple.FileEditor.Client
                     {
                         if (CloseCurrentFile())
                         {
-                            AtalaFileStream ms = new AtalaFileStream(_Image, FileMode.Open, FileAccess.Read);
+                            AtalaFileStream fs = new AtalaFileStream(_Image, FileMode.Open, FileAccess.Read);
 
                             // Reading the frame count moves the stream position. The Seek below
                             // rewinds it before the viewer opens the same stream.
-                            _PageCount = RegisteredDecoders.GetImageInfo(ms).FrameCount;
+                            _PageCount = RegisteredDecoders.GetImageInfo(fs).FrameCount;
 
                             // clear temp images
                             _tempImages.Clear();
@@ -425,9 +425,9 @@ namespace Simple.FileEditor.Client
                                 _pdfd.Password = _PDFPW;
                             }
 
-                            ms.Seek(0, SeekOrigin.Begin);
-                            ataAnno.Open(ms, 0, true);
-                            ms.Close();
+                            fs.Seek(0, SeekOrigin.Begin);
+                            ataAnno.Open(fs, 0, true);
+                            fs.Close();
 
                             LoadThumbs();
 
@@ -820,8 +820,8 @@ namespace Simple.FileEditor.Client
 
                 // The collection is built from the file path, so it reflects the file as last
                 // saved rather than the viewer.
-                ImageCollection icColors = new ImageCollection(this.Image, null);
-                printImage.SetImagesFromImageCollection(icColors);
+                ImageCollection pages = new ImageCollection(this.Image, null);
+                printImage.SetImagesFromImageCollection(pages);
 
                 printImage.ScaleMode = PrintScaleMode.ScaleToFit;            
 
@@ -833,7 +833,7 @@ namespace Simple.FileEditor.Client
                 {
                     // Only the dialog path supplies pages through GetImage. Without a dialog the
                     // pages come from the collection above.
-                    printImage.GetImage += new PrintImageEventHandler(this.imagePrintDocument1_GetImage);
+                    printImage.GetImage += new PrintImageEventHandler(this.printImage_GetImage);
 
                     if (printDlg.ShowDialog(this) == DialogResult.OK)
                     {
@@ -850,7 +850,7 @@ namespace Simple.FileEditor.Client
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void imagePrintDocument1_GetImage(object sender, PrintImageEventArgs e)
+        private void printImage_GetImage(object sender, PrintImageEventArgs e)
         {
             AtalaFileStream advStream = null;
             try
@@ -1658,7 +1658,7 @@ namespace Simple.FileEditor.Client
             }
         }
 
-        private void thumbnailView1_ThumbnailCreated(object sender, ThumbnailEventArgs e)
+        private void ataThumbPage_ThumbnailCreated(object sender, ThumbnailEventArgs e)
         {
             // Thumbnails of temporary images skip annotation loading and are removed from the
             // tracking set, so each one is skipped only once.
@@ -1707,7 +1707,7 @@ namespace Simple.FileEditor.Client
             // copy out in our newly constructed layer
             foreach (LayerAnnotation layer in origLayers)
             {
-                data.Add(ConverPdfLayer(layer).Data);
+                data.Add(ConvertPdfLayer(layer).Data);
             }
 
             // return the modified layers
@@ -1719,7 +1719,7 @@ namespace Simple.FileEditor.Client
         /// </summary>
         /// <param name="layer"></param>
         /// <returns></returns>
-        private LayerAnnotation ConverPdfLayer(LayerAnnotation layer)
+        private LayerAnnotation ConvertPdfLayer(LayerAnnotation layer)
         {
             LayerAnnotation newLayer = new LayerAnnotation();
 
@@ -1772,9 +1772,7 @@ namespace Simple.FileEditor.Client
             PointF ll = new PointF(anno.Bounds.X, (anno.Bounds.Y - (anno.Bounds.Height)));
             PointF lr = new PointF(anno.Bounds.X + (anno.Bounds.Width), (anno.Bounds.Y - (anno.Bounds.Height)));
 
-            QuadrilateralF quad = new QuadrilateralF(ll, lr, ul, ur);
-
-            return quad;
+            return new QuadrilateralF(ll, lr, ul, ur);
         }
 
         /// <summary>
