@@ -102,7 +102,7 @@ namespace Simple.FileEditor.Client
 		
 		public void EmailFiles( ref string[] SourceFiles, string EmailAddress = "", string Subject = "", string Body = "" )
 		{
-			MAPIMail.EmailFies( SourceFiles, EmailAddress, Subject, Body );
+			MAPIMail.EmailFiles( SourceFiles, EmailAddress, Subject, Body );
 		}
 		
 		public string FixPDF( string fileName, string fixedFileName )

@@ -65,7 +65,7 @@ namespace Simple.FileFunctions
         /// Recipients are separated by ";". Throws when the mail program refuses the message; a
         /// message the user cancels is not an error.
         /// </summary>
-        public static void EmailFies(string[] files, string to = "", string subject = "", string body = "")
+        public static void EmailFiles(string[] files, string to = "", string subject = "", string body = "")
         {
             MapiRecipDesc[] recips = (to ?? "").Split(';').Where(a => a.Trim().Length > 0)
                 .Select(a => new MapiRecipDesc { ulRecipClass = MAPI_TO, lpszName = a.Trim(), lpszAddress = "SMTP:" + a.Trim() }).ToArray();

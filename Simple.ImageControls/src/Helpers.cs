@@ -83,7 +83,7 @@ namespace Simple.ImageControls {
         }
 
         public void ShowDialog() {
-            MAPIMail.EmailFies(_attachments.Select(a => a.Path).ToArray(), "", _subject, _body);
+            MAPIMail.EmailFiles(_attachments.Select(a => a.Path).ToArray(), "", _subject, _body);
         }
     }
 }

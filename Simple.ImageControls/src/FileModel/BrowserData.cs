@@ -485,7 +485,7 @@ namespace Simple.ImageControls.FileModel
 							// With no files selected, the displayed file is mailed.
 							if (list.Length == 0)
 								list = new string[] { _DisplayFile };
-							MAPIMail.EmailFies (list, "", "See Attached Documents", "");			
+							MAPIMail.EmailFiles (list, "", "See Attached Documents", "");			
 						} catch (Exception ex) {
 							HandleErr (ex, true);				
 						}
