@@ -77,7 +77,7 @@ namespace Simple.OCREdit
       /// </summary>
       private bool MatchTemplate(string text, string template, bool bUseRegex)
       {
-         bool bRet = default(bool);
+         bool bRegex = default(bool);
          string curtext, curtmpl;
          int nVal, i, skip;
          bool bMatch = false;
@@ -87,13 +87,13 @@ namespace Simple.OCREdit
             // map proprietary templates into regex templates
             template = ReplaceDefaultTemplates(template);
 
-            bRet = bUseRegex;
+            bRegex = bUseRegex;
             if (template.StartsWith("^^^", StringComparison.Ordinal))
             {
-               bRet = true;
+               bRegex = true;
                template = template.Substring(3);
             }
-            if (bRet == true)
+            if (bRegex == true)
                bMatch = (Strings.MatchRegEx(template, text, false)).Length > 0;
             else
             {
@@ -175,7 +175,7 @@ namespace Simple.OCREdit
       public string SearchTemplate(string text, string template, bool bStripCharsBeforeVars = false, bool bStripCharsAfterVars = false, bool bUseRegex = false)
       {
          int nVal;
-         bool bMatch;
+         bool bRegex;
          bool bPart = false;
          string tl1 = template;
          var hold = 0;
@@ -189,10 +189,10 @@ namespace Simple.OCREdit
             // map proprietary templates into regex templates
             template = ReplaceDefaultTemplates(template);
 
-            bMatch = bUseRegex;
+            bRegex = bUseRegex;
             if (template.StartsWith("^^^", StringComparison.Ordinal))
             {
-               bMatch = true;
+               bRegex = true;
                template = template.Substring(3);
             }
 
@@ -206,7 +206,7 @@ namespace Simple.OCREdit
                template = template.Substring(3);
             }
 
-            if (bMatch == true)
+            if (bRegex == true)
             {
                // We can't trim any characters here because the expressions are too complex
                matchdata = Strings.MatchRegEx(template, text, false);
