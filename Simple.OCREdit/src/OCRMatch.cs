@@ -178,7 +178,7 @@ namespace Simple.OCREdit
          bool bRegex;
          bool bPart = false;
          string tl1 = template;
-         var hold = 0;
+         var escapes = 0;
          string ch;
          int i;
          var matchdata = string.Empty;
@@ -222,7 +222,7 @@ namespace Simple.OCREdit
                {
                   tl1 = split[i];
                   // The number of escape characters, which take up no width in the text.
-                  hold = Strings.CountChar(tl1, @"\");
+                  escapes = Strings.CountChar(tl1, @"\");
                   if (text == tl1)
                   {
                      matchdata = text;
@@ -245,9 +245,9 @@ namespace Simple.OCREdit
                   {
                      // Scan from the right if we are on a partial match (This comes up in the case of texts that are
                      // a combination of actual target characters and garbage characters. End matches are where the Acutal chars are
-                     for (var j = text.Length - (tl1.Length - hold) + 1; j >= 1; --j)
+                     for (var j = text.Length - (tl1.Length - escapes) + 1; j >= 1; --j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - hold);
+                        var s = text.Substring((j - 1), tl1.Length - escapes);
                         if (MatchTemplate(s, tl1, bUseRegex))
                         {
                            matchdata = s;
