@@ -564,7 +564,7 @@ namespace Simple.OCREdit
       /// </summary>
       public string SearchDictEntry(string text, string DictEntry, bool Exact = false, double MaxErrors = 0)
       {
-         bool bNeg, bRet;
+         bool bNeg, bAllMatch;
          string sRet = string.Empty;
          string[] tl;
          int i1;
@@ -600,13 +600,13 @@ namespace Simple.OCREdit
 
                string[] cap;
                cap = tmp.Split(comps, StringSplitOptions.RemoveEmptyEntries);
-               bRet = true;
-               for (i1 = cap.GetUpperBound(0); i1 >= 0 && bRet != false; --i1)
+               bAllMatch = true;
+               for (i1 = cap.GetUpperBound(0); i1 >= 0 && bAllMatch != false; --i1)
                {
                   sRet = SearchSingleDictEntry(text, cap[i1], tl[j], tl[0], Exact, bNeg, (tl.GetUpperBound(0) == j), MaxErrors);
                   if (sRet.Length == 0)
                   {
-                     bRet = false;
+                     bAllMatch = false;
                      break;
                   }
                }
