@@ -716,12 +716,9 @@ namespace Simple.OCREdit
             DataSet MyData = new DataSet();
             MyDataAdapter.Fill(MyData);
             MyConnection.Close();
+            foreach (DataRow dr in MyData.Tables[0].Rows)
             {
-               var withBlock = MyData.Tables[0];
-               foreach (DataRow dr in withBlock.Rows)
-               {
-                  iList.Add(dr[theFld].ToString());
-               }
+               iList.Add(dr[theFld].ToString());
             }
 
             OCRDict = iList.ToArray();
