@@ -743,9 +743,9 @@ namespace Simple.OCREdit
          string match = "";
          string entry;
          string[] tl;
-         string[] tl2;
+         string[] fieldLengths;
          string OCRDictTerm;
-         int lt = 0;
+         int fieldLength = 0;
 
          if (OCRDict.Length == 0)
          {
@@ -762,20 +762,20 @@ namespace Simple.OCREdit
             tl = result.Split(new string[] { strOCRDictSep }, StringSplitOptions.RemoveEmptyEntries);
          }
 
-         tl2 = strOCRFieldLength.Split('|');
+         fieldLengths = strOCRFieldLength.Split('|');
 
          for (i = 0; i <= tl.GetUpperBound(0); ++i)
          {
-            for (ie = 0; ie <= tl2.GetUpperBound(0); ++ie)
+            for (ie = 0; ie <= fieldLengths.GetUpperBound(0); ++ie)
             {
-               int.TryParse(tl2[ie], out lt);
-               if (lt > 0)
+               int.TryParse(fieldLengths[ie], out fieldLength);
+               if (fieldLength > 0)
                {
-                  if (lt <= tl[i].Length)
+                  if (fieldLength <= tl[i].Length)
                   {
-                     // This keeps the first lt characters. For example, lt=5 on "ABCDEFG" gives
-                     // "ABCDE".
-                     match = tl[i].Substring(0, lt);
+                     // This keeps the first fieldLength characters. For example, fieldLength=5 on "ABCDEFG"
+                     // gives "ABCDE".
+                     match = tl[i].Substring(0, fieldLength);
                   }
                   else
                   {
