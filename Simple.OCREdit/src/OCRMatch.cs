@@ -177,7 +177,7 @@ namespace Simple.OCREdit
          int nVal;
          bool bRegex;
          bool bPart = false;
-         string tl1 = template;
+         string alternative = template;
          var escapes = 0;
          string ch;
          int i;
@@ -215,15 +215,15 @@ namespace Simple.OCREdit
             {
                // Split any or cases
                string[] split;
-               // Each alternative is tried in order and the first match wins. tl1 is left holding
-               // the alternative that matched, and the stripping code below uses it.
+               // Each alternative is tried in order and the first match wins. The one that matched
+               // stays in alternative, and the stripping code below uses it.
                split = template.Split('|');
                for (i = 0; i <= split.GetUpperBound(0) && matchdata.Length == 0; ++i)
                {
-                  tl1 = split[i];
+                  alternative = split[i];
                   // The number of escape characters, which take up no width in the text.
-                  escapes = Strings.CountChar(tl1, @"\");
-                  if (text == tl1)
+                  escapes = Strings.CountChar(alternative, @"\");
+                  if (text == alternative)
                   {
                      matchdata = text;
                      break;
@@ -232,9 +232,9 @@ namespace Simple.OCREdit
                   // If text is no longer than the alternative, the whole text is tested at once.
                   // Longer text is scanned through windows that are the alternative's width
                   // without escapes.
-                  if (text.Length <= tl1.Length)
+                  if (text.Length <= alternative.Length)
                   {
-                     if (MatchTemplate(text, tl1, bUseRegex))
+                     if (MatchTemplate(text, alternative, bUseRegex))
                      {
                         matchdata = text;
                         break;
@@ -245,10 +245,10 @@ namespace Simple.OCREdit
                   {
                      // Scan from the right if we are on a partial match (This comes up in the case of texts that are
                      // a combination of actual target characters and garbage characters. End matches are where the Acutal chars are
-                     for (var j = text.Length - (tl1.Length - escapes) + 1; j >= 1; --j)
+                     for (var j = text.Length - (alternative.Length - escapes) + 1; j >= 1; --j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - escapes);
-                        if (MatchTemplate(s, tl1, bUseRegex))
+                        var s = text.Substring((j - 1), alternative.Length - escapes);
+                        if (MatchTemplate(s, alternative, bUseRegex))
                         {
                            matchdata = s;
                            break;
@@ -260,10 +260,10 @@ namespace Simple.OCREdit
                      // This scan runs left to right, so the first window that matches wins. For
                      // example, text "ab12345" with "#####" tries "ab123", then "b1234", then
                      // "12345".
-                     for (var j = 1; j <= (text.Length - (tl1.Length - Strings.CountChar(tl1, @"\")) + 1); ++j)
+                     for (var j = 1; j <= (text.Length - (alternative.Length - Strings.CountChar(alternative, @"\")) + 1); ++j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - Strings.CountChar(tl1, @"\"));
-                        if (MatchTemplate(s, tl1, bUseRegex))
+                        var s = text.Substring((j - 1), alternative.Length - Strings.CountChar(alternative, @"\"));
+                        if (MatchTemplate(s, alternative, bUseRegex))
                         {
                            matchdata = s;
                            break;
@@ -276,16 +276,16 @@ namespace Simple.OCREdit
             if (!(matchdata.Length == 0))
             {
                // Strip preceeding or trailing chars if there are any template chars that match
-               if (tl1.IndexOf("#") >= 0 | tl1.IndexOf("A") >= 0 | tl1.IndexOf("?") >= 0 | tl1.IndexOf("X") >= 0 | tl1.IndexOf("*") >= 0)
+               if (alternative.IndexOf("#") >= 0 | alternative.IndexOf("A") >= 0 | alternative.IndexOf("?") >= 0 | alternative.IndexOf("X") >= 0 | alternative.IndexOf("*") >= 0)
                {
                   if (bStripCharsBeforeVars)
                   {
-                     ch = tl1.Substring(0, 1);
+                     ch = alternative.Substring(0, 1);
                      if (bUseRegex)
                      {
-                        // Literal leading characters are dropped from both matchdata and tl1 until
-                        // a wildcard or a regex metacharacter is reached. An escape uses up two
-                        // template characters but only one text character.
+                        // Literal leading characters are dropped from both matchdata and alternative
+                        // until a wildcard or a regex metacharacter is reached. An escape uses up
+                        // two template characters but only one text character.
                         while (!(ch == @"[" || ch == "^" || ch == "$" || ch == "." || ch == "*" || ch == "+" || ch == "("))
                         {
                            if (matchdata.Length > 0) { }
@@ -293,15 +293,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(2);
+                              alternative = alternative.Substring(2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(1);
+                              alternative = alternative.Substring(1);
                            }
 
-                           ch = tl1.Substring(0, 1);
+                           ch = alternative.Substring(0, 1);
                         }
                      }
                      else
@@ -313,15 +313,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(2);
+                              alternative = alternative.Substring(2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(1);
+                              alternative = alternative.Substring(1);
                            }
 
-                           ch = tl1.Substring(0, 1);
+                           ch = alternative.Substring(0, 1);
                         }
                      }
                   }
@@ -330,7 +330,7 @@ namespace Simple.OCREdit
                   {
                      // The last two template characters are read so that an escaped literal at the
                      // end, such as "\A", is treated as one unit.
-                     ch = tl1.Substring(tl1.Length - 2);
+                     ch = alternative.Substring(alternative.Length - 2);
                      if (ch.Substring(0, 1) == @"\")
                      {
                         ch = @"\";
@@ -350,15 +350,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 2);
+                              alternative = alternative.Substring(0, alternative.Length - 2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 1);
+                              alternative = alternative.Substring(0, alternative.Length - 1);
                            }
 
-                           ch = tl1.Substring(tl1.Length - 2);
+                           ch = alternative.Substring(alternative.Length - 2);
                            if (ch.Substring(0, 1) == @"\")
                            {
                               ch = @"\";
@@ -378,15 +378,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 2);
+                              alternative = alternative.Substring(0, alternative.Length - 2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 1);
+                              alternative = alternative.Substring(0, alternative.Length - 1);
                            }
 
-                           ch = tl1.Substring(tl1.Length - 2);
+                           ch = alternative.Substring(alternative.Length - 2);
                            if (ch.Substring(0, 1) == @"\")
                            {
                               ch = @"\";
@@ -402,16 +402,16 @@ namespace Simple.OCREdit
                   // Trailing '?' positions are removed one at a time. At each step the matched
                   // character at that position is cut from the result if it falls outside
                   // '0'..'9'.
-                  while (tl1.Substring((tl1.Length) - 1) == "?")
+                  while (alternative.Substring((alternative.Length) - 1) == "?")
                   {
-                     if (matchdata.Length >= tl1.Length)
+                     if (matchdata.Length >= alternative.Length)
                      {
-                        var chr = matchdata.Substring((tl1.Length) - 1);
+                        var chr = matchdata.Substring((alternative.Length) - 1);
                         nVal = Strings.ord(chr);
-                        if (nVal < 48 | nVal > 57 | ((nVal >= 65 & nVal <= 90) | (nVal >= 97 & nVal <= 122))) matchdata = matchdata.Substring(0, (tl1.Length) - 1);
+                        if (nVal < 48 | nVal > 57 | ((nVal >= 65 & nVal <= 90) | (nVal >= 97 & nVal <= 122))) matchdata = matchdata.Substring(0, (alternative.Length) - 1);
                      }
 
-                     tl1 = tl1.Substring(0, (tl1.Length) - 1);
+                     alternative = alternative.Substring(0, (alternative.Length) - 1);
                   }
                }
             }
