@@ -77,7 +77,7 @@ namespace Simple.OCREdit
       /// </summary>
       private bool MatchTemplate(string text, string template, bool bUseRegex)
       {
-         bool bRet = default(bool);
+         bool bRegex = default(bool);
          string curtext, curtmpl;
          int nVal, i, skip;
          bool bMatch = false;
@@ -87,13 +87,13 @@ namespace Simple.OCREdit
             // map proprietary templates into regex templates
             template = ReplaceDefaultTemplates(template);
 
-            bRet = bUseRegex;
+            bRegex = bUseRegex;
             if (template.StartsWith("^^^", StringComparison.Ordinal))
             {
-               bRet = true;
+               bRegex = true;
                template = template.Substring(3);
             }
-            if (bRet == true)
+            if (bRegex == true)
                bMatch = (Strings.MatchRegEx(template, text, false)).Length > 0;
             else
             {
@@ -175,10 +175,10 @@ namespace Simple.OCREdit
       public string SearchTemplate(string text, string template, bool bStripCharsBeforeVars = false, bool bStripCharsAfterVars = false, bool bUseRegex = false)
       {
          int nVal;
-         bool bMatch;
+         bool bRegex;
          bool bPart = false;
-         string tl1 = template;
-         var hold = 0;
+         string alternative = template;
+         var escapes = 0;
          string ch;
          int i;
          var matchdata = string.Empty;
@@ -189,10 +189,10 @@ namespace Simple.OCREdit
             // map proprietary templates into regex templates
             template = ReplaceDefaultTemplates(template);
 
-            bMatch = bUseRegex;
+            bRegex = bUseRegex;
             if (template.StartsWith("^^^", StringComparison.Ordinal))
             {
-               bMatch = true;
+               bRegex = true;
                template = template.Substring(3);
             }
 
@@ -206,7 +206,7 @@ namespace Simple.OCREdit
                template = template.Substring(3);
             }
 
-            if (bMatch == true)
+            if (bRegex == true)
             {
                // We can't trim any characters here because the expressions are too complex
                matchdata = Strings.MatchRegEx(template, text, false);
@@ -215,15 +215,15 @@ namespace Simple.OCREdit
             {
                // Split any or cases
                string[] split;
-               // Each alternative is tried in order and the first match wins. tl1 is left holding
-               // the alternative that matched, and the stripping code below uses it.
+               // Each alternative is tried in order and the first match wins. The one that matched
+               // stays in alternative, and the stripping code below uses it.
                split = template.Split('|');
                for (i = 0; i <= split.GetUpperBound(0) && matchdata.Length == 0; ++i)
                {
-                  tl1 = split[i];
+                  alternative = split[i];
                   // The number of escape characters, which take up no width in the text.
-                  hold = Strings.CountChar(tl1, @"\");
-                  if (text == tl1)
+                  escapes = Strings.CountChar(alternative, @"\");
+                  if (text == alternative)
                   {
                      matchdata = text;
                      break;
@@ -232,9 +232,9 @@ namespace Simple.OCREdit
                   // If text is no longer than the alternative, the whole text is tested at once.
                   // Longer text is scanned through windows that are the alternative's width
                   // without escapes.
-                  if (text.Length <= tl1.Length)
+                  if (text.Length <= alternative.Length)
                   {
-                     if (MatchTemplate(text, tl1, bUseRegex))
+                     if (MatchTemplate(text, alternative, bUseRegex))
                      {
                         matchdata = text;
                         break;
@@ -245,10 +245,10 @@ namespace Simple.OCREdit
                   {
                      // Scan from the right if we are on a partial match (This comes up in the case of texts that are
                      // a combination of actual target characters and garbage characters. End matches are where the Acutal chars are
-                     for (var j = text.Length - (tl1.Length - hold) + 1; j >= 1; --j)
+                     for (var j = text.Length - (alternative.Length - escapes) + 1; j >= 1; --j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - hold);
-                        if (MatchTemplate(s, tl1, bUseRegex))
+                        var s = text.Substring((j - 1), alternative.Length - escapes);
+                        if (MatchTemplate(s, alternative, bUseRegex))
                         {
                            matchdata = s;
                            break;
@@ -260,10 +260,10 @@ namespace Simple.OCREdit
                      // This scan runs left to right, so the first window that matches wins. For
                      // example, text "ab12345" with "#####" tries "ab123", then "b1234", then
                      // "12345".
-                     for (var j = 1; j <= (text.Length - (tl1.Length - Strings.CountChar(tl1, @"\")) + 1); ++j)
+                     for (var j = 1; j <= (text.Length - (alternative.Length - Strings.CountChar(alternative, @"\")) + 1); ++j)
                      {
-                        var s = text.Substring((j - 1), tl1.Length - Strings.CountChar(tl1, @"\"));
-                        if (MatchTemplate(s, tl1, bUseRegex))
+                        var s = text.Substring((j - 1), alternative.Length - Strings.CountChar(alternative, @"\"));
+                        if (MatchTemplate(s, alternative, bUseRegex))
                         {
                            matchdata = s;
                            break;
@@ -276,16 +276,16 @@ namespace Simple.OCREdit
             if (!(matchdata.Length == 0))
             {
                // Strip preceeding or trailing chars if there are any template chars that match
-               if (tl1.IndexOf("#") >= 0 | tl1.IndexOf("A") >= 0 | tl1.IndexOf("?") >= 0 | tl1.IndexOf("X") >= 0 | tl1.IndexOf("*") >= 0)
+               if (alternative.IndexOf("#") >= 0 | alternative.IndexOf("A") >= 0 | alternative.IndexOf("?") >= 0 | alternative.IndexOf("X") >= 0 | alternative.IndexOf("*") >= 0)
                {
                   if (bStripCharsBeforeVars)
                   {
-                     ch = tl1.Substring(0, 1);
+                     ch = alternative.Substring(0, 1);
                      if (bUseRegex)
                      {
-                        // Literal leading characters are dropped from both matchdata and tl1 until
-                        // a wildcard or a regex metacharacter is reached. An escape uses up two
-                        // template characters but only one text character.
+                        // Literal leading characters are dropped from both matchdata and alternative
+                        // until a wildcard or a regex metacharacter is reached. An escape uses up
+                        // two template characters but only one text character.
                         while (!(ch == @"[" || ch == "^" || ch == "$" || ch == "." || ch == "*" || ch == "+" || ch == "("))
                         {
                            if (matchdata.Length > 0) { }
@@ -293,15 +293,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(2);
+                              alternative = alternative.Substring(2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(1);
+                              alternative = alternative.Substring(1);
                            }
 
-                           ch = tl1.Substring(0, 1);
+                           ch = alternative.Substring(0, 1);
                         }
                      }
                      else
@@ -313,15 +313,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(2);
+                              alternative = alternative.Substring(2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(1);
-                              tl1 = tl1.Substring(1);
+                              alternative = alternative.Substring(1);
                            }
 
-                           ch = tl1.Substring(0, 1);
+                           ch = alternative.Substring(0, 1);
                         }
                      }
                   }
@@ -330,7 +330,7 @@ namespace Simple.OCREdit
                   {
                      // The last two template characters are read so that an escaped literal at the
                      // end, such as "\A", is treated as one unit.
-                     ch = tl1.Substring(tl1.Length - 2);
+                     ch = alternative.Substring(alternative.Length - 2);
                      if (ch.Substring(0, 1) == @"\")
                      {
                         ch = @"\";
@@ -350,15 +350,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 2);
+                              alternative = alternative.Substring(0, alternative.Length - 2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 1);
+                              alternative = alternative.Substring(0, alternative.Length - 1);
                            }
 
-                           ch = tl1.Substring(tl1.Length - 2);
+                           ch = alternative.Substring(alternative.Length - 2);
                            if (ch.Substring(0, 1) == @"\")
                            {
                               ch = @"\";
@@ -378,15 +378,15 @@ namespace Simple.OCREdit
                            if (ch == @"\")
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 2);
+                              alternative = alternative.Substring(0, alternative.Length - 2);
                            }
                            else
                            {
                               matchdata = matchdata.Substring(0, matchdata.Length - 1);
-                              tl1 = tl1.Substring(0, tl1.Length - 1);
+                              alternative = alternative.Substring(0, alternative.Length - 1);
                            }
 
-                           ch = tl1.Substring(tl1.Length - 2);
+                           ch = alternative.Substring(alternative.Length - 2);
                            if (ch.Substring(0, 1) == @"\")
                            {
                               ch = @"\";
@@ -402,16 +402,16 @@ namespace Simple.OCREdit
                   // Trailing '?' positions are removed one at a time. At each step the matched
                   // character at that position is cut from the result if it falls outside
                   // '0'..'9'.
-                  while (tl1.Substring((tl1.Length) - 1) == "?")
+                  while (alternative.Substring((alternative.Length) - 1) == "?")
                   {
-                     if (matchdata.Length >= tl1.Length)
+                     if (matchdata.Length >= alternative.Length)
                      {
-                        var chr = matchdata.Substring((tl1.Length) - 1);
+                        var chr = matchdata.Substring((alternative.Length) - 1);
                         nVal = Strings.ord(chr);
-                        if (nVal < 48 | nVal > 57 | ((nVal >= 65 & nVal <= 90) | (nVal >= 97 & nVal <= 122))) matchdata = matchdata.Substring(0, (tl1.Length) - 1);
+                        if (nVal < 48 | nVal > 57 | ((nVal >= 65 & nVal <= 90) | (nVal >= 97 & nVal <= 122))) matchdata = matchdata.Substring(0, (alternative.Length) - 1);
                      }
 
-                     tl1 = tl1.Substring(0, (tl1.Length) - 1);
+                     alternative = alternative.Substring(0, (alternative.Length) - 1);
                   }
                }
             }
@@ -564,7 +564,7 @@ namespace Simple.OCREdit
       /// </summary>
       public string SearchDictEntry(string text, string DictEntry, bool Exact = false, double MaxErrors = 0)
       {
-         bool bNeg, bRet;
+         bool bNeg, bAllMatch;
          string sRet = string.Empty;
          string[] tl;
          int i1;
@@ -600,13 +600,13 @@ namespace Simple.OCREdit
 
                string[] cap;
                cap = tmp.Split(comps, StringSplitOptions.RemoveEmptyEntries);
-               bRet = true;
-               for (i1 = cap.GetUpperBound(0); i1 >= 0 && bRet != false; --i1)
+               bAllMatch = true;
+               for (i1 = cap.GetUpperBound(0); i1 >= 0 && bAllMatch != false; --i1)
                {
                   sRet = SearchSingleDictEntry(text, cap[i1], tl[j], tl[0], Exact, bNeg, (tl.GetUpperBound(0) == j), MaxErrors);
                   if (sRet.Length == 0)
                   {
-                     bRet = false;
+                     bAllMatch = false;
                      break;
                   }
                }
@@ -716,12 +716,9 @@ namespace Simple.OCREdit
             DataSet MyData = new DataSet();
             MyDataAdapter.Fill(MyData);
             MyConnection.Close();
+            foreach (DataRow dr in MyData.Tables[0].Rows)
             {
-               var withBlock = MyData.Tables[0];
-               foreach (DataRow dr in withBlock.Rows)
-               {
-                  iList.Add(dr[theFld].ToString());
-               }
+               iList.Add(dr[theFld].ToString());
             }
 
             OCRDict = iList.ToArray();
@@ -746,9 +743,9 @@ namespace Simple.OCREdit
          string match = "";
          string entry;
          string[] tl;
-         string[] tl2;
+         string[] fieldLengths;
          string OCRDictTerm;
-         int lt = 0;
+         int fieldLength = 0;
 
          if (OCRDict.Length == 0)
          {
@@ -765,20 +762,20 @@ namespace Simple.OCREdit
             tl = result.Split(new string[] { strOCRDictSep }, StringSplitOptions.RemoveEmptyEntries);
          }
 
-         tl2 = strOCRFieldLength.Split('|');
+         fieldLengths = strOCRFieldLength.Split('|');
 
          for (i = 0; i <= tl.GetUpperBound(0); ++i)
          {
-            for (ie = 0; ie <= tl2.GetUpperBound(0); ++ie)
+            for (ie = 0; ie <= fieldLengths.GetUpperBound(0); ++ie)
             {
-               int.TryParse(tl2[ie], out lt);
-               if (lt > 0)
+               int.TryParse(fieldLengths[ie], out fieldLength);
+               if (fieldLength > 0)
                {
-                  if (lt <= tl[i].Length)
+                  if (fieldLength <= tl[i].Length)
                   {
-                     // This keeps the first lt characters. For example, lt=5 on "ABCDEFG" gives
-                     // "ABCDE".
-                     match = tl[i].Substring(0, lt);
+                     // This keeps the first fieldLength characters. For example, fieldLength=5 on "ABCDEFG"
+                     // gives "ABCDE".
+                     match = tl[i].Substring(0, fieldLength);
                   }
                   else
                   {
