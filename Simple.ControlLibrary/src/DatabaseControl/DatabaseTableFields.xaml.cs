@@ -263,15 +263,15 @@ namespace Simple.ControlLibrary.DatabaseControl
 					if (isMySql) {
 						using (var conn = new OdbcConnection(sqlConnectionString)) {
 							conn.Open();
-							var dataSource = conn.GetSchema("TABLES");
-							var dataSource2 = conn.GetSchema("VIEWS");
-							var item2 = new List<string>();
-							var tables = dataSource.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-							var views = dataSource2.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-							item2.AddRange(tables);
-							item2.AddRange(views);
-							item2.Sort();
-							foreach (var item in item2) {
+							var tableSchema = conn.GetSchema("TABLES");
+							var viewSchema = conn.GetSchema("VIEWS");
+							var tableNames = new List<string>();
+							var tables = tableSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+							var views = viewSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+							tableNames.AddRange(tables);
+							tableNames.AddRange(views);
+							tableNames.Sort();
+							foreach (var item in tableNames) {
 								if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 									try {
 										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
@@ -288,29 +288,29 @@ namespace Simple.ControlLibrary.DatabaseControl
 						using (var conn = new OleDbConnection(sqlConnectionString)) {
 							conn.Open();
 							var isOracle = conn.ServerVersion.Contains("Oracle");
-							var item2 = new List<string>();
+							var tableNames = new List<string>();
 							if (isOracle) {
 								// Only tables owned by the connected user are listed; views are
 								// not included for Oracle.
 								using (var cmd = new OleDbCommand("SELECT table_name FROM user_tables", conn)) {
 									using (var reader = cmd.ExecuteReader()) {
-										var t = new DataTable();
-										t.Load(reader);
-										foreach(DataRow fieldRow in t.Rows)
-											item2.Add(fieldRow["TABLE_NAME"].ToString());
+										var userTables = new DataTable();
+										userTables.Load(reader);
+										foreach(DataRow row in userTables.Rows)
+											tableNames.Add(row["TABLE_NAME"].ToString());
 										}
 									}
 								}
 							else {
-								var dataSource = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] { null, null, null, "TABLE" });
-								var dataSource2 = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] {null, null, null, "VIEW"});
-								var tables = dataSource2.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-								var views = dataSource.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-								item2.AddRange(views);
-								item2.AddRange(tables);
+								var tableSchema = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] { null, null, null, "TABLE" });
+								var viewSchema = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] {null, null, null, "VIEW"});
+								var views = viewSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+								var tables = tableSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+								tableNames.AddRange(tables);
+								tableNames.AddRange(views);
 								}
-							item2.Sort();
-							foreach(var item in item2) {
+							tableNames.Sort();
+							foreach(var item in tableNames) {
 								if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 									try {
 										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
