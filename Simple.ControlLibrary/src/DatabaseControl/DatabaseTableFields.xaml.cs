@@ -191,7 +191,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 			set { _LastConnectionString = value; }
 			}
 
-		private static List<String> GetTableFields(string connectionString, string item) {
+		private static List<String> GetTableFields(string connectionString, string tableName) {
 			var retVal = new List<String>();
 			// Reaches the ODBC branch for DSN strings and for any string mentioning mysql; other
 			// mysql strings skip both branches and return an empty list.
@@ -208,9 +208,9 @@ namespace Simple.ControlLibrary.DatabaseControl
 						// unquoted; otherwise a closing bracket is doubled to keep it inside the
 						// brackets.
 						if (isMyOdbcDriver || isOracleOdbcDriver)
-							cmd.CommandText = "SELECT * FROM " + item;
+							cmd.CommandText = "SELECT * FROM " + tableName;
 						else
-							cmd.CommandText = "SELECT * FROM [" + item.Replace("]", "]]") + "]";
+							cmd.CommandText = "SELECT * FROM [" + tableName.Replace("]", "]]") + "]";
 						// SingleRow limits the rows read; only the schema is used.
 						using (var reader = cmd.ExecuteReader(CommandBehavior.SingleRow)) {
 							var schemaTable = reader.GetSchemaTable();
@@ -235,7 +235,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 					using (var cmd = new OleDbCommand()) {
 						cmd.Connection = conn;
 						cmd.CommandType = CommandType.TableDirect;
-						cmd.CommandText = item;
+						cmd.CommandText = tableName;
 						using (var reader = cmd.ExecuteReader(CommandBehavior.SingleRow)) {
 							var schemaTable = reader.GetSchemaTable();
 							foreach (DataRow row in schemaTable.Rows) {
