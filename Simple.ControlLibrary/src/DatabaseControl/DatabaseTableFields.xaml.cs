@@ -50,15 +50,14 @@ namespace Simple.ControlLibrary.DatabaseControl
 			this.TableFields = new Dictionary<string, List<string>>();
 			this.FieldsAndTypes = new List<string>();
 			bool FileDsn = false;
-			string Filename = dsnDataSource;
 			string ConnectionString = string.Empty;
-			FileDsn = File.Exists(Filename);
+			FileDsn = File.Exists(dsnDataSource);
 			if (FileDsn) {
-				ConnectionString = "FILEDSN=" + Filename;
+				ConnectionString = "FILEDSN=" + dsnDataSource;
 				}
 			else
 				{
-				ConnectionString = "DSN=" + Filename;
+				ConnectionString = "DSN=" + dsnDataSource;
 				}
 			string errText = ConnectDSN(ConnectionString, ActiveTables, selectedTable);
 			if (errText.Length > 0) {
@@ -81,12 +80,12 @@ namespace Simple.ControlLibrary.DatabaseControl
 						odbcConnection.ConnectionString = connString;
 						odbcConnection.Open();
 						List<String> Tables = new List<string>();
-						using (DataTable dataSource = (DataTable)odbcConnection.GetSchema("TABLES")) {
+						using (DataTable dataSource = odbcConnection.GetSchema("TABLES")) {
 							foreach (DataRow row in dataSource.Rows) {
 									Tables.Add(row["TABLE_NAME"].ToString());
 								}
 							}
-						using (DataTable dataSource = (DataTable)odbcConnection.GetSchema("VIEWS")) {
+						using (DataTable dataSource = odbcConnection.GetSchema("VIEWS")) {
 							foreach (DataRow row in dataSource.Rows) {
 								Tables.Add(row["TABLE_NAME"].ToString());
 								}
@@ -349,8 +348,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 		private void CboxTables_SelectionChanged(object sender, SelectionChangedEventArgs e) {
 			if (e.AddedItems != null && e.AddedItems.Count > 0) {
 				try {
-					var addedItem = new KeyValuePair<string, List<string>>();
-					addedItem = (KeyValuePair<string, List<string>>)e.AddedItems[0];
+					var addedItem = (KeyValuePair<string, List<string>>)e.AddedItems[0];
 					// An empty list means fields were not preloaded, so they are fetched now from
 					// the last stored connection string.
 					if (addedItem.Value.Count == 0) {
