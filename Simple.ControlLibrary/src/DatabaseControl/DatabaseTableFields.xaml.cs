@@ -50,15 +50,14 @@ namespace Simple.ControlLibrary.DatabaseControl
 			this.TableFields = new Dictionary<string, List<string>>();
 			this.FieldsAndTypes = new List<string>();
 			bool FileDsn = false;
-			string Filename = dsnDataSource;
 			string ConnectionString = string.Empty;
-			FileDsn = File.Exists(Filename);
+			FileDsn = File.Exists(dsnDataSource);
 			if (FileDsn) {
-				ConnectionString = "FILEDSN=" + Filename;
+				ConnectionString = "FILEDSN=" + dsnDataSource;
 				}
 			else
 				{
-				ConnectionString = "DSN=" + Filename;
+				ConnectionString = "DSN=" + dsnDataSource;
 				}
 			string errText = ConnectDSN(ConnectionString, ActiveTables, selectedTable);
 			if (errText.Length > 0) {
@@ -81,12 +80,12 @@ namespace Simple.ControlLibrary.DatabaseControl
 						odbcConnection.ConnectionString = connString;
 						odbcConnection.Open();
 						List<String> Tables = new List<string>();
-						using (DataTable dataSource = (DataTable)odbcConnection.GetSchema("TABLES")) {
+						using (DataTable dataSource = odbcConnection.GetSchema("TABLES")) {
 							foreach (DataRow row in dataSource.Rows) {
 									Tables.Add(row["TABLE_NAME"].ToString());
 								}
 							}
-						using (DataTable dataSource = (DataTable)odbcConnection.GetSchema("VIEWS")) {
+						using (DataTable dataSource = odbcConnection.GetSchema("VIEWS")) {
 							foreach (DataRow row in dataSource.Rows) {
 								Tables.Add(row["TABLE_NAME"].ToString());
 								}
@@ -191,7 +190,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 			set { _LastConnectionString = value; }
 			}
 
-		private static List<String> GetTableFields(string connectionString, string item) {
+		private static List<String> GetTableFields(string connectionString, string tableName) {
 			var retVal = new List<String>();
 			// Reaches the ODBC branch for DSN strings and for any string mentioning mysql; other
 			// mysql strings skip both branches and return an empty list.
@@ -208,9 +207,9 @@ namespace Simple.ControlLibrary.DatabaseControl
 						// unquoted; otherwise a closing bracket is doubled to keep it inside the
 						// brackets.
 						if (isMyOdbcDriver || isOracleOdbcDriver)
-							cmd.CommandText = "SELECT * FROM " + item;
+							cmd.CommandText = "SELECT * FROM " + tableName;
 						else
-							cmd.CommandText = "SELECT * FROM [" + item.Replace("]", "]]") + "]";
+							cmd.CommandText = "SELECT * FROM [" + tableName.Replace("]", "]]") + "]";
 						// SingleRow limits the rows read; only the schema is used.
 						using (var reader = cmd.ExecuteReader(CommandBehavior.SingleRow)) {
 							var schemaTable = reader.GetSchemaTable();
@@ -235,7 +234,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 					using (var cmd = new OleDbCommand()) {
 						cmd.Connection = conn;
 						cmd.CommandType = CommandType.TableDirect;
-						cmd.CommandText = item;
+						cmd.CommandText = tableName;
 						using (var reader = cmd.ExecuteReader(CommandBehavior.SingleRow)) {
 							var schemaTable = reader.GetSchemaTable();
 							foreach (DataRow row in schemaTable.Rows) {
@@ -263,15 +262,15 @@ namespace Simple.ControlLibrary.DatabaseControl
 					if (isMySql) {
 						using (var conn = new OdbcConnection(sqlConnectionString)) {
 							conn.Open();
-							var dataSource = conn.GetSchema("TABLES");
-							var dataSource2 = conn.GetSchema("VIEWS");
-							var item2 = new List<string>();
-							var tables = dataSource.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-							var views = dataSource2.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-							item2.AddRange(tables);
-							item2.AddRange(views);
-							item2.Sort();
-							foreach (var item in item2) {
+							var tableSchema = conn.GetSchema("TABLES");
+							var viewSchema = conn.GetSchema("VIEWS");
+							var tableNames = new List<string>();
+							var tables = tableSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+							var views = viewSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+							tableNames.AddRange(tables);
+							tableNames.AddRange(views);
+							tableNames.Sort();
+							foreach (var item in tableNames) {
 								if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 									try {
 										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
@@ -288,29 +287,29 @@ namespace Simple.ControlLibrary.DatabaseControl
 						using (var conn = new OleDbConnection(sqlConnectionString)) {
 							conn.Open();
 							var isOracle = conn.ServerVersion.Contains("Oracle");
-							var item2 = new List<string>();
+							var tableNames = new List<string>();
 							if (isOracle) {
 								// Only tables owned by the connected user are listed; views are
 								// not included for Oracle.
 								using (var cmd = new OleDbCommand("SELECT table_name FROM user_tables", conn)) {
 									using (var reader = cmd.ExecuteReader()) {
-										var t = new DataTable();
-										t.Load(reader);
-										foreach(DataRow fieldRow in t.Rows)
-											item2.Add(fieldRow["TABLE_NAME"].ToString());
+										var userTables = new DataTable();
+										userTables.Load(reader);
+										foreach(DataRow row in userTables.Rows)
+											tableNames.Add(row["TABLE_NAME"].ToString());
 										}
 									}
 								}
 							else {
-								var dataSource = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] { null, null, null, "TABLE" });
-								var dataSource2 = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] {null, null, null, "VIEW"});
-								var tables = dataSource2.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-								var views = dataSource.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
-								item2.AddRange(views);
-								item2.AddRange(tables);
+								var tableSchema = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] { null, null, null, "TABLE" });
+								var viewSchema = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new Object[] {null, null, null, "VIEW"});
+								var views = viewSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+								var tables = tableSchema.Rows.Cast<DataRow>().Select(row => row["TABLE_NAME"].ToString()).ToArray();
+								tableNames.AddRange(tables);
+								tableNames.AddRange(views);
 								}
-							item2.Sort();
-							foreach(var item in item2) {
+							tableNames.Sort();
+							foreach(var item in tableNames) {
 								if (ActiveTables.Contains(item) || item == selectedTable || item == this.Table)
 									try {
 										tableTypes.Add(item, GetTableFields(sqlConnectionString, item));
@@ -349,8 +348,7 @@ namespace Simple.ControlLibrary.DatabaseControl
 		private void CboxTables_SelectionChanged(object sender, SelectionChangedEventArgs e) {
 			if (e.AddedItems != null && e.AddedItems.Count > 0) {
 				try {
-					var addedItem = new KeyValuePair<string, List<string>>();
-					addedItem = (KeyValuePair<string, List<string>>)e.AddedItems[0];
+					var addedItem = (KeyValuePair<string, List<string>>)e.AddedItems[0];
 					// An empty list means fields were not preloaded, so they are fetched now from
 					// the last stored connection string.
 					if (addedItem.Value.Count == 0) {
