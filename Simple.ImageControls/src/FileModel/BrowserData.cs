@@ -2448,9 +2448,9 @@ namespace Simple.ImageControls.FileModel
 			// A multi-file selection is left alone.
 			if (ataThumbFolder.SelectedItems.Count > 1)
 				return;
-			bool doSearch = false;	
+			bool found = false;	
             if (ataThumbFolder.SelectedItems.Count == 1 && ataThumbFolder.SelectedItems[0].FilePath == fileName)
-			    doSearch = true;
+			    found = true;
             // Cheap checks come first: the cached index and its neighbours, which cover stepping
             // to the next or previous file. A full scan runs only when they miss.
             if (_lastThumbIndex >= 0) {
@@ -2459,22 +2459,22 @@ namespace Simple.ImageControls.FileModel
                 } else if (ataThumbFolder.Items[_lastThumbIndex].FilePath == fileName) {
                     ataThumbFolder.SelectedItems.Clear();
                     ataThumbFolder.Items[_lastThumbIndex].Selected = true;
-					doSearch = true;					        
+					found = true;					        
 				} else if (_lastThumbIndex < ataThumbFolder.Items.Count - 1) {
 			        if (ataThumbFolder.Items[_lastThumbIndex + 1].FilePath == fileName) {
 			            _lastThumbIndex++;
 			            ataThumbFolder.SelectedItems.Clear();
 			            ataThumbFolder.Items[_lastThumbIndex].Selected = true;
-						doSearch = true;
+						found = true;
 			        } else if (_lastThumbIndex > 0 && ataThumbFolder.Items[_lastThumbIndex - 1].FilePath == fileName) {
                         _lastThumbIndex--;
                         ataThumbFolder.SelectedItems.Clear();
                         ataThumbFolder.Items[_lastThumbIndex].Selected = true;
-						doSearch = true;
+						found = true;
                     }
                 }
             }    
-            if (ataThumbFolder.SelectedItems.Count <= 1 && !doSearch) {
+            if (ataThumbFolder.SelectedItems.Count <= 1 && !found) {
 				ataThumbFolder.SelectedItems.Clear();
 		        int i = ThumbIndex(fileName);
 		        if (i >= 0) {
@@ -2482,10 +2482,10 @@ namespace Simple.ImageControls.FileModel
 		            if (thumb.FilePath == fileName) {
 		                // DisableUpdate is held while selecting, so the selection change does not
 		                // reopen the file.
-		                bool dU = DisableUpdate;
+		                bool wasDisabled = DisableUpdate;
 		                DisableUpdate = true;
 		                thumb.Selected = true;
-		                DisableUpdate = dU;
+		                DisableUpdate = wasDisabled;
 		            }
 		        }
 		    }
@@ -2536,7 +2536,7 @@ namespace Simple.ImageControls.FileModel
 		{
 			try {
 				bool fixedPDF = false;
-				bool pdfClNo = false;
+				bool openFailed = false;
 				string fixedPDFPath = string.Empty;
 
 				using (AtalaFileStream acq = new AtalaFileStream (_DisplayFile, FileMode.Open, FileAccess.Read)) {
@@ -2563,11 +2563,11 @@ namespace Simple.ImageControls.FileModel
 						ataAnno.Open (acq, page - 1);						
 					} catch (Exception ex) {
 						StatusMessage = "Error! Use Fix PDF to repair: " + ex.Message;
-						pdfClNo = true;
+						openFailed = true;
 					}
 
 					// if showing the file fails, attempt to open as a bitmap instead of a PDF
-					if (pdfClNo)
+					if (openFailed)
 						try {
 						    // The second attempt opens the page as a plain image without
 						    // annotations. If that also fails, the user may repair the file. The
