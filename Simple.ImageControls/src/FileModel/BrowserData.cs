@@ -2010,7 +2010,7 @@ namespace Simple.ImageControls.FileModel
 				ataViewer.AutoZoom = (Atalasoft.Imaging.Wpf.AutoZoomMode)Settings.Default.ZoomMode;
 				// The stored zoom applies only when auto zoom is off and the value is positive.
 				if (ataViewer.AutoZoom == Atalasoft.Imaging.Wpf.AutoZoomMode.None && Settings.Default.Zoom > 0)
-					ataViewer.Zoom = (double)Settings.Default.Zoom;
+					ataViewer.Zoom = Settings.Default.Zoom;
 			} catch (Exception ex) {
 				HandleErr (ex, true, "Load View Settings");							
 			}
