@@ -294,27 +294,25 @@ namespace Simple.ImageEdit
                 switch (fType)
                 {
                     case FileTypes.DocFileTypes.TIFF:
-                        // These locals hide the fields of the same names, so the field decoders
-                        // are not used here.
-                        var _decTIFF = new TiffDecoder();
-                        return _decTIFF.IsValidFormat(fs);
+                        var tiffDecoder = new TiffDecoder();
+                        return tiffDecoder.IsValidFormat(fs);
                     case FileTypes.DocFileTypes.PDF:
                         // Plain PdfDecoder is used here, not the advanced decoder the client
                         // registers for reading.
-                        var _pdfDec = new PdfDecoder();
-                        return _pdfDec.IsValidFormat(fs);
+                        var pdfDecoder = new PdfDecoder();
+                        return pdfDecoder.IsValidFormat(fs);
                     case FileTypes.DocFileTypes.JPEG:
-                        var _decJPEG = new JpegDecoder();
-                        return _decJPEG.IsValidFormat(fs);
+                        var jpegDecoder = new JpegDecoder();
+                        return jpegDecoder.IsValidFormat(fs);
                     case FileTypes.DocFileTypes.GIF:
-                        var _decGIF = new GifDecoder();
-                        return _decGIF.IsValidFormat(fs);
+                        var gifDecoder = new GifDecoder();
+                        return gifDecoder.IsValidFormat(fs);
                     case FileTypes.DocFileTypes.BMP:
-                        var _decBMP = new BmpDecoder();
-                        return _decBMP.IsValidFormat(fs);
+                        var bmpDecoder = new BmpDecoder();
+                        return bmpDecoder.IsValidFormat(fs);
                     case FileTypes.DocFileTypes.PNG:
-                        var _decPNG = new PngDecoder();
-                        return _decPNG.IsValidFormat(fs);
+                        var pngDecoder = new PngDecoder();
+                        return pngDecoder.IsValidFormat(fs);
                     default:
                         return true;
                 }
@@ -529,7 +527,7 @@ namespace Simple.ImageEdit
         /// </summary>
         public void SaveToPdf(ImageSource pdfpages, string outputFile)
         {
-            using (var fs = new FileStream(outputFile, System.IO.FileMode.Create,System. IO.FileAccess.Write))
+            using (var fs = new FileStream(outputFile, System.IO.FileMode.Create,System.IO.FileAccess.Write))
             {
                 PdfEncoder pdfenc = new PdfEncoder();
                 pdfenc.SetEncoderCompression += SetEncoderCompressionPDF;
@@ -601,14 +599,12 @@ namespace Simple.ImageEdit
         {
             try
             {
-                int i = 0;
                 while (source.HasMoreImages())
                 {
                     AtalaImage image = source.AcquireNext();
                     ProcessImage(source, image, cmd);
 
                     source.Release(image);
-                    i++;
 
                     // Progress counts every image, including ones the command skipped because
                     // their pixel format is not supported.
@@ -655,8 +651,7 @@ namespace Simple.ImageEdit
 
         #region split
         /// <summary>
-        /// Splits the file using this client's separator and number length. The local variable
-        /// named Files hides the Files class, which is why the full name is used below.
+        /// Splits the file using this client's separator and number length.
         /// </summary>
         public string[] SplitFile(
             string SourceFile,
@@ -664,14 +659,14 @@ namespace Simple.ImageEdit
             bool DeleteOriginal,
             int FileSize = 1)
         {
-            string[] Files = SplitFile(SourceFile, DestFile, _FileSeparator,
+            string[] splitFiles = SplitFile(SourceFile, DestFile, _FileSeparator,
                 _FileNumberLength, FileSize);
 
             // The original is deleted only when every part was written.
-            if (DeleteOriginal && Files != null && Files.All(File.Exists))
-                Simple.FileFunctions.Files.Delete(SourceFile);
+            if (DeleteOriginal && splitFiles != null && splitFiles.All(File.Exists))
+                Files.Delete(SourceFile);
 
-            return Files;
+            return splitFiles;
         }
         #endregion
 
@@ -1171,26 +1166,26 @@ namespace Simple.ImageEdit
                 }
                 else
                 {
-                    string multiPageDoc;
+                    string sourceFile;
                     for (int i = 0; i < SourceFiles.Length; i++)
                     {
                         if (CancelCurrentOp)
                             break;
 
-                        multiPageDoc = SourceFiles[i];
+                        sourceFile = SourceFiles[i];
 
                         if (showProgress)
                             UpdateFileProgress(i);
 
-                        if (FileTypes.IsMultiPage(multiPageDoc))
+                        if (FileTypes.IsMultiPage(sourceFile))
                         {
-                            using (FileSystemImageSource fss = new FileSystemImageSource(multiPageDoc, true))
+                            using (FileSystemImageSource fss = new FileSystemImageSource(sourceFile, true))
                             {
                                 SaveToSinglePages(fss, DestFile);
                             }
                         }
                         else
-                            retVal = SaveImageAs(multiPageDoc, 
+                            retVal = SaveImageAs(sourceFile, 
                                 Files.UniqueFile(DestFile, _FileNumberLength,_FileSeparator, true), 1);
                     }
                 }
@@ -1362,8 +1357,8 @@ namespace Simple.ImageEdit
         {
             // The base result is used as a guard: a non-null first entry makes this method return
             // null.
-            string[] Files = base.SplitFile(SourceFile, DestFile, Separator, PageNumberLength, FileSize);
-            if (Files[0] != null)
+            string[] splitFiles = base.SplitFile(SourceFile, DestFile, Separator, PageNumberLength, FileSize);
+            if (splitFiles[0] != null)
                 return null;
 
             int i = 0;
@@ -1374,15 +1369,15 @@ namespace Simple.ImageEdit
                 int totalPageSize = FileSize;
                 int pagecount = this.GetPageCount(SourceFile);
                 // A one-page file is copied rather than split. If DestFile already exists, the
-                // copy gets a numbered name, which Files[0] records.
+                // copy gets a numbered name, which splitFiles[0] records.
                 if (pagecount == 1)
                 {
-                    Files[0] = DestFile;
+                    splitFiles[0] = DestFile;
                     if (!File.Exists(DestFile))
                         File.Copy(SourceFile, DestFile);
                     else
-                        File.Copy(SourceFile, Files[0] =
-                            Simple.FileFunctions.Files.UniqueFile(DestFile,
+                        File.Copy(SourceFile, splitFiles[0] =
+                            Files.UniqueFile(DestFile,
                             PageNumberLength, Separator, true));
                 }
                 else
@@ -1400,9 +1395,9 @@ namespace Simple.ImageEdit
                             // with FileSize 3 gives 4 files of 3, 3, 3 and 1 pages. FileSize 0
                             // would divide by zero.
                             if (pdfToSplit.Pages.Count % FileSize > 0)
-                                Files = new string[(pdfToSplit.Pages.Count / FileSize) + 1];
+                                splitFiles = new string[(pdfToSplit.Pages.Count / FileSize) + 1];
                             else
-                                Files = new string[(pdfToSplit.Pages.Count / FileSize)];
+                                splitFiles = new string[(pdfToSplit.Pages.Count / FileSize)];
 
 
                             foreach (PdfPage page in pdfToSplit.Pages)
@@ -1419,9 +1414,9 @@ namespace Simple.ImageEdit
 
                                 if (totalPageSize == 0)
                                 {
-                                    currentDest = Simple.FileFunctions.Files.UniqueFile(
+                                    currentDest = Files.UniqueFile(
                                         DestFile, PageNumberLength, Separator, true);
-                                    Files[i] = currentDest;
+                                    splitFiles[i] = currentDest;
 
                                     newPDF.Save(currentDest);
                                     newPDF.Close();
@@ -1441,9 +1436,9 @@ namespace Simple.ImageEdit
                             {
                                 if (showProgress) CurrentProgress++;
 
-                                currentDest = Simple.FileFunctions.Files.UniqueFile(DestFile, PageNumberLength, Separator, true);
+                                currentDest = Files.UniqueFile(DestFile, PageNumberLength, Separator, true);
 
-                                Files[i] = currentDest;
+                                splitFiles[i] = currentDest;
                                 i++;
                                 newPDF.Save(currentDest);
                                 newPDF.Close();
@@ -1459,9 +1454,9 @@ namespace Simple.ImageEdit
                             TiffDocument newTiff = new TiffDocument();
 
                             if (tiffToSplit.Pages.Count % FileSize > 0)
-                                Files = new string[(tiffToSplit.Pages.Count / FileSize) + 1];
+                                splitFiles = new string[(tiffToSplit.Pages.Count / FileSize) + 1];
                             else
-                                Files = new string[(tiffToSplit.Pages.Count / FileSize)];
+                                splitFiles = new string[(tiffToSplit.Pages.Count / FileSize)];
 
                             foreach (TiffPage page in tiffToSplit.Pages)
                             {
@@ -1476,10 +1471,10 @@ namespace Simple.ImageEdit
 
                                 if (totalPageSize == 0)
                                 {
-                                    currentDest = Simple.FileFunctions.Files.UniqueFile(
+                                    currentDest = Files.UniqueFile(
                                         DestFile, PageNumberLength, Separator, true);
 
-                                    Files[i] = currentDest;
+                                    splitFiles[i] = currentDest;
                                     newTiff.Save(currentDest);
 
                                     newTiff = new TiffDocument();
@@ -1491,10 +1486,10 @@ namespace Simple.ImageEdit
                             {
                                 if (showProgress) CurrentProgress++;
 
-                                currentDest = Simple.FileFunctions.Files.UniqueFile(
+                                currentDest = Files.UniqueFile(
                                     DestFile, PageNumberLength, Separator, true);
 
-                                Files[i] = currentDest;
+                                splitFiles[i] = currentDest;
 
                                 newTiff.Save(currentDest);
                                 newTiff = null;
@@ -1513,7 +1508,7 @@ namespace Simple.ImageEdit
             {
                 HandleErr(ex, false, "");
             }
-            return Files;
+            return splitFiles;
         }
         #endregion
         #region Merge Files
@@ -1842,7 +1837,7 @@ namespace Simple.ImageEdit
         {
             // The stream position is put back so that callers can keep reading. On failure this
             // overload returns 0, unlike the path-based overload, which returns 1.
-            long olPosition = fs.Position;
+            long oldPosition = fs.Position;
             int result = 0;
             try
             {
@@ -1851,14 +1846,14 @@ namespace Simple.ImageEdit
             catch { }
             finally
             {
-                fs.Position = olPosition;
+                fs.Position = oldPosition;
             }
             return result;
         }
 
         public int GetPageCount(AtalaFileStream fs)
         {
-            long olPosition = fs.Position;
+            long oldPosition = fs.Position;
             int result = 0;
             try
             {
@@ -1867,7 +1862,7 @@ namespace Simple.ImageEdit
             catch { }
             finally
             {
-                fs.Position = olPosition;
+                fs.Position = oldPosition;
             }
             return result;
         }
