@@ -32,7 +32,7 @@ namespace Simple.ImageEdit
         /// </summary>
         private static bool IsValidFile(FileStream afs, FileTypes.DocFileTypes fType)
         {
-            bool err;
+            bool valid;
             try
             {
                 switch (fType)
@@ -40,49 +40,49 @@ namespace Simple.ImageEdit
                     case FileTypes.DocFileTypes.Tif:
                         {
                             TiffDecoder td = new TiffDecoder();
-                            err = td.IsValidFormat(afs);
+                            valid = td.IsValidFormat(afs);
                             break;
                         }
                     case FileTypes.DocFileTypes.Pdf:
                         {
                             PdfDecoder pd = new PdfDecoder();
-                            err = pd.IsValidFormat(afs);
+                            valid = pd.IsValidFormat(afs);
                             break;
                         }
                     case FileTypes.DocFileTypes.JPG:
                         {
                             JpegDecoder jd = new Atalasoft.Imaging.Codec.JpegDecoder();
-                            err = jd.IsValidFormat(afs);
+                            valid = jd.IsValidFormat(afs);
                             break;
                         }
                     case FileTypes.DocFileTypes.GIF:
                         {
                             GifDecoder gd = new Atalasoft.Imaging.Codec.GifDecoder();
-                            err = gd.IsValidFormat(afs);
+                            valid = gd.IsValidFormat(afs);
                             break;
                         }
                     case FileTypes.DocFileTypes.BMP:
                         {
                             BmpDecoder bd = new Atalasoft.Imaging.Codec.BmpDecoder();
-                            err = bd.IsValidFormat(afs);
+                            valid = bd.IsValidFormat(afs);
                             break;
                         }
                     case FileTypes.DocFileTypes.PNG:
                         {
                             PngDecoder pngd = new Atalasoft.Imaging.Codec.PngDecoder();
-                            err = pngd.IsValidFormat(afs);
+                            valid = pngd.IsValidFormat(afs);
                             break;
                         }
                     default:
-                        err = true;
+                        valid = true;
                         break;
                 }
             }
             catch
             {
-                err = false;
+                valid = false;
             }
-            return err;
+            return valid;
         }
         /// <summary>
         /// Only TIFF and PDF are counted; anything else reports one page. The stream position is
@@ -159,7 +159,7 @@ namespace Simple.ImageEdit
                         foreach (Thumbnail Thumb in ataThumbPage.Items)
                         {
                             FileFramePair FFPair = Thumb.Tag as FileFramePair;
-                            docSave.Pages.Add(docTemp.Pages[(int)(FFPair.Frame)]);
+                            docSave.Pages.Add(docTemp.Pages[FFPair.Frame]);
                         }
                         using (FileStream fs = new FileStream(saveTemp, FileMode.Create))
                         {
@@ -181,7 +181,7 @@ namespace Simple.ImageEdit
                         foreach (Thumbnail Thumb in ataThumbPage.Items)
                         {
                             FileFramePair FFPair = Thumb.Tag as FileFramePair;
-                            docSave.Pages.Add(docTemp.Pages[(int)(FFPair.Frame)]);
+                            docSave.Pages.Add(docTemp.Pages[FFPair.Frame]);
                         }
                         docSave.Save(saveTemp);
                     }
@@ -383,7 +383,7 @@ namespace Simple.ImageEdit
             {
                 if (ataThumbs.SelectedItems.Count > 1)
                 {
-                    SelSort = new int[ataThumbs.SelectedIndices.Length]; ;
+                    SelSort = new int[ataThumbs.SelectedIndices.Length];
                     ataThumbs.SelectedIndices.CopyTo(SelSort, 0);
                 }
                 else { SelSort = null; }
