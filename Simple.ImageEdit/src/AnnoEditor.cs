@@ -421,10 +421,10 @@ namespace Simple.ImageEdit
 			// pt1 and pt2 form the top edge at Bounds.Y, and pt3 and pt4 sit Height below it in
 			// Y-up page terms. The quad is built bottom edge first (pt3, pt4) and then top edge
 			// (pt1, pt2), and that order is the one the caller receives.
-			pt1 = new System.Drawing.PointF((float)bb.X, anno.Bounds.Y);
-			pt2 = new System.Drawing.PointF((float)(bb.X + anno.Bounds.Width), anno.Bounds.Y);
-			pt3 = new System.Drawing.PointF((float)bb.X, anno.Bounds.Y - anno.Bounds.Height);
-			pt4 = new System.Drawing.PointF((float)(bb.X + anno.Bounds.Width), anno.Bounds.Y - anno.Bounds.Height);
+			pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
+			pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
+			pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
+			pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
 			quad = new QuadrilateralF(pt3, pt4, pt1, pt2);
 			return quad;
 		}
@@ -446,8 +446,7 @@ namespace Simple.ImageEdit
 				Command.ApplyToAnyPixelFormat = true;
 				Command.RemoveBorder = true;
 				Command.SpeedFactor = RunSpeed.High;
-				BlankPageDetectionResults DetectResults = null;
-				DetectResults = (Atalasoft.Imaging.ImageProcessing.Document.BlankPageDetectionResults)Command.Apply(ai);
+				BlankPageDetectionResults DetectResults = (BlankPageDetectionResults)Command.Apply(ai);
 
 				Results = DetectResults.IsImageBlank;
 
@@ -825,8 +824,7 @@ namespace Simple.ImageEdit
 					var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
 					var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
 					System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
-					string ret = page.GetTextInBox(pdfRect);
-					return ret;
+					return page.GetTextInBox(pdfRect);
 				}
 			} catch {
 				return string.Empty;
@@ -868,10 +866,9 @@ namespace Simple.ImageEdit
 					ret = ThumbnailEdit.GetSelectedPages(ataThumbs);
 				} else {
 					base.StartProgress(ataThumbs.Items.Count);
-					for (var X1 = 0; X1 < base.ProgressMax; X1++) {
+					for (var j = 0; j < base.ProgressMax; j++) {
 						if (base.CancelCurrentOp) break;
 						base.CurrentProgress += 1;
-						int j = X1;
 						// In file mode frame 0 of each item's file is tested, in page mode the item's
 						// own page, and items already at SelectValue are skipped without calling
 						// ThumbCompare.
