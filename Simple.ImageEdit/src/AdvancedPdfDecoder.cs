@@ -171,13 +171,13 @@ namespace Simple.ImageEdit
         /// <summary>
         /// PreRaster parameter from decode event.
         /// </summary>
-        public PreRasterEventArgs(int resolution, double height, double width, bool Intel)
+        public PreRasterEventArgs(int resolution, double height, double width, bool resolutionDetected)
         {
             Resolution = resolution;
             PdfHeight = height;
             PdfWidth = width;
-            // Intel is true only when the page had at least one embedded image.
-            ResolutionDetected = Intel;
+            // resolutionDetected is true only when the page had at least one embedded image.
+            ResolutionDetected = resolutionDetected;
         }
     }
 }
