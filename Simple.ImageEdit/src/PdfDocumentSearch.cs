@@ -42,12 +42,9 @@ namespace Simple.ImageEdit
         /// </summary>
         public string NextRegexMatch(PdfTextPage cPage, string SearchString, int StartPos = 0)
         {
-            string sr = string.Empty;
-            string ts = cPage.GetText(0, cPage.CharCount).ToString().Substring(StartPos);
+            string pageText = cPage.GetText(0, cPage.CharCount).Substring(StartPos);
             Regex r = new Regex(SearchString);
-            sr = r.Match(ts).ToString();
-
-            return sr;
+            return r.Match(pageText).ToString();
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace Simple.ImageEdit
 
         private string GetTempFilename()
         {
-            string fn = System.IO.Path.GetTempPath() + @"\" + Guid.NewGuid().ToString();
-            return fn;
+            return System.IO.Path.GetTempPath() + @"\" + Guid.NewGuid().ToString();
         }
 
         /// <summary>
@@ -122,7 +121,7 @@ namespace Simple.ImageEdit
                         {
                             if (image != null)
                             {
-                                ((IDisposable)image).Dispose();
+                                image.Dispose();
                             }                        
                         }
                     }
@@ -177,7 +176,7 @@ namespace Simple.ImageEdit
             using (Stream s = File.OpenRead(_fileCache))
             {
                 _tiffFile.Read(s);
-                TiffTagCollection dir = (_tiffFile.Images[frameIndex] as TiffDirectory).Tags;
+                TiffTagCollection dir = _tiffFile.Images[frameIndex].Tags;
                 // Removing the tag first keeps a single copy of it in that directory.
                 if(dir.Contains(tag))
                         dir.Remove(tag);
