@@ -18,7 +18,7 @@ using Pig = UglyToad.PdfPig.PdfDocument;
 namespace Simple.Tests.ImageEdit
 {
     /// <summary>
-    /// The document jobs of 006's FileClient, on files made here: TIFF pages are solid colours of distinct widths,
+    /// The document jobs of FileClient, on files made here: TIFF pages are solid colours of distinct widths,
     /// PDF pages carry "Page N" text on distinct widths, so page order can be read back.
     /// </summary>
     public class FileClientTests : IDisposable
