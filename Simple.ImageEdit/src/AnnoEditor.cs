@@ -325,14 +325,14 @@ namespace Simple.ImageEdit
 							// have dotImage Replace the page that was changed with the modified one
 							TiffFile TiffSrc = new TiffFile();
 							TiffFile TiffTemp = new TiffFile();
-							string TempName = Files.TempFileExt("tif", "Contoso Apps");
+							string TempTiffName = Files.TempFileExt("tif", "Contoso Apps");
 							// The temp page file must differ from the output file, or the
 							// single-page save would overwrite the output before it is built.
-							if (TempFileName == TempName) {
-								TempName = Files.UniqueFile(TempName, 4);
+							if (TempFileName == TempTiffName) {
+								TempTiffName = Files.UniqueFile(TempTiffName, 4);
 							}
-							av.Save(TempName, encoder);
-							using (FileStream fs2 = new FileStream(TempName, FileMode.Open, FileAccess.Read)) {
+							av.Save(TempTiffName, encoder);
+							using (FileStream fs2 = new FileStream(TempTiffName, FileMode.Open, FileAccess.Read)) {
 								TiffTemp.Read(fs2);
 								Files.WaitForFileInUse(SourceFile, 1000, 100);
 								if (!MultiPage) fs = new AtalaFileStream(SourceFile, FileMode.Open, FileAccess.ReadWrite);
@@ -344,14 +344,14 @@ namespace Simple.ImageEdit
 								TiffSrc.Save(TempFileName);
 								if (!MultiPage) fs.Close();
 							}
-							File.Delete(TempName);
+							File.Delete(TempTiffName);
 							break;
 						case FileTypes.DocFileTypes.pdf:
 							// Place the page inside a temporary single-page PDF file and then put that modified
 							// page back in the PDF document.
-							string TempName2 = Files.TempFileExt("pdf", "Contoso Apps");
-							if (TempFileName == TempName2) {
-								TempName2 = Files.UniqueFile(TempName2, 4);
+							string TempPdfName = Files.TempFileExt("pdf", "Contoso Apps");
+							if (TempFileName == TempPdfName) {
+								TempPdfName = Files.UniqueFile(TempPdfName, 4);
 							}
 							if (MultiPage) {
 								PdfDocument mainDoc = new PdfDocument(fs);
@@ -359,18 +359,18 @@ namespace Simple.ImageEdit
 								frameDoc.Pages.Add(mainDoc.Pages[PageNumber - 1]);
 								// For an open multi-page stream, the page is copied as-is from the
 								// source PDF instead of being re-rendered from the viewer.
-								frameDoc.Save(TempName2);
+								frameDoc.Save(TempPdfName);
 								frameDoc.Close();
 							} else if (IsNativePDFPage(SourceFile, PageNumber) && !ForceReplace) {
 								// PDF Page is probably Native text so save it as is and then add the 
 								// annotations to the document
-								SavePDFPage(SourceFile, TempName2, PageNumber);
+								SavePDFPage(SourceFile, TempPdfName, PageNumber);
 							} else {
-								av.Save(TempName2, encoder);
+								av.Save(TempPdfName, encoder);
 							}
 							// Annotations are written onto page 0 of the one-page temp PDF before
 							// it is spliced in.
-							SavePdfAnnotations(TempName2, 0, av);
+							SavePdfAnnotations(TempPdfName, 0, av);
 							PdfDocument SourcePDF = null;
 							PdfDocument TempPDF = new PdfDocument();
 							if (MultiPage) {
@@ -378,7 +378,7 @@ namespace Simple.ImageEdit
 							} else {
 								SourcePDF = new PdfDocument(SourceFile);
 							}
-							PdfDocument AnnotPDF = new PdfDocument(TempName2);
+							PdfDocument AnnotPDF = new PdfDocument(TempPdfName);
 							// The document is rebuilt page by page, with only the target page
 							// taken from the annotated temp file.
 							for (int i = 0; i < SourcePDF.Pages.Count; i++) {
@@ -392,8 +392,8 @@ namespace Simple.ImageEdit
 							TempPDF.Save(TempFileName);
 							TempPDF.Close();
 							AnnotPDF.Close();
-							Files.WaitForFileInUse(TempName2, 250, 50);
-							File.Delete(TempName2);
+							Files.WaitForFileInUse(TempPdfName, 250, 50);
+							File.Delete(TempPdfName);
 							if (!MultiPage) SourcePDF.Close();
 							break;
 						default:
