@@ -1064,14 +1064,14 @@ namespace Simple.ImageEdit
                         {
                             // The cast fails if the destination encoder is not multi-frame, or is
                             // null for an unknown type. The exception is caught below.
-                            MultiFramedImageEncoder me = (MultiFramedImageEncoder)GetImageEncoder(DestFile);
+                            MultiFramedImageEncoder multiEncoder = (MultiFramedImageEncoder)GetImageEncoder(DestFile);
                             ImageDecoder decoder = GetImageDecoder(SourceFile);
                             image = decoder.Read(fs, null);
 
                             // Single images are resampled to the PDF resolution and color option
                             // before being added, so appended pages match those settings.
                             image = ResampleImage(image, PDFXResolution, PDFYResolution, ColorConvert);
-                            image.Save(tempFile, me, null);
+                            image.Save(tempFile, multiEncoder, null);
 
                             image.Dispose();
 
@@ -1591,19 +1591,19 @@ namespace Simple.ImageEdit
                     TiffDocument tiff = new TiffDocument();
                     using (var fs = new AtalaFileStream(SourceFile, FileMode.Open, FileAccess.Read))
                     {
-                        using (var fs2 = new AtalaFileStream(DestFile, FileMode.Open, FileAccess.Read))
+                        using (var destFs = new AtalaFileStream(DestFile, FileMode.Open, FileAccess.Read))
                         {
-                            TiffDocument tiff2 = new TiffDocument(fs2);
+                            TiffDocument destTiff = new TiffDocument(destFs);
                             TiffDocument newPages = new TiffDocument(fs);
 
                             for (int i = 0; i < InsertBeforePage - 1; i++)
-                                tiff.Pages.Add(tiff2.Pages[i]);
+                                tiff.Pages.Add(destTiff.Pages[i]);
 
                             for (int i = 0; i < newPages.Pages.Count; i++)
                                 tiff.Pages.Add(newPages.Pages[i]);
 
-                            for (int i = InsertBeforePage - newPage; i < tiff2.Pages.Count; i++)
-                                tiff.Pages.Add(tiff2.Pages[i]);
+                            for (int i = InsertBeforePage - newPage; i < destTiff.Pages.Count; i++)
+                                tiff.Pages.Add(destTiff.Pages[i]);
 
                             tiff.Save(newDest);
                         }
