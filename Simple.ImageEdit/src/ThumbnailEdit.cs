@@ -378,18 +378,18 @@ namespace Simple.ImageEdit
         /// </summary>
         public static int[] GetSelectedIndices(ThumbnailView ataThumbs)
         {
-            int[] SelSort = null;
+            int[] SelIndices = null;
             try
             {
                 if (ataThumbs.SelectedItems.Count > 1)
                 {
-                    SelSort = new int[ataThumbs.SelectedIndices.Length];
-                    ataThumbs.SelectedIndices.CopyTo(SelSort, 0);
+                    SelIndices = new int[ataThumbs.SelectedIndices.Length];
+                    ataThumbs.SelectedIndices.CopyTo(SelIndices, 0);
                 }
-                else { SelSort = null; }
+                else { SelIndices = null; }
             }
             catch { }
-            return SelSort;
+            return SelIndices;
         }
     }
 }
