@@ -325,14 +325,14 @@ namespace Simple.ImageEdit
 							// have dotImage Replace the page that was changed with the modified one
 							TiffFile TiffSrc = new TiffFile();
 							TiffFile TiffTemp = new TiffFile();
-							string TempName = Files.TempFileExt("tif", "Contoso Apps");
+							string TempTiffName = Files.TempFileExt("tif", "Contoso Apps");
 							// The temp page file must differ from the output file, or the
 							// single-page save would overwrite the output before it is built.
-							if (TempFileName == TempName) {
-								TempName = Files.UniqueFile(TempName, 4);
+							if (TempFileName == TempTiffName) {
+								TempTiffName = Files.UniqueFile(TempTiffName, 4);
 							}
-							av.Save(TempName, encoder);
-							using (FileStream fs2 = new FileStream(TempName, FileMode.Open, FileAccess.Read)) {
+							av.Save(TempTiffName, encoder);
+							using (FileStream fs2 = new FileStream(TempTiffName, FileMode.Open, FileAccess.Read)) {
 								TiffTemp.Read(fs2);
 								Files.WaitForFileInUse(SourceFile, 1000, 100);
 								if (!MultiPage) fs = new AtalaFileStream(SourceFile, FileMode.Open, FileAccess.ReadWrite);
@@ -344,14 +344,14 @@ namespace Simple.ImageEdit
 								TiffSrc.Save(TempFileName);
 								if (!MultiPage) fs.Close();
 							}
-							File.Delete(TempName);
+							File.Delete(TempTiffName);
 							break;
 						case FileTypes.DocFileTypes.pdf:
 							// Place the page inside a temporary single-page PDF file and then put that modified
 							// page back in the PDF document.
-							string TempName2 = Files.TempFileExt("pdf", "Contoso Apps");
-							if (TempFileName == TempName2) {
-								TempName2 = Files.UniqueFile(TempName2, 4);
+							string TempPdfName = Files.TempFileExt("pdf", "Contoso Apps");
+							if (TempFileName == TempPdfName) {
+								TempPdfName = Files.UniqueFile(TempPdfName, 4);
 							}
 							if (MultiPage) {
 								PdfDocument mainDoc = new PdfDocument(fs);
@@ -359,18 +359,18 @@ namespace Simple.ImageEdit
 								frameDoc.Pages.Add(mainDoc.Pages[PageNumber - 1]);
 								// For an open multi-page stream, the page is copied as-is from the
 								// source PDF instead of being re-rendered from the viewer.
-								frameDoc.Save(TempName2);
+								frameDoc.Save(TempPdfName);
 								frameDoc.Close();
 							} else if (IsNativePDFPage(SourceFile, PageNumber) && !ForceReplace) {
 								// PDF Page is probably Native text so save it as is and then add the 
 								// annotations to the document
-								SavePDFPage(SourceFile, TempName2, PageNumber);
+								SavePDFPage(SourceFile, TempPdfName, PageNumber);
 							} else {
-								av.Save(TempName2, encoder);
+								av.Save(TempPdfName, encoder);
 							}
 							// Annotations are written onto page 0 of the one-page temp PDF before
 							// it is spliced in.
-							SavePdfAnnotations(TempName2, 0, av);
+							SavePdfAnnotations(TempPdfName, 0, av);
 							PdfDocument SourcePDF = null;
 							PdfDocument TempPDF = new PdfDocument();
 							if (MultiPage) {
@@ -378,7 +378,7 @@ namespace Simple.ImageEdit
 							} else {
 								SourcePDF = new PdfDocument(SourceFile);
 							}
-							PdfDocument AnnotPDF = new PdfDocument(TempName2);
+							PdfDocument AnnotPDF = new PdfDocument(TempPdfName);
 							// The document is rebuilt page by page, with only the target page
 							// taken from the annotated temp file.
 							for (int i = 0; i < SourcePDF.Pages.Count; i++) {
@@ -392,8 +392,8 @@ namespace Simple.ImageEdit
 							TempPDF.Save(TempFileName);
 							TempPDF.Close();
 							AnnotPDF.Close();
-							Files.WaitForFileInUse(TempName2, 250, 50);
-							File.Delete(TempName2);
+							Files.WaitForFileInUse(TempPdfName, 250, 50);
+							File.Delete(TempPdfName);
 							if (!MultiPage) SourcePDF.Close();
 							break;
 						default:
@@ -421,10 +421,10 @@ namespace Simple.ImageEdit
 			// pt1 and pt2 form the top edge at Bounds.Y, and pt3 and pt4 sit Height below it in
 			// Y-up page terms. The quad is built bottom edge first (pt3, pt4) and then top edge
 			// (pt1, pt2), and that order is the one the caller receives.
-			pt1 = new System.Drawing.PointF((float)bb.X, anno.Bounds.Y);
-			pt2 = new System.Drawing.PointF((float)(bb.X + anno.Bounds.Width), anno.Bounds.Y);
-			pt3 = new System.Drawing.PointF((float)bb.X, anno.Bounds.Y - anno.Bounds.Height);
-			pt4 = new System.Drawing.PointF((float)(bb.X + anno.Bounds.Width), anno.Bounds.Y - anno.Bounds.Height);
+			pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
+			pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
+			pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
+			pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
 			quad = new QuadrilateralF(pt3, pt4, pt1, pt2);
 			return quad;
 		}
@@ -446,8 +446,7 @@ namespace Simple.ImageEdit
 				Command.ApplyToAnyPixelFormat = true;
 				Command.RemoveBorder = true;
 				Command.SpeedFactor = RunSpeed.High;
-				BlankPageDetectionResults DetectResults = null;
-				DetectResults = (Atalasoft.Imaging.ImageProcessing.Document.BlankPageDetectionResults)Command.Apply(ai);
+				BlankPageDetectionResults DetectResults = (BlankPageDetectionResults)Command.Apply(ai);
 
 				Results = DetectResults.IsImageBlank;
 
@@ -825,8 +824,7 @@ namespace Simple.ImageEdit
 					var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
 					var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
 					System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
-					string ret = page.GetTextInBox(pdfRect);
-					return ret;
+					return page.GetTextInBox(pdfRect);
 				}
 			} catch {
 				return string.Empty;
@@ -868,10 +866,9 @@ namespace Simple.ImageEdit
 					ret = ThumbnailEdit.GetSelectedPages(ataThumbs);
 				} else {
 					base.StartProgress(ataThumbs.Items.Count);
-					for (var X1 = 0; X1 < base.ProgressMax; X1++) {
+					for (var j = 0; j < base.ProgressMax; j++) {
 						if (base.CancelCurrentOp) break;
 						base.CurrentProgress += 1;
-						int j = X1;
 						// In file mode frame 0 of each item's file is tested, in page mode the item's
 						// own page, and items already at SelectValue are skipped without calling
 						// ThumbCompare.
