@@ -20,8 +20,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetBarcodeEngines()
         {
-            List<string> newcol = new List<string> { "Pegasus", "DTK", "Voting" };
-            return newcol;
+            return new List<string> { "Pegasus", "DTK", "Voting" };
         }
 
         /// <summary>
@@ -30,8 +29,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetBarcodeLowConfidence()
         {
-            List<string> newcol = new List<string>() { "Use Barcode Value", "Clear Field", "Do Nothing", "BAD_READ", "0", "Custom Text" };
-            return newcol;
+            return new List<string>() { "Use Barcode Value", "Clear Field", "Do Nothing", "BAD_READ", "0", "Custom Text" };
         }
 
         /// <summary>
@@ -40,8 +38,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetMinFileSizes()
         {
-            List<string> newcol = new List<string> { "0", "2500", "7500" };
-            return newcol;
+            return new List<string> { "0", "2500", "7500" };
         }
 
         /// <summary>
@@ -50,8 +47,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Integers</returns>
         public static List<int> GetImageRotate()
         {
-            List<int> newcol = new List<int> { 0, 90, 180, 270 };
-            return newcol;
+            return new List<int> { 0, 90, 180, 270 };
         }
 
         /// <summary>
@@ -158,18 +154,15 @@ namespace Simple.Settings.Wizard
             {
                 case "pegasus":
                 case "barpegasus":
-                    var peglist = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Patch Code", "PDF417", "PostNet", "QR code", "Royal Post 4 State", "UCC-128/EAN-128", "US Postal 4 State", "UPC-A", "UPC-E" };
-                    newcol = peglist;
+                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Patch Code", "PDF417", "PostNet", "QR code", "Royal Post 4 State", "UCC-128/EAN-128", "US Postal 4 State", "UPC-A", "UPC-E" };
                     break;
                 case "dtk":
                 case "bardtk":
-                    var dtklist = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Codabar", "Code 11", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 128", "DataMatrix", "EAN 8", "EAN 13", "IntelligentMail", "Interleaved 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
-                    newcol = dtklist;
+                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Codabar", "Code 11", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 128", "DataMatrix", "EAN 8", "EAN 13", "IntelligentMail", "Interleaved 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
                     break;
                 case "voting":
                 case "barvoting":
-                    var votlist = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 11", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "IntelligentMail", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
-                    newcol = votlist;
+                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 11", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "IntelligentMail", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
                     break;
             }
 
@@ -193,7 +186,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetDefaultFolders()
         {
-            List<string> newcol = new List<string>{
+            return new List<string>{
                 "%CONFIGFILEFOLDER%",
                 "%DEFAULTINPUT%",
                 "%DEFAULTOUTPUT%",
@@ -208,8 +201,6 @@ namespace Simple.Settings.Wizard
                 "%APPDATA%",
                 "%COMMONAPPDATA%"
                 };
-
-            return newcol;
         }
 
         /// <summary>
@@ -218,8 +209,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetPdfToImageResolutions()
         {
-            List<string> newcol = new List<string> { "96", "100", "150", "200", "300", "400" };
-            return newcol;
+            return new List<string> { "96", "100", "150", "200", "300", "400" };
         }
 
         /// <summary>
@@ -228,8 +218,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetIndexFileExtensions()
         {
-            List<string> newcol = new List<string> { "IDX", "LOG", "TXT", "CSV", "TSV", "XML" };
-            return newcol;
+            return new List<string> { "IDX", "LOG", "TXT", "CSV", "TSV", "XML" };
         }
 
         /// <summary>
@@ -238,8 +227,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetBatchFileExtensions()
         {
-            List<string> newcol = new List<string> { "Default", "LOG", "TXT", "CSV", "TSV", "IDX", "AUD" };
-            return newcol;
+            return new List<string> { "Default", "LOG", "TXT", "CSV", "TSV", "IDX", "AUD" };
         }
 
         /// <summary>
@@ -248,8 +236,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetColumnSeparators()
         {
-            List<string> newcol = new List<string> { ",", "|", ";", "TAB" };
-            return newcol;
+            return new List<string> { ",", "|", ";", "TAB" };
         }
 
         /// <summary>
@@ -258,8 +245,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetIndexLogSource()
         {
-            List<string> newcol = new List<string> { "User ID", "Computer Name", "Job Name", "Job+User", "Job+User+Computer", "User+Computer", "Output File" };
-            return newcol;
+            return new List<string> { "User ID", "Computer Name", "Job Name", "Job+User", "Job+User+Computer", "User+Computer", "Output File" };
         }
 
         /// <summary>
@@ -268,8 +254,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetBatchLogSource()
         {
-            List<string> newcol = new List<string> { "User ID", "Computer Name", "Job Name", "Job+User", "Job+User+Computer", "User+Computer" };
-            return newcol;
+            return new List<string> { "User ID", "Computer Name", "Job Name", "Job+User", "Job+User+Computer", "User+Computer" };
         }
 
         /// <summary>
@@ -278,8 +263,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetPdfToImageConversions()
         {
-            List<string> newcol = new List<string> { "No Conversion", "Save Embedded Images", "Convert to B&W TIFF", "Convert to Color TIFF" };
-            return newcol;
+            return new List<string> { "No Conversion", "Save Embedded Images", "Convert to B&W TIFF", "Convert to Color TIFF" };
         }
 
         /// <summary>
@@ -288,8 +272,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetDateIntervals()
         {
-            List<string> newcol = new List<string> { "None", "Year", "Month", "Day", "Hour", "Time" };
-            return newcol;
+            return new List<string> { "None", "Year", "Month", "Day", "Hour", "Time" };
         }
 
         /// <summary>
@@ -298,8 +281,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetImageFileTypes()
         {
-            List<string> newcol = new List<string> { "TIF", "JPG", "PDF", "PDF/A" };
-            return newcol;
+            return new List<string> { "TIF", "JPG", "PDF", "PDF/A" };
         }
 
         /// <summary>
@@ -344,8 +326,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetExistingFiles()
         {
-            List<string> newcol = new List<string> { "Numbered 1-Page Files", "Append to End", "Append to Start", "Replace Existing Files" };
-            return newcol;
+            return new List<string> { "Numbered 1-Page Files", "Append to End", "Append to Start", "Replace Existing Files" };
         }
 
         /// <summary>
@@ -354,8 +335,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetRotation()
         {
-            List<string> newcol = new List<string> { "None", "90", "180", "270" };
-            return newcol;
+            return new List<string> { "None", "90", "180", "270" };
         }
 
         /// <summary>
@@ -364,8 +344,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetPagesToDisplay()
         {
-            List<string> newcol = new List<string> { "1", "2", "3", "4", "5", "6", "7", "8", "9" };
-            return newcol;
+            return new List<string> { "1", "2", "3", "4", "5", "6", "7", "8", "9" };
         }
 
         /// <summary>
@@ -374,8 +353,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of Strings</returns>
         public static List<string> GetPagesToProcess()
         {
-            List<string> newcol = new List<string> { "Every Page", "Last Page Only", "Pages with > 1 Barcode", "Odd Pages", "Even Pages" };
-            return newcol;
+            return new List<string> { "Every Page", "Last Page Only", "Pages with > 1 Barcode", "Odd Pages", "Even Pages" };
         }
 
         /// <summary>
@@ -429,8 +407,7 @@ namespace Simple.Settings.Wizard
             {
                 if (WizardReferences.AutofillDatasource.Keys.Contains(tableName))
                 {
-                    List<string> templist = new List<string>();
-                    templist = WizardReferences.AutofillDatasource[tableName];
+                    List<string> templist = WizardReferences.AutofillDatasource[tableName];
                     newlist = new List<string>();
                     foreach (string item in templist)
                     {
@@ -488,8 +465,7 @@ namespace Simple.Settings.Wizard
             {
                 if (WizardReferences.FieldMappingsDatasource.Keys.Contains(tableName))
                 {
-                    List<string> templist = new List<string>();
-                    templist = WizardReferences.FieldMappingsDatasource[tableName];
+                    List<string> templist = WizardReferences.FieldMappingsDatasource[tableName];
                     foreach (string item in templist)
                     {
                         // Only the text before the first '|' of each mapping entry is kept,
@@ -515,8 +491,7 @@ namespace Simple.Settings.Wizard
             // Entries with '|' hold alternative masks, any of which may match, such as
             // "##/##/####|#/#/####" for dates with one- or two-digit parts. The text in
             // parentheses is descriptive and is part of the returned string.
-            List<string> newlist = new List<string> { @"# (Number)", @"A (Letter)", @"X (Letter or Number)", @"* (Any Character)", @"? (Optional Character)", @"\# \A \X \* \? (#, A, X, * or ?)", "%DATE% (Any Date)", "%DATE2% (Date 2-Digit Year)", "%DATE4% (Date 4-Digit Year)", "%SSN% (Social Security Number)", "%MONEY% (Amount of Money)", "%PHONEUS% (US Phone Number)", "%EMAIL% (E-mail Address)", "##/##/####|##/#/####|#/##/####|#/#/####", "###-##-####", "Invoice Number #????????????", "###,###.##|##,###.##|#,###.##|###.##|##.##|#.##" };
-            return newlist;
+            return new List<string> { @"# (Number)", @"A (Letter)", @"X (Letter or Number)", @"* (Any Character)", @"? (Optional Character)", @"\# \A \X \* \? (#, A, X, * or ?)", "%DATE% (Any Date)", "%DATE2% (Date 2-Digit Year)", "%DATE4% (Date 4-Digit Year)", "%SSN% (Social Security Number)", "%MONEY% (Amount of Money)", "%PHONEUS% (US Phone Number)", "%EMAIL% (E-mail Address)", "##/##/####|##/#/####|#/##/####|#/#/####", "###-##-####", "Invoice Number #????????????", "###,###.##|##,###.##|#,###.##|###.##|##.##|#.##" };
         }
 
         /// <summary>
@@ -525,8 +500,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of date options</returns>
         public static List<string> GetDate()
         {
-            List<string> newlist = new List<string> { "Default Date Value", "%TODAY% (Today's Date)", "%MM/DD/YYYY% (Format As MM/DD/YYYY)", "%YYYY-MM-DD% (Format as YYYY-MM-DD)" };
-            return newlist;
+            return new List<string> { "Default Date Value", "%TODAY% (Today's Date)", "%MM/DD/YYYY% (Format As MM/DD/YYYY)", "%YYYY-MM-DD% (Format as YYYY-MM-DD)" };
         }
 
         /// <summary>
@@ -537,8 +511,7 @@ namespace Simple.Settings.Wizard
         {
             // The %FIELD#% forms are templates in which # stands for an index field number, for
             // example %FIELD2[1,4]% for four characters of field 2 from position 1.
-            List<string> newlist = new List<string> { "%FIELD#% (Value of Index Field #)", "%FIELD#[Start,Length]% (Index Field # Substring)", "%FIELD#|EMPTY% (Substitute Value for Empty Field)", "%USERID% (User Name)", "%CONFIGNAME% (Configuration File Name)", "%CONFIGPATH% (Full Path to Configuration)", "%INFILE% (Input File Name)", "%INFOLDER% (Input Folder)", "%INSUBFOLDER% (Input Subfolder)", "%OUTFILE% (Output File Name)", "%OCRFILE% (OCR Output File)", "%PAGECOUNT% (Page Count)", "%BATCHID% (Current Batch ID)", "%WINUSER% (Windows Login Name)", "%COMPUTER% (Computer Name)", "%FILEHASH% (SHA File Hash)", "%NOW% (Current Date/Time)", "%TODAY% (Today's Date)", "%YEAR% (Current Year)", "%MONTH% (Current Month)", "%DAY% (Current Day)", "%HOUR% (Hour of Batch Start)", "%MINUTE% (Minute of Batch Start)", "%SECOND% (Second of Batch Start)", "%TITLE% (Title Property/Tag)", "%SUBJECT% (Subject Property/Tag)", "%AUTHOR% (Author Property/Tag)", "%KEYWORDS% (Keywords Property/Tag)", "%COMMENTS% (Comments Property/Tag)", "%IMAGEDESCRIPTION% (EXIF Image Description)", "%ARTIST% (EXIF Artist)", "%COPYRIGHT% (EXIF Copyright)", "%DATETIME% (EXIF Date/Time)", "%EQUIPMAKE% (EXIF Equipment Maker)", "%EQUIPMODEL% (EXIF Equipment Model)", "%IMAGETITLE% (EXIF Image Title)", "%PAGENAME% (EXIF Page Name)", "%SOFTWAREUSED% (EXIF Software)", "%USERCOMMENT% (EXIF Comments)", "%INKNAMES% (EXIF Ink Names)", "%HOSTCOMPUTER% (EXIF Host Computer)", "%DOCUMENTNAME% (EXIF Document Name)", "%PRODUCER% (EXIF Producer)", "%CREATOR% (EXIF Creator)" };
-            return newlist;
+            return new List<string> { "%FIELD#% (Value of Index Field #)", "%FIELD#[Start,Length]% (Index Field # Substring)", "%FIELD#|EMPTY% (Substitute Value for Empty Field)", "%USERID% (User Name)", "%CONFIGNAME% (Configuration File Name)", "%CONFIGPATH% (Full Path to Configuration)", "%INFILE% (Input File Name)", "%INFOLDER% (Input Folder)", "%INSUBFOLDER% (Input Subfolder)", "%OUTFILE% (Output File Name)", "%OCRFILE% (OCR Output File)", "%PAGECOUNT% (Page Count)", "%BATCHID% (Current Batch ID)", "%WINUSER% (Windows Login Name)", "%COMPUTER% (Computer Name)", "%FILEHASH% (SHA File Hash)", "%NOW% (Current Date/Time)", "%TODAY% (Today's Date)", "%YEAR% (Current Year)", "%MONTH% (Current Month)", "%DAY% (Current Day)", "%HOUR% (Hour of Batch Start)", "%MINUTE% (Minute of Batch Start)", "%SECOND% (Second of Batch Start)", "%TITLE% (Title Property/Tag)", "%SUBJECT% (Subject Property/Tag)", "%AUTHOR% (Author Property/Tag)", "%KEYWORDS% (Keywords Property/Tag)", "%COMMENTS% (Comments Property/Tag)", "%IMAGEDESCRIPTION% (EXIF Image Description)", "%ARTIST% (EXIF Artist)", "%COPYRIGHT% (EXIF Copyright)", "%DATETIME% (EXIF Date/Time)", "%EQUIPMAKE% (EXIF Equipment Maker)", "%EQUIPMODEL% (EXIF Equipment Model)", "%IMAGETITLE% (EXIF Image Title)", "%PAGENAME% (EXIF Page Name)", "%SOFTWAREUSED% (EXIF Software)", "%USERCOMMENT% (EXIF Comments)", "%INKNAMES% (EXIF Ink Names)", "%HOSTCOMPUTER% (EXIF Host Computer)", "%DOCUMENTNAME% (EXIF Document Name)", "%PRODUCER% (EXIF Producer)", "%CREATOR% (EXIF Creator)" };
         }
 
         /// <summary>
@@ -547,8 +520,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of list autofill field options</returns>
         public static List<string> GetList()
         {
-            List<string> newlist = new List<string> { "Unused" };
-            return newlist;
+            return new List<string> { "Unused" };
         }
 
         /// <summary>
@@ -557,8 +529,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of number options</returns>
         public static List<string> GetNumbers()
         {
-            List<string> newlist = new List<string> { "Default Numeric Value" };
-            return newlist;
+            return new List<string> { "Default Numeric Value" };
         }
 
         /// <summary>
@@ -569,8 +540,7 @@ namespace Simple.Settings.Wizard
         {
             // Negative values share the magnitude of the positive thresholds but select region
             // extraction instead of a pixel count, so the sign carries meaning and must be kept.
-            List<string> newlist = new List<string> { "500 (500 Pixel Threshold)", "1000 (1000 Pixel Threshold)", "-500 (Extract Region)", "-1000 (Extract Region)" };
-            return newlist;
+            return new List<string> { "500 (500 Pixel Threshold)", "1000 (1000 Pixel Threshold)", "-500 (Extract Region)", "-1000 (Extract Region)" };
         }
 
         /// <summary>
@@ -579,8 +549,7 @@ namespace Simple.Settings.Wizard
         /// <returns>List of unused options</returns>
         public static List<string> GetUnused()
         {
-            List<string> newlist = new List<string> { "Unused" };
-            return newlist;
+            return new List<string> { "Unused" };
         }
 
         /// <summary>
@@ -627,9 +596,7 @@ namespace Simple.Settings.Wizard
         /// <returns>OCR Languages</returns>
         public static List<string> GetOcrLanguages()
         {
-            List<string> newcol = new List<string> { "Abkhaz", "Adyghe", "Afrikaans", "Agul", "Albanian", "Altaic", "ArmenianEastern", "ArmenianGrabar", "ArmenianWestern", "Awar", "Aymara", "AzeriCyrillic", "AzeriLatin", "Bashkir", "Basque", "Belarusian", "Bemba", "Blackfoot", "Breton", "Bugotu", "Bulgarian", "Buryat", "Catalan", "Chamorro", "Chechen", "ChineseMacau", "Chukcha", "Chuvash", "Corsican", "CrimeanTatar", "Croatian", "Crow", "Czech", "Danish", "Dargwa", "Dungan", "DutchBelgian", "DutchStandard", "English", "EnglishAustralian", "EnglishBelize", "EnglishCanadian", "EnglishCaribbean", "EnglishIreland", "EnglishJamaica", "EnglishLaw", "EnglishMedical", "EnglishNewZealand", "EnglishPhilippines", "EnglishSouthAfrica", "EnglishTrinidad", "EnglishUnitedKingdom", "EnglishUnitedStates", "EnglishZimbabwe", "EskimoCyrillic", "EskimoLatin", "Esperanto", "Estonian", "Even", "Evenki", "Faeroese", "Fijian", "Finnish", "French", "FrenchBelgian", "FrenchCanadian", "FrenchLuxembourg", "FrenchMonaco", "FrenchStandard", "FrenchSwiss", "Frisian", "Friulian", "GaelicScottish", "Gagauz", "Galician", "Ganda", "German", "GermanAustrian", "GermanLaw", "GermanLiechtenstein", "GermanLuxembourg", "GermanMedical", "GermanNewSpelling", "GermanNewSpellingLaw", "GermanNewSpellingMedical", "GermanStandard", "GermanSwiss", "Greek", "Guarani", "Hani", "Hausa", "Hawaiian", "Hungarian", "Icelandic", "Ido", "Indonesian", "Ingush", "Interlingua", "Irish", "Italian", "ItalianStandard", "ItalianSwiss", "Kabardian", "Kalmyk", "KarachayBalkar", "Karakalpak", "Kasub", "Kawa", "Kazakh", "Khakas", "Khanty", "Kikuyu", "Kirgiz", "Kongo", "Koryak", "Kpelle", "Kumyk", "Kurdish", "Lak", "Lappish", "Latin", "Latvian", "LatvianGothic", "Lezgin", "Lithuanian", "LithuanianClassic", "Luba", "Macedonian", "Malagasy", "MalayBruneiDarussalam", "MalayMalaysian", "Malinke", "Maltese", "Mansi", "Maori", "Mari", "Maya", "Miao", "Minankabaw", "Mohawk", "Mongol", "Mordvin", "Nahuatl", "Nenets", "Nivkh", "Nogay", "NorwegianBokmal", "NorwegianNynorsk", "Null", "Nyanja", "Occidental", "Ojibway", "OldEnglish", "OldFrench", "OldGerman", "OldItalian", "OldSpanish", "Ossetic", "Papiamento", "PidginEnglish", "Polish", "PortugueseBrazilian", "PortugueseStandard", "Provencal", "Quechua", "RhaetoRomanic", "Romanian", "RomanianMoldavia", "Romany", "Ruanda", "Rundi", "Russian", "RussianMoldavia", "RussianOldSpelling", "Samoan", "Selkup", "SerbianCyrillic", "SerbianLatin", "Shona", "Sioux", "Slovak", "Slovenian", "Somali", "Sorbian", "Sotho", "Spanish", "SpanishArgentina", "SpanishBolivia", "SpanishChile", "SpanishColombia", "SpanishCostaRica", "SpanishDominicanRepublic", "SpanishEcuador", "SpanishElSalvador", "SpanishGuatemala", "SpanishHonduras", "SpanishMexican", "SpanishModernSort", "SpanishNicaragua", "SpanishPanama", "SpanishParaguay", "SpanishPeru", "SpanishPuertoRico", "SpanishTraditionalSort", "SpanishUruguay", "SpanishVenezuela", "Sunda", "Swahili", "Swazi", "Swedish", "SwedishFinland", "Tabassaran", "Tagalog", "Tahitian", "Tajik", "Tatar", "Tinpo", "Tongan", "Tswana", "Tun", "Turkish", "Turkmen", "Tuvin", "Udmurt", "UighurCyrillic", "UighurLatin", "Ukrainian", "UzbekCyrillic", "UzbekLatin", "Visayan", "Welsh", "Wolof", "Xhosa", "Yakut", "Yiddish", "Zapotec", "Zulu" };
-
-            return newcol;
+            return new List<string> { "Abkhaz", "Adyghe", "Afrikaans", "Agul", "Albanian", "Altaic", "ArmenianEastern", "ArmenianGrabar", "ArmenianWestern", "Awar", "Aymara", "AzeriCyrillic", "AzeriLatin", "Bashkir", "Basque", "Belarusian", "Bemba", "Blackfoot", "Breton", "Bugotu", "Bulgarian", "Buryat", "Catalan", "Chamorro", "Chechen", "ChineseMacau", "Chukcha", "Chuvash", "Corsican", "CrimeanTatar", "Croatian", "Crow", "Czech", "Danish", "Dargwa", "Dungan", "DutchBelgian", "DutchStandard", "English", "EnglishAustralian", "EnglishBelize", "EnglishCanadian", "EnglishCaribbean", "EnglishIreland", "EnglishJamaica", "EnglishLaw", "EnglishMedical", "EnglishNewZealand", "EnglishPhilippines", "EnglishSouthAfrica", "EnglishTrinidad", "EnglishUnitedKingdom", "EnglishUnitedStates", "EnglishZimbabwe", "EskimoCyrillic", "EskimoLatin", "Esperanto", "Estonian", "Even", "Evenki", "Faeroese", "Fijian", "Finnish", "French", "FrenchBelgian", "FrenchCanadian", "FrenchLuxembourg", "FrenchMonaco", "FrenchStandard", "FrenchSwiss", "Frisian", "Friulian", "GaelicScottish", "Gagauz", "Galician", "Ganda", "German", "GermanAustrian", "GermanLaw", "GermanLiechtenstein", "GermanLuxembourg", "GermanMedical", "GermanNewSpelling", "GermanNewSpellingLaw", "GermanNewSpellingMedical", "GermanStandard", "GermanSwiss", "Greek", "Guarani", "Hani", "Hausa", "Hawaiian", "Hungarian", "Icelandic", "Ido", "Indonesian", "Ingush", "Interlingua", "Irish", "Italian", "ItalianStandard", "ItalianSwiss", "Kabardian", "Kalmyk", "KarachayBalkar", "Karakalpak", "Kasub", "Kawa", "Kazakh", "Khakas", "Khanty", "Kikuyu", "Kirgiz", "Kongo", "Koryak", "Kpelle", "Kumyk", "Kurdish", "Lak", "Lappish", "Latin", "Latvian", "LatvianGothic", "Lezgin", "Lithuanian", "LithuanianClassic", "Luba", "Macedonian", "Malagasy", "MalayBruneiDarussalam", "MalayMalaysian", "Malinke", "Maltese", "Mansi", "Maori", "Mari", "Maya", "Miao", "Minankabaw", "Mohawk", "Mongol", "Mordvin", "Nahuatl", "Nenets", "Nivkh", "Nogay", "NorwegianBokmal", "NorwegianNynorsk", "Null", "Nyanja", "Occidental", "Ojibway", "OldEnglish", "OldFrench", "OldGerman", "OldItalian", "OldSpanish", "Ossetic", "Papiamento", "PidginEnglish", "Polish", "PortugueseBrazilian", "PortugueseStandard", "Provencal", "Quechua", "RhaetoRomanic", "Romanian", "RomanianMoldavia", "Romany", "Ruanda", "Rundi", "Russian", "RussianMoldavia", "RussianOldSpelling", "Samoan", "Selkup", "SerbianCyrillic", "SerbianLatin", "Shona", "Sioux", "Slovak", "Slovenian", "Somali", "Sorbian", "Sotho", "Spanish", "SpanishArgentina", "SpanishBolivia", "SpanishChile", "SpanishColombia", "SpanishCostaRica", "SpanishDominicanRepublic", "SpanishEcuador", "SpanishElSalvador", "SpanishGuatemala", "SpanishHonduras", "SpanishMexican", "SpanishModernSort", "SpanishNicaragua", "SpanishPanama", "SpanishParaguay", "SpanishPeru", "SpanishPuertoRico", "SpanishTraditionalSort", "SpanishUruguay", "SpanishVenezuela", "Sunda", "Swahili", "Swazi", "Swedish", "SwedishFinland", "Tabassaran", "Tagalog", "Tahitian", "Tajik", "Tatar", "Tinpo", "Tongan", "Tswana", "Tun", "Turkish", "Turkmen", "Tuvin", "Udmurt", "UighurCyrillic", "UighurLatin", "Ukrainian", "UzbekCyrillic", "UzbekLatin", "Visayan", "Welsh", "Wolof", "Xhosa", "Yakut", "Yiddish", "Zapotec", "Zulu" };
         }
 
         /// <summary>
@@ -638,8 +605,7 @@ namespace Simple.Settings.Wizard
         /// <returns>Database Modes</returns>
         public static List<string> GetDatabaseModes()
         {
-            List<string> newcol = new List<string> { "Disabled", "Insert New Records", "Update Existing Records", "Retrieve and View Records", "Match and Attach Records" };
-            return newcol;
+            return new List<string> { "Disabled", "Insert New Records", "Update Existing Records", "Retrieve and View Records", "Match and Attach Records" };
         }
 
         /// <summary>
@@ -648,8 +614,7 @@ namespace Simple.Settings.Wizard
         /// <returns>Database Revision Levels</returns>
         public static List<string> GetRevLevel()
         {
-            List<string> newcol = new List<string> { "None", "0", "1", "2", "3", "4" };
-            return newcol;
+            return new List<string> { "None", "0", "1", "2", "3", "4" };
         }
 
         /// <summary>
