@@ -46,7 +46,7 @@ namespace Simple.Settings.Wizard
             Settings.Table = table ?? string.Empty;
 
             var vm1 = new DatasourcePage1VM(Settings);
-            var x = vm1.WizardTypes;   // creates the route options, so each kind skips the other pages
+            _ = vm1.WizardTypes;   // creates the route options, so each kind skips the other pages
             viewModel.ProvideSteps(new List<CompleteStep<DatasourceSettings>>
             {
                 new CompleteStep<DatasourceSettings> { ViewModel = vm1, ViewType = typeof(DatasourcePage1), Visited = true },

@@ -45,7 +45,7 @@ namespace Simple.Settings.Wizard
             var steps = new List<CompleteStep<IndexFieldSettings>>();
 
             var vm1 = new IndexFieldPage1VM(viewModel.BusinessObject);
-            var x = vm1.WizardTypes;   //VERY IMPORTANT: This creates the option groups
+            _ = vm1.WizardTypes;   //VERY IMPORTANT: This creates the option groups
 
             var step1 = new CompleteStep<IndexFieldSettings>
             {

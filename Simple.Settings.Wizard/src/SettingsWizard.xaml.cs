@@ -59,7 +59,7 @@ namespace Simple.Settings.Wizard
             settings.LoadDataSource();
 
             var vm1 = new WizardPage1VM(settings);
-            var x = vm1.WizardTypes;   // creates the route options, so the route skips by the input type
+            _ = vm1.WizardTypes;   // creates the route options, so the route skips by the input type
             var steps = new List<CompleteStep<UserSettings>>
             {
                 new CompleteStep<UserSettings> { ViewModel = vm1, ViewType = typeof(WizardPage1), Visited = true },

@@ -270,7 +270,7 @@ namespace Simple.Settings.Wizard.SettingsGroup
                     // Drop the cached list and rebuild it at once through the getter, so
                     // SelectedFileTypes matches the new string.
                     _SelectedFileTypes = null;
-                    ObservableCollection<string> x = SelectedFileTypes;
+                    _ = SelectedFileTypes;
                     PropertyChanged.Notify(() => SelectedFileTypes);
                 }
             }
