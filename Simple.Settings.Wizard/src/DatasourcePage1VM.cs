@@ -66,21 +66,20 @@ namespace Simple.Settings.Wizard
 			}
 
 			// create route list
-			List<IRouteOption> _RouteOptions = new List<IRouteOption>();
+			List<IRouteOption> routeList = new List<IRouteOption>();
 			// List<T> is invariant, so the options are copied into a List<IRouteOption> before
 			// being passed on.
 			for (int i = 0; i < routeOptions.Count; i++)
 			{
-				_RouteOptions.Add(routeOptions[i]);
+				routeList.Add(routeOptions[i]);
 			}
 			// The route group is registered with the base before the command view model is
 			// exposed.
-			this.SetRouteOptionGroup(_RouteOptions);
+			this.SetRouteOptionGroup(routeList);
 
 			// create command VM
 			//============================================================
-			string displayName = "Select Data Source Type";
-			this._WizardTypes = new RouteOptionGroupViewModel<DatasourceType>(displayName)
+			this._WizardTypes = new RouteOptionGroupViewModel<DatasourceType>("Select Data Source Type")
 			{
 				RouteOptionViewModels = new System.Collections.ObjectModel.ReadOnlyCollection<RouteOptionViewModel<DatasourceType>>(routeOptions)
 			};
@@ -90,9 +89,9 @@ namespace Simple.Settings.Wizard
 		}
 		void OptionChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			OptionViewModel<DatasourceType> options = sender as OptionViewModel<DatasourceType>;
+			OptionViewModel<DatasourceType> option = sender as OptionViewModel<DatasourceType>;
 			// Any property change on an option lands here; only a selected option sets the flag.
-			if (options.IsSelected)
+			if (option.IsSelected)
 			{
 				// Some option must be checked before moving on
 				_OptionSelected = true;

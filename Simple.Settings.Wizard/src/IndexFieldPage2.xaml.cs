@@ -57,16 +57,16 @@ namespace Simple.Settings.Wizard
         /// Appends the views the current route option group skips to the given list and returns
         /// that same list; an unset group leaves it unchanged.
         /// </summary>
-        private List<Type> AddExistingTypes(List<Type> ro)
+        private List<Type> AddExistingTypes(List<Type> types)
         {
             if (base.RouteOptionGroup != null)
             {
                 foreach (Type t in base.RouteOptionGroup.ViewTypesToSkip)
                 {
-                    ro.Add(t);
+                    types.Add(t);
                 }
             }
-            return ro;
+            return types;
         }
 
         /// <summary>
@@ -125,8 +125,7 @@ namespace Simple.Settings.Wizard
             base.SetRouteOptionGroup(roOption);
 
             // Now create the group for UI binding.
-            string ro = "Text Matching Type";
-            _MatchingTypes = new RouteOptionGroupViewModel<MatchingType>(ro)
+            _MatchingTypes = new RouteOptionGroupViewModel<MatchingType>("Text Matching Type")
             {
                 RouteOptionViewModels = new System.Collections.ObjectModel.ReadOnlyCollection<RouteOptionViewModel<MatchingType>>(useRoutePatterns),
             };
@@ -171,10 +170,10 @@ namespace Simple.Settings.Wizard
         {
             // Selecting one option also raises PropertyChanged on the option being cleared; only
             // the selected one acts.
-            OptionViewModel<MatchingType> ov = sender as OptionViewModel<MatchingType>;
-            if (ov.IsSelected)
+            OptionViewModel<MatchingType> option = sender as OptionViewModel<MatchingType>;
+            if (option.IsSelected)
             {
-                base.BusinessObject.MatchType = ov.GetValue();
+                base.BusinessObject.MatchType = option.GetValue();
 
                 // Each branch sets both flags so pattern and dictionary are never on together, and
                 // adds one follow-up step while removing the other. None clears both flags and puts

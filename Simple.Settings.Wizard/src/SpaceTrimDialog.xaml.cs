@@ -16,12 +16,12 @@ namespace Simple.Settings.Wizard
     /// </summary>
     public int TrimValue = 0;
 
-    public SpaceTrimDialog(int TrimValue)
+    public SpaceTrimDialog(int trimValue)
     {
       InitializeComponent();
       try
       {
-        SetTrimValue(TrimValue);
+        SetTrimValue(trimValue);
       }
       catch
       {

@@ -20,7 +20,7 @@ namespace Simple.Settings.Wizard
         {
             // The dialog opens with the current trim value and is owned by the wizard window, so
             // it centres over it and shares its icon.
-            SpaceTrimDialog d = new SpaceTrimDialog(WizardReferences.UserSettingsRef.ConfigFile.Job.Advanced.SpaceTrimType)
+            SpaceTrimDialog dialog = new SpaceTrimDialog(WizardReferences.UserSettingsRef.ConfigFile.Job.Advanced.SpaceTrimType)
                                     {
                                         Owner = Window.GetWindow(this),
                                         Icon = (Window.GetWindow(this)).Icon,
@@ -28,13 +28,13 @@ namespace Simple.Settings.Wizard
 
                                     };
 
-            bool? result = d.ShowDialog();
+            bool? result = dialog.ShowDialog();
             // Only OK writes the value back; cancelling or closing leaves SpaceTrimType unchanged.
             // The comparison with true already excludes null.
             if (result == true && result != null)
             {
                 WizardReferences.UserSettingsRef.ConfigFile.Job.Advanced.SpaceTrimType =
-                    d.TrimValue;
+                    dialog.TrimValue;
             }
         }
 

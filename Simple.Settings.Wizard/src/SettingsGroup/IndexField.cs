@@ -914,9 +914,9 @@ namespace Simple.Settings.Wizard.SettingsGroup
             // The pair must contain "||". With none, the array has one element and reading index 1
             // throws IndexOutOfRangeException, and a null pair throws before the split. Extra
             // separators are dropped: "a||b||c" gives find "a" and replace "b".
-            string[] tmpArr = pair.Split(new string[] { "||" }, StringSplitOptions.None);
-            this.findValue = tmpArr[0];
-            this.replaceValue = tmpArr[1];
+            string[] parts = pair.Split(new string[] { "||" }, StringSplitOptions.None);
+            this.findValue = parts[0];
+            this.replaceValue = parts[1];
         }
         /// <summary>
         /// Method to store the values in an appropriate manner, using the separator used to split on initialization
