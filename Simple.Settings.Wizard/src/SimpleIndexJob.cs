@@ -214,7 +214,7 @@ namespace Simple.Settings.Wizard
                     // job being read from XML, whose file holds SCAN_INPUT itself).
                     // The flag is only turned on here and is not turned back off when the type
                     // changes again.
-                    if ((_ConfigType == 0 || _ConfigType == 2) && this._SettingsRoot != null)
+                    if ((_ConfigType == (int)WizardType.Scanner || _ConfigType == (int)WizardType.Both) && this._SettingsRoot != null)
                     {
                         this._SettingsRoot.ConfigFile.Job.Batch.ScanInput = true;
                     }

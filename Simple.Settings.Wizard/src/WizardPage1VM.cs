@@ -128,7 +128,7 @@ namespace Simple.Settings.Wizard
                     {
                         r.IsSelected = true;
                         _OptionSelected = true;
-                        BusinessObject.ConfigFile.Job.ConfigType = 1;
+                        BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Folder;
                         return;
                     }
 
@@ -136,7 +136,7 @@ namespace Simple.Settings.Wizard
                     {
                         r.IsSelected = true;
                         _OptionSelected = true;
-                        BusinessObject.ConfigFile.Job.ConfigType = 0;
+                        BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Scanner;
                         return;
                     }
 
@@ -144,7 +144,7 @@ namespace Simple.Settings.Wizard
                     {
                         r.IsSelected = true;
                         _OptionSelected = true;
-                        BusinessObject.ConfigFile.Job.ConfigType = 2;
+                        BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Both;
                         return;
                     }
                 }
@@ -168,17 +168,17 @@ namespace Simple.Settings.Wizard
                 if (BusinessObject.WizType == WizardType.Folder)
                 {
                     BusinessObject.ConfigFile.Job.Batch.ScanInput = false;
-                    BusinessObject.ConfigFile.Job.ConfigType = 1;
+                    BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Folder;
                 }
                 else if (BusinessObject.WizType == WizardType.Scanner)
                 {
                     BusinessObject.ConfigFile.Job.Batch.ScanInput = true;
-                    BusinessObject.ConfigFile.Job.ConfigType = 0;
+                    BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Scanner;
                 }
                 else
                 {
                     BusinessObject.ConfigFile.Job.Batch.ScanInput = true;
-                    BusinessObject.ConfigFile.Job.ConfigType = 2;
+                    BusinessObject.ConfigFile.Job.ConfigType = (int)WizardType.Both;
                 }
 
                 _OptionSelected = true;
