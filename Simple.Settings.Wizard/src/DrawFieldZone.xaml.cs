@@ -11,13 +11,13 @@ namespace Simple.Settings.Wizard
         /// <summary>
         /// The zone passed to the constructor is kept here so that Window_Closing can restore it.
         /// </summary>
-        private int _x;
+        private int _initX;
         
-        private int _y;
+        private int _initY;
         
-        private int _w;
+        private int _initW;
         
-        private int _h;
+        private int _initH;
         
         private int _ZoneX;
         
@@ -42,14 +42,14 @@ namespace Simple.Settings.Wizard
         {
             InitializeComponent();
             DataContext = this;
-            _x = initX;
-            _y = initY;
-            _w = initW;
-            _h = initH;
-            ZoneX = _x;
-            ZoneY = _y;
-            ZoneW = _w;
-            ZoneH = _h;
+            _initX = initX;
+            _initY = initY;
+            _initW = initW;
+            _initH = initH;
+            ZoneX = _initX;
+            ZoneY = _initY;
+            ZoneW = _initW;
+            ZoneH = _initH;
         }
         #region Public
 
@@ -123,10 +123,10 @@ namespace Simple.Settings.Wizard
         {
             if (!zoner.SaveZoneValues)
             {
-                ZoneX = _x;
-                ZoneY = _y;
-                ZoneW = _w;
-                ZoneH = _h;
+                ZoneX = _initX;
+                ZoneY = _initY;
+                ZoneW = _initW;
+                ZoneH = _initH;
             }
         }
     }
