@@ -1288,21 +1288,21 @@ namespace Simple.FileEditor.Client
             toolStripPointer.Enabled = hasImages;
             toolStripSelection.Enabled = hasImages;
 
-            bool aa = ataAnno.Annotations.ActiveAnnotation != null;
+            bool hasActive = ataAnno.Annotations.ActiveAnnotation != null;
 
-            toolStripCut.Enabled = aa;
-            toolStripCopy.Enabled = aa;
-            toolStripRemove.Enabled = aa;
+            toolStripCut.Enabled = hasActive;
+            toolStripCopy.Enabled = hasActive;
+            toolStripRemove.Enabled = hasActive;
 
             // if nothing to paste, can't paste
-            bool cp = ataAnno.Annotations.CanPaste();
-            toolStripPaste.Enabled = cp;
+            bool canPaste = ataAnno.Annotations.CanPaste();
+            toolStripPaste.Enabled = canPaste;
 
-            bool u = ataAnno.Annotations.UndoManager.UndoCount > 0;
-            bool r = ataAnno.Annotations.UndoManager.RedoCount > 0;
+            bool canUndo = ataAnno.Annotations.UndoManager.UndoCount > 0;
+            bool canRedo = ataAnno.Annotations.UndoManager.RedoCount > 0;
 
-            toolStripUndo.Enabled = u;
-            toolStripRedo.Enabled = r;
+            toolStripUndo.Enabled = canUndo;
+            toolStripRedo.Enabled = canRedo;
 
             // PDF markup tools are enabled only for PDF files with an image loaded.
             if (_FileIsPDF)
