@@ -1557,12 +1557,12 @@ namespace Simple.FileEditor.Client
                     break;
 
                 case "Referenced Image":
-                    string ri = GetFilename();
-                    if (ri == null)
+                    string referencedFile = GetFilename();
+                    if (referencedFile == null)
                         break;
 
                     ReferencedImageAnnotation referenced = _defaultAnnotations.GetAnnotation(AnnotationType.ReferencedImage) as ReferencedImageAnnotation;
-                    referenced.FileName = ri;
+                    referenced.FileName = referencedFile;
 
                     ataAnno.Annotations.CreateAnnotation(referenced);
                     break;
