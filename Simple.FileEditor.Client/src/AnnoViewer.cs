@@ -1805,7 +1805,7 @@ namespace Simple.FileEditor.Client
                     // single page of that size.
                     Size sz = av.Image.Size;
 
-                    SizeF[] images = { new SizeF(sz.Width, sz.Height) };
+                    SizeF[] pageSizes = { new SizeF(sz.Width, sz.Height) };
 
                     Dpi[] dpi = { av.Image.Resolution };
 
@@ -1816,7 +1816,7 @@ namespace Simple.FileEditor.Client
                     // The exporter reads the PDF from the start.
                     fs.Position = 0;
 
-                    pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
+                    pdfe.ExportOver(fs, pageSizes, AnnotationUnit.Pixel, dpi, layerCollection);
                 }
             }
         }
@@ -1831,7 +1831,7 @@ namespace Simple.FileEditor.Client
             int cntFrames = RegisteredDecoders.GetImageInfo(fs).FrameCount;
             fs.Position = 0;
 
-            SizeF[] images = new SizeF[cntFrames];
+            SizeF[] pageSizes = new SizeF[cntFrames];
             Dpi[] dpi = new Dpi[cntFrames];
 
             ImageInfo ii;
@@ -1839,7 +1839,7 @@ namespace Simple.FileEditor.Client
             for (i = 0; i < cntFrames; i++)
             {
                 ii = RegisteredDecoders.GetImageInfo(fs, i);
-                images[i] = ii.Size;
+                pageSizes[i] = ii.Size;
                 dpi[i] = ii.Resolution;
 
                 fs.Position = 0;
@@ -1860,7 +1860,7 @@ namespace Simple.FileEditor.Client
             
             PdfAnnotationDataExporter pdfe = new PdfAnnotationDataExporter();
 
-            pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
+            pdfe.ExportOver(fs, pageSizes, AnnotationUnit.Pixel, dpi, layerCollection);
 
             fs.Dispose();
         }
