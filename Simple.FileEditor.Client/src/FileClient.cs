@@ -263,20 +263,20 @@ namespace Simple.FileEditor.Client
 		public void ShowWizard( string fileName, bool DialogMode )
 		{
 			ConfigFile = fileName;
-			SettingsWizard _sw;
+			SettingsWizard wizard;
 			// A null or empty name opens the wizard with no preset file.
 			if (!string.IsNullOrEmpty(fileName))
-			    _sw = new SettingsWizard( fileName );
+			    wizard = new SettingsWizard( fileName );
 			else
-			    _sw = new SettingsWizard();
+			    wizard = new SettingsWizard();
 			if ( DialogMode )
 			{
-				_sw.ShowDialog();
-				ConfigFile = _sw.SavedConfigFile;
+				wizard.ShowDialog();
+				ConfigFile = wizard.SavedConfigFile;
 			}
 			else
 			{
-				_sw.Show();
+				wizard.Show();
 			}
 		}
 		
