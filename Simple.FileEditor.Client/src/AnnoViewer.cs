@@ -1715,7 +1715,7 @@ namespace Simple.FileEditor.Client
         }
 
         /// <summary>
-        /// ConvertFromPdfImport helper that deals with a single layer
+        /// ConvertForPdfExport helper that deals with a single layer
         /// </summary>
         /// <param name="layer"></param>
         /// <returns></returns>
