@@ -1288,21 +1288,21 @@ namespace Simple.FileEditor.Client
             toolStripPointer.Enabled = hasImages;
             toolStripSelection.Enabled = hasImages;
 
-            bool aa = ataAnno.Annotations.ActiveAnnotation != null;
+            bool hasActive = ataAnno.Annotations.ActiveAnnotation != null;
 
-            toolStripCut.Enabled = aa;
-            toolStripCopy.Enabled = aa;
-            toolStripRemove.Enabled = aa;
+            toolStripCut.Enabled = hasActive;
+            toolStripCopy.Enabled = hasActive;
+            toolStripRemove.Enabled = hasActive;
 
             // if nothing to paste, can't paste
-            bool cp = ataAnno.Annotations.CanPaste();
-            toolStripPaste.Enabled = cp;
+            bool canPaste = ataAnno.Annotations.CanPaste();
+            toolStripPaste.Enabled = canPaste;
 
-            bool u = ataAnno.Annotations.UndoManager.UndoCount > 0;
-            bool r = ataAnno.Annotations.UndoManager.RedoCount > 0;
+            bool canUndo = ataAnno.Annotations.UndoManager.UndoCount > 0;
+            bool canRedo = ataAnno.Annotations.UndoManager.RedoCount > 0;
 
-            toolStripUndo.Enabled = u;
-            toolStripRedo.Enabled = r;
+            toolStripUndo.Enabled = canUndo;
+            toolStripRedo.Enabled = canRedo;
 
             // PDF markup tools are enabled only for PDF files with an image loaded.
             if (_FileIsPDF)
@@ -1557,12 +1557,12 @@ namespace Simple.FileEditor.Client
                     break;
 
                 case "Referenced Image":
-                    string ri = GetFilename();
-                    if (ri == null)
+                    string referencedFile = GetFilename();
+                    if (referencedFile == null)
                         break;
 
                     ReferencedImageAnnotation referenced = _defaultAnnotations.GetAnnotation(AnnotationType.ReferencedImage) as ReferencedImageAnnotation;
-                    referenced.FileName = ri;
+                    referenced.FileName = referencedFile;
 
                     ataAnno.Annotations.CreateAnnotation(referenced);
                     break;
@@ -1715,7 +1715,7 @@ namespace Simple.FileEditor.Client
         }
 
         /// <summary>
-        /// ConvertFromPdfImport helper that deals with a single layer
+        /// ConvertForPdfExport helper that deals with a single layer
         /// </summary>
         /// <param name="layer"></param>
         /// <returns></returns>
@@ -1805,7 +1805,7 @@ namespace Simple.FileEditor.Client
                     // single page of that size.
                     Size sz = av.Image.Size;
 
-                    SizeF[] images = { new SizeF(sz.Width, sz.Height) };
+                    SizeF[] pageSizes = { new SizeF(sz.Width, sz.Height) };
 
                     Dpi[] dpi = { av.Image.Resolution };
 
@@ -1816,7 +1816,7 @@ namespace Simple.FileEditor.Client
                     // The exporter reads the PDF from the start.
                     fs.Position = 0;
 
-                    pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
+                    pdfe.ExportOver(fs, pageSizes, AnnotationUnit.Pixel, dpi, layerCollection);
                 }
             }
         }
@@ -1831,7 +1831,7 @@ namespace Simple.FileEditor.Client
             int cntFrames = RegisteredDecoders.GetImageInfo(fs).FrameCount;
             fs.Position = 0;
 
-            SizeF[] images = new SizeF[cntFrames];
+            SizeF[] pageSizes = new SizeF[cntFrames];
             Dpi[] dpi = new Dpi[cntFrames];
 
             ImageInfo ii;
@@ -1839,7 +1839,7 @@ namespace Simple.FileEditor.Client
             for (i = 0; i < cntFrames; i++)
             {
                 ii = RegisteredDecoders.GetImageInfo(fs, i);
-                images[i] = ii.Size;
+                pageSizes[i] = ii.Size;
                 dpi[i] = ii.Resolution;
 
                 fs.Position = 0;
@@ -1860,7 +1860,7 @@ namespace Simple.FileEditor.Client
             
             PdfAnnotationDataExporter pdfe = new PdfAnnotationDataExporter();
 
-            pdfe.ExportOver(fs, images, AnnotationUnit.Pixel, dpi, layerCollection);
+            pdfe.ExportOver(fs, pageSizes, AnnotationUnit.Pixel, dpi, layerCollection);
 
             fs.Dispose();
         }
