@@ -1684,7 +1684,7 @@ namespace Simple.ImageControls.ViewModel
                         const string ttt = keystring;
                         const string ttd = "Deletes the selected files.";
 
-                        // These three delete entries are SplitButtonData although no
+                        // These four delete entries are SplitButtonData although no
                         // DropDownButtonData fields are set. They share one icon and differ only
                         // by command, label and key tip (F, P, N, A).
                         var data = new SplitButtonData
@@ -3366,7 +3366,6 @@ namespace Simple.ImageControls.ViewModel
                         // box, not by this data.
                         const string ttd = "Enter a valid page number to display that page.";
 
-                        // The trailing comma in the initializer is legal C#.
                         var data = new TextBoxData
                             {
                                 Label = keystring,
@@ -3476,8 +3475,6 @@ namespace Simple.ImageControls.ViewModel
                         const string ttt = "Fit to Window";
                         const string ttd = "Adjust zoom to fit whole page in window.";
 
-                        // The blank line before the closing brace is only whitespace; the
-                        // initializer ends after Command.
                         var data = new ButtonData
                             {
                                 SmallImage = new Uri(_uriBase + "Images/ZoomFit_16.png", UriKind.Absolute),
