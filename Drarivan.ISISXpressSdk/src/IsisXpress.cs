@@ -83,11 +83,11 @@ namespace Drarivan.ISISXpressSdk
             // The native scan init takes the inverse of DesignMode: 0 is passed at design time and
             // 1 at run time. In a constructor DesignMode is normally still false because no site
             // is set yet, so 1 is usually passed.
-            int isDesignTime;
+            int isRunTime;
             if (this.DesignMode)
-                isDesignTime = 0;
+                isRunTime = 0;
             else
-                isDesignTime = 1;
+                isRunTime = 1;
 
             // The delegate is kept in a field so the garbage collector cannot collect it while
             // native code still holds the callback pointer.
@@ -100,7 +100,7 @@ namespace Drarivan.ISISXpressSdk
                 ErrorHandler.HandleIsisError(status, ISISid);
             }
 
-            status = WorkerImports.WrkrScanInit(out pISISid, isDesignTime, workSpaceId);
+            status = WorkerImports.WrkrScanInit(out pISISid, isRunTime, workSpaceId);
 
             // ISISid is the handle shared by Licensing, Scanner and Output; they keep a copy of
             // it, so it must be set before they are built below.
