@@ -432,18 +432,18 @@ namespace Drarivan.ISISXpressSdk
 
             // FromHbitmap copies the pixels, so the GDI handle is deleted on both the success and
             // the failure path to avoid a leak.
-            IntPtr hGlobal = this.ToHBitmap();
+            IntPtr hBitmap = this.ToHBitmap();
             Bitmap GDIPlusBitmap = null;
             try
             {
-                GDIPlusBitmap = Bitmap.FromHbitmap(hGlobal);
+                GDIPlusBitmap = Bitmap.FromHbitmap(hBitmap);
             }
             catch
             {
-                DeleteObject(hGlobal);
+                DeleteObject(hBitmap);
                 throw;
             }
-            DeleteObject(hGlobal);
+            DeleteObject(hBitmap);
 
             if (GDIPlusBitmap != null)
             {
