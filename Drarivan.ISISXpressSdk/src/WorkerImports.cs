@@ -21,7 +21,7 @@ namespace Drarivan.ISISXpressSdk
 		/// Number of callers that have gone through LoadWorkerDllFromResource, changed only while
 		/// the type lock is held.
 		/// </summary>
-		private static int _Instance;
+		private static int _InstanceCount;
 
 		#endregion // Private Variables
 
@@ -401,7 +401,7 @@ namespace Drarivan.ISISXpressSdk
 			{
 				// The count goes up before the load is attempted. A failed first load still leaves
 				// this caller counted.
-				Interlocked.Increment(ref _Instance);
+				Interlocked.Increment(ref _InstanceCount);
 				// A new loader is made only while the library is not loaded, so UnloadWorkerDll
 				// terminates the loader that did the loading.
 				if (!workerDllLoaded)
@@ -459,11 +459,11 @@ namespace Drarivan.ISISXpressSdk
 			{
 				// A call paired with a failed load releases its user too, since that load counted
 				// it. Extra calls past zero leave the count at zero.
-				if (_Instance > 0)
+				if (_InstanceCount > 0)
 				{
 					// Only the call that brings the count to exactly zero terminates the loader,
 					// and only while the library is loaded.
-					if (Interlocked.Decrement(ref _Instance) == 0 && workerDllLoaded)
+					if (Interlocked.Decrement(ref _InstanceCount) == 0 && workerDllLoaded)
 					{
 						workerLoader.WorkerLoaderTerminate();
 						workerDllLoaded = false;
