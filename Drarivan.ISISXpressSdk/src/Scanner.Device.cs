@@ -208,7 +208,7 @@ namespace Drarivan.ISISXpressSdk
         {
             // Zero for both the window handle and the option flags; the overload taking
             // SetupOptions passes its value in the third argument instead.
-            int errorCode = WorkerImports.WrkrSettingsDialog(ISISid, 0, 0);
+            int errorCode = WorkerImports.WrkrSettingsDialog(ISISid, 0, (int)SetupOptions.Normal);
             if(errorCode != 0)
             {
                 ErrorHandler.HandleIsisError(errorCode, ISISid);
