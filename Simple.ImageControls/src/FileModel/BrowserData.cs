@@ -206,7 +206,7 @@ namespace Simple.ImageControls.FileModel
 		public FolderBrowser FolderTree;
 		Timer DelayTimer;
 		Timer StatusTimer;
-		Stopwatch ThumbnailClock = new Stopwatch();
+		Stopwatch ProcessClock = new Stopwatch();
 
 		public int SelWidth;
 		public int SelHeight;
@@ -1278,8 +1278,8 @@ namespace Simple.ImageControls.FileModel
 		{
 			// The stopwatch times the job for the summary message. Any earlier polling timer is
 			// disposed so only one polls, and Interval is both the first delay and the period.
-			ThumbnailClock.Reset ();
-			ThumbnailClock.Start ();
+			ProcessClock.Reset ();
+			ProcessClock.Start ();
 			ProgressMax = MaxProgress;
 			ProcessProgress = 0;
 			ProcessingInBackground = true;
@@ -1310,7 +1310,7 @@ namespace Simple.ImageControls.FileModel
                     // One last poll picks up the module's final progress before the summary is
                     // written.
                     UpdateStatus(ModuleName);
-                    ThumbnailClock.Stop();
+                    ProcessClock.Stop();
                     ProcessingInBackground = false;
                     _CancelClicked = false;
                     FileBase modFile = this.GetProcessModule(ModuleName);
@@ -1325,7 +1325,7 @@ namespace Simple.ImageControls.FileModel
                     if (modFile.LastException != null)
                         StatusMessage = modFile.StatusMessage;
                     else 
-                        StatusMessage = string.Format("{0} {1} pages in {2} seconds.", ModuleName, modFile.CurrentProgress, Strings.ConvertMSToSeconds(ThumbnailClock.ElapsedMilliseconds));
+                        StatusMessage = string.Format("{0} {1} pages in {2} seconds.", ModuleName, modFile.CurrentProgress, Strings.ConvertMSToSeconds(ProcessClock.ElapsedMilliseconds));
 		        }
                 catch {
 		        }
