@@ -2990,7 +2990,7 @@ namespace Simple.ImageControls.FileModel
 					// against.
 					annoEdit.PageResolutionX = _PageResolutionX;
 					annoEdit.PageResolutionY = _PageResolutionY;
-					SelectThumbnailsBackground (annoEdit.ThumbResolutionCompare, true, _SelectSameResolutionChecked);
+					AutoSelectThumbnails (annoEdit.ThumbResolutionCompare, true, _SelectSameResolutionChecked);
 					NotifyPropertyChanged ("SelectSameResolutionChecked");
 				}
 			}
@@ -3004,7 +3004,7 @@ namespace Simple.ImageControls.FileModel
 					annoEdit.PageResolutionX = _PageResolutionX;
 					annoEdit.PageResolutionY = _PageResolutionY;
 
-					SelectThumbnailsBackground (annoEdit.ThumbResolutionCompare, false, _SelectDiffResolutionChecked);
+					AutoSelectThumbnails (annoEdit.ThumbResolutionCompare, false, _SelectDiffResolutionChecked);
 					NotifyPropertyChanged ("SelectDiffResolutionChecked");
 				}
 			}
@@ -3017,7 +3017,7 @@ namespace Simple.ImageControls.FileModel
 					_SelectSameColorChecked = value;
 					// The current page's bit depth is the reference.
 					annoEdit.ColorBitsPerPixel = ColorBitsPerPixel;
-					SelectThumbnailsBackground (annoEdit.ThumbColorCompare, true, _SelectSameColorChecked);
+					AutoSelectThumbnails (annoEdit.ThumbColorCompare, true, _SelectSameColorChecked);
 					NotifyPropertyChanged ("SelectSameColorChecked");
 				}
 			}
@@ -3031,7 +3031,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _SelectDiffColorChecked) {
 					_SelectDiffColorChecked = value;
 					annoEdit.ColorBitsPerPixel = ColorBitsPerPixel;					
-					SelectThumbnailsBackground (annoEdit.ThumbColorCompare, false, _SelectDiffColorChecked);
+					AutoSelectThumbnails (annoEdit.ThumbColorCompare, false, _SelectDiffColorChecked);
 					NotifyPropertyChanged ("SelectDiffColorChecked");
 				}
 			}
@@ -3063,7 +3063,7 @@ namespace Simple.ImageControls.FileModel
 			NotifyPropertyChanged ("SelectOddChecked");
 		}
 
-        private bool SelectThumbnailsBackground(Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
+        private bool AutoSelectThumbnails(Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
         {
             // Runs on the calling thread under a wait cursor, and SelectedPages receives the
             // matches for a later export. Returns false on error or in the free version.
@@ -4095,7 +4095,7 @@ namespace Simple.ImageControls.FileModel
 							ataThumbPage.SelectedItems.Clear ();
 						else
 							ataThumbFolder.SelectedItems.Clear ();
-						SelectThumbnailsBackground (annoEdit.PageIsBlank, true, true);						
+						AutoSelectThumbnails (annoEdit.PageIsBlank, true, true);						
 					}
 				};
 			}
@@ -4110,7 +4110,7 @@ namespace Simple.ImageControls.FileModel
 							ataThumbPage.SelectedItems.Clear ();
 						else
 							ataThumbFolder.SelectedItems.Clear ();
-						SelectThumbnailsBackground (annoEdit.PageHasAnnotation, true, true, null);
+						AutoSelectThumbnails (annoEdit.PageHasAnnotation, true, true, null);
 					}
 				};
 			}
