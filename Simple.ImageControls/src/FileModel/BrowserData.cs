@@ -1041,8 +1041,8 @@ namespace Simple.ImageControls.FileModel
 					if (_DisplayFileType == FileTypes.DocFileTypes.TIFF) {
 						// The compression codes are values of the TIFF Compression tag for the
 						// current page, using a zero-based index. Codes not listed show "Unknown".
-						ushort u = (ushort)TiffDecoder.GetTiffTag (TiffTagId.Compression, _DisplayFile, _PageNumber - 1).Data;
-						switch (u) {
+						ushort compression = (ushort)TiffDecoder.GetTiffTag (TiffTagId.Compression, _DisplayFile, _PageNumber - 1).Data;
+						switch (compression) {
 							case 1:
 								PageCompression = "None";
 								break;
@@ -1232,9 +1232,9 @@ namespace Simple.ImageControls.FileModel
 		public void UpdateStatus (object state)
 		{
 			// Timer callback on a pool thread. The state is the module name given to StartTimer.
-			string s = (string)state;
+			string moduleName = (string)state;
 			try {
-                FileBase modFile = this.GetProcessModule(s);
+                FileBase modFile = this.GetProcessModule(moduleName);
                 if (modFile == null) {
                     return;
                 }
@@ -1252,7 +1252,7 @@ namespace Simple.ImageControls.FileModel
 				ProcessProgress = modFile.CurrentProgress;
 				StatusMessage = modFile.StatusMessage;
 				if (string.IsNullOrEmpty (StatusMessage))
-					StatusMessage = s;
+					StatusMessage = moduleName;
 				_fileBeingProcessed = modFile.FileBeingProcessed;
 				// Background state ends when the module reports completion or the user cancels.
 				ProcessingInBackground = !modFile.ProcessComplete && !_CancelClicked;
@@ -1771,9 +1771,9 @@ namespace Simple.ImageControls.FileModel
 						// Blank and then reassign, because DisplayFile ignores an unchanged value.
 						// Page thumbnails saved by ProcessCommand are reselected once and then
 						// forgotten.
-						string s = _DisplayFile;
+						string file = _DisplayFile;
 						DisplayFile = "";
-						DisplayFile = s;
+						DisplayFile = file;
 						ThumbnailEdit.SelectThumbnails (_SelectedThumbs, ataThumbPage);
 						StatusMessage = status;
 						_SelectedThumbs = null;
@@ -1787,10 +1787,10 @@ namespace Simple.ImageControls.FileModel
 		{
 			ProgressDispatcher.BeginInvoke(new Action (() => {
 				try {
-					string s = StatusMessage;
+					string status = StatusMessage;
 					UpdateCurrentThumb ();
 					SelectByFilename(_DisplayFile);
-					StatusMessage = s;
+					StatusMessage = status;
 				} catch {
 				}
 				}), DispatcherPriority.ApplicationIdle);
@@ -3893,13 +3893,13 @@ namespace Simple.ImageControls.FileModel
 
 		private void CropImage ()
 		{
-			SelectionMouseTool c = ataViewer.MouseTool as SelectionMouseTool;
+			SelectionMouseTool tool = ataViewer.MouseTool as SelectionMouseTool;
 			// Needs a SelectionMouseTool with a non-empty selection. An undo copy is taken before
 			// the crop is saved into the page.
-			if (c == null || c.IsEmpty)
+			if (tool == null || tool.IsEmpty)
 				return;
 			CreateUndoFile (_DisplayFile);
-            Rect r = c.Bounds;
+            Rect r = tool.Bounds;
 			Atalasoft.Imaging.ImageProcessing.CropCommand crop = new Atalasoft.Imaging.ImageProcessing.CropCommand (new System.Drawing.Rectangle((int)r.X, (int)r.Y, (int)r.Width, (int)r.Height));
 			if (crop.IsPixelFormatSupported (ataViewer.Image.PixelFormat)) {
 				ataViewer.Image = AtaFunctions.ApplyCommand(crop, ataViewer.Image, false, 300, 300);
