@@ -206,7 +206,7 @@ namespace Simple.ImageControls.FileModel
 		public FolderBrowser FolderTree;
 		Timer DelayTimer;
 		Timer StatusTimer;
-		Stopwatch ThumbnailClock = new Stopwatch();
+		Stopwatch ProcessClock = new Stopwatch();
 
 		public int SelWidth;
 		public int SelHeight;
@@ -1041,8 +1041,8 @@ namespace Simple.ImageControls.FileModel
 					if (_DisplayFileType == FileTypes.DocFileTypes.TIFF) {
 						// The compression codes are values of the TIFF Compression tag for the
 						// current page, using a zero-based index. Codes not listed show "Unknown".
-						ushort u = (ushort)TiffDecoder.GetTiffTag (TiffTagId.Compression, _DisplayFile, _PageNumber - 1).Data;
-						switch (u) {
+						ushort compression = (ushort)TiffDecoder.GetTiffTag (TiffTagId.Compression, _DisplayFile, _PageNumber - 1).Data;
+						switch (compression) {
 							case 1:
 								PageCompression = "None";
 								break;
@@ -1232,9 +1232,9 @@ namespace Simple.ImageControls.FileModel
 		public void UpdateStatus (object state)
 		{
 			// Timer callback on a pool thread. The state is the module name given to StartTimer.
-			string s = (string)state;
+			string moduleName = (string)state;
 			try {
-                FileBase modFile = this.GetProcessModule(s);
+                FileBase modFile = this.GetProcessModule(moduleName);
                 if (modFile == null) {
                     return;
                 }
@@ -1252,7 +1252,7 @@ namespace Simple.ImageControls.FileModel
 				ProcessProgress = modFile.CurrentProgress;
 				StatusMessage = modFile.StatusMessage;
 				if (string.IsNullOrEmpty (StatusMessage))
-					StatusMessage = s;
+					StatusMessage = moduleName;
 				_fileBeingProcessed = modFile.FileBeingProcessed;
 				// Background state ends when the module reports completion or the user cancels.
 				ProcessingInBackground = !modFile.ProcessComplete && !_CancelClicked;
@@ -1278,8 +1278,8 @@ namespace Simple.ImageControls.FileModel
 		{
 			// The stopwatch times the job for the summary message. Any earlier polling timer is
 			// disposed so only one polls, and Interval is both the first delay and the period.
-			ThumbnailClock.Reset ();
-			ThumbnailClock.Start ();
+			ProcessClock.Reset ();
+			ProcessClock.Start ();
 			ProgressMax = MaxProgress;
 			ProcessProgress = 0;
 			ProcessingInBackground = true;
@@ -1310,7 +1310,7 @@ namespace Simple.ImageControls.FileModel
                     // One last poll picks up the module's final progress before the summary is
                     // written.
                     UpdateStatus(ModuleName);
-                    ThumbnailClock.Stop();
+                    ProcessClock.Stop();
                     ProcessingInBackground = false;
                     _CancelClicked = false;
                     FileBase modFile = this.GetProcessModule(ModuleName);
@@ -1325,7 +1325,7 @@ namespace Simple.ImageControls.FileModel
                     if (modFile.LastException != null)
                         StatusMessage = modFile.StatusMessage;
                     else 
-                        StatusMessage = string.Format("{0} {1} pages in {2} seconds.", ModuleName, modFile.CurrentProgress, Strings.ConvertMSToSeconds(ThumbnailClock.ElapsedMilliseconds));
+                        StatusMessage = string.Format("{0} {1} pages in {2} seconds.", ModuleName, modFile.CurrentProgress, Strings.ConvertMSToSeconds(ProcessClock.ElapsedMilliseconds));
 		        }
                 catch {
 		        }
@@ -1771,9 +1771,9 @@ namespace Simple.ImageControls.FileModel
 						// Blank and then reassign, because DisplayFile ignores an unchanged value.
 						// Page thumbnails saved by ProcessCommand are reselected once and then
 						// forgotten.
-						string s = _DisplayFile;
+						string file = _DisplayFile;
 						DisplayFile = "";
-						DisplayFile = s;
+						DisplayFile = file;
 						ThumbnailEdit.SelectThumbnails (_SelectedThumbs, ataThumbPage);
 						StatusMessage = status;
 						_SelectedThumbs = null;
@@ -1787,10 +1787,10 @@ namespace Simple.ImageControls.FileModel
 		{
 			ProgressDispatcher.BeginInvoke(new Action (() => {
 				try {
-					string s = StatusMessage;
+					string status = StatusMessage;
 					UpdateCurrentThumb ();
 					SelectByFilename(_DisplayFile);
-					StatusMessage = s;
+					StatusMessage = status;
 				} catch {
 				}
 				}), DispatcherPriority.ApplicationIdle);
@@ -2990,7 +2990,7 @@ namespace Simple.ImageControls.FileModel
 					// against.
 					annoEdit.PageResolutionX = _PageResolutionX;
 					annoEdit.PageResolutionY = _PageResolutionY;
-					SelectThumbnailsBackground (annoEdit.ThumbResolutionCompare, true, _SelectSameResolutionChecked);
+					AutoSelectThumbnails (annoEdit.ThumbResolutionCompare, true, _SelectSameResolutionChecked);
 					NotifyPropertyChanged ("SelectSameResolutionChecked");
 				}
 			}
@@ -3004,7 +3004,7 @@ namespace Simple.ImageControls.FileModel
 					annoEdit.PageResolutionX = _PageResolutionX;
 					annoEdit.PageResolutionY = _PageResolutionY;
 
-					SelectThumbnailsBackground (annoEdit.ThumbResolutionCompare, false, _SelectDiffResolutionChecked);
+					AutoSelectThumbnails (annoEdit.ThumbResolutionCompare, false, _SelectDiffResolutionChecked);
 					NotifyPropertyChanged ("SelectDiffResolutionChecked");
 				}
 			}
@@ -3017,7 +3017,7 @@ namespace Simple.ImageControls.FileModel
 					_SelectSameColorChecked = value;
 					// The current page's bit depth is the reference.
 					annoEdit.ColorBitsPerPixel = ColorBitsPerPixel;
-					SelectThumbnailsBackground (annoEdit.ThumbColorCompare, true, _SelectSameColorChecked);
+					AutoSelectThumbnails (annoEdit.ThumbColorCompare, true, _SelectSameColorChecked);
 					NotifyPropertyChanged ("SelectSameColorChecked");
 				}
 			}
@@ -3031,7 +3031,7 @@ namespace Simple.ImageControls.FileModel
 				if (value != _SelectDiffColorChecked) {
 					_SelectDiffColorChecked = value;
 					annoEdit.ColorBitsPerPixel = ColorBitsPerPixel;					
-					SelectThumbnailsBackground (annoEdit.ThumbColorCompare, false, _SelectDiffColorChecked);
+					AutoSelectThumbnails (annoEdit.ThumbColorCompare, false, _SelectDiffColorChecked);
 					NotifyPropertyChanged ("SelectDiffColorChecked");
 				}
 			}
@@ -3063,7 +3063,7 @@ namespace Simple.ImageControls.FileModel
 			NotifyPropertyChanged ("SelectOddChecked");
 		}
 
-        private bool SelectThumbnailsBackground(Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
+        private bool AutoSelectThumbnails(Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
         {
             // Runs on the calling thread under a wait cursor, and SelectedPages receives the
             // matches for a later export. Returns false on error or in the free version.
@@ -3893,13 +3893,13 @@ namespace Simple.ImageControls.FileModel
 
 		private void CropImage ()
 		{
-			SelectionMouseTool c = ataViewer.MouseTool as SelectionMouseTool;
+			SelectionMouseTool tool = ataViewer.MouseTool as SelectionMouseTool;
 			// Needs a SelectionMouseTool with a non-empty selection. An undo copy is taken before
 			// the crop is saved into the page.
-			if (c == null || c.IsEmpty)
+			if (tool == null || tool.IsEmpty)
 				return;
 			CreateUndoFile (_DisplayFile);
-            Rect r = c.Bounds;
+            Rect r = tool.Bounds;
 			Atalasoft.Imaging.ImageProcessing.CropCommand crop = new Atalasoft.Imaging.ImageProcessing.CropCommand (new System.Drawing.Rectangle((int)r.X, (int)r.Y, (int)r.Width, (int)r.Height));
 			if (crop.IsPixelFormatSupported (ataViewer.Image.PixelFormat)) {
 				ataViewer.Image = AtaFunctions.ApplyCommand(crop, ataViewer.Image, false, 300, 300);
@@ -4095,7 +4095,7 @@ namespace Simple.ImageControls.FileModel
 							ataThumbPage.SelectedItems.Clear ();
 						else
 							ataThumbFolder.SelectedItems.Clear ();
-						SelectThumbnailsBackground (annoEdit.PageIsBlank, true, true);						
+						AutoSelectThumbnails (annoEdit.PageIsBlank, true, true);						
 					}
 				};
 			}
@@ -4110,7 +4110,7 @@ namespace Simple.ImageControls.FileModel
 							ataThumbPage.SelectedItems.Clear ();
 						else
 							ataThumbFolder.SelectedItems.Clear ();
-						SelectThumbnailsBackground (annoEdit.PageHasAnnotation, true, true, null);
+						AutoSelectThumbnails (annoEdit.PageHasAnnotation, true, true, null);
 					}
 				};
 			}
