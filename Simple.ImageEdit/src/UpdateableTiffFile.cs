@@ -176,12 +176,12 @@ namespace Simple.ImageEdit
             using (Stream s = File.OpenRead(_fileCache))
             {
                 _tiffFile.Read(s);
-                TiffTagCollection dir = _tiffFile.Images[frameIndex].Tags;
+                TiffTagCollection tags = _tiffFile.Images[frameIndex].Tags;
                 // Removing the tag first keeps a single copy of it in that directory.
-                if(dir.Contains(tag))
-                        dir.Remove(tag);
+                if(tags.Contains(tag))
+                        tags.Remove(tag);
 
-                dir.Add(tag);
+                tags.Add(tag);
 
                 _tiffFile.Save(tempFile);
             }
