@@ -759,10 +759,10 @@ namespace Simple.ImageEdit
 			var pdfPoint = page.ConvertPixelsToPdfUnits(pt, PDFdpi);
 			// The point is converted twice and the X and Y values are taken from separate calls.
 			// Both calls use the same arguments, so the result matches a single conversion.
-			var pixelPoint = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(pt, PDFdpi).Y);
+			var hitPoint = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(pt, PDFdpi).Y);
 			// The value 10 is the tolerance passed to the hit test. A negative index means no
 			// character lies near the point, and the method then returns an empty string.
-			int index = page.GetIndexFromPoint(pixelPoint, 10);
+			int index = page.GetIndexFromPoint(hitPoint, 10);
 
 			if (index >= 0) {
 				int n = index;
