@@ -2168,11 +2168,11 @@ namespace Simple.ImageEdit
                     if (Files.IsFullPath(DestFile))
                     {
                         if (UseUnicode)
-                            using (var sr = new StreamWriter(DestFile, false, Encoding.Unicode))
-                                sr.Write(content);
+                            using (var sw = new StreamWriter(DestFile, false, Encoding.Unicode))
+                                sw.Write(content);
                         else
-                            using (StreamWriter sr = new StreamWriter(DestFile, false, Encoding.ASCII))
-                                sr.Write(content);
+                            using (StreamWriter sw = new StreamWriter(DestFile, false, Encoding.ASCII))
+                                sw.Write(content);
                     }
                 }
 
