@@ -30,7 +30,7 @@ namespace Simple.ImageEdit
         /// Returns true when the stream is valid for the given type, and also for any type not
         /// listed. A decoder that throws makes it false.
         /// </summary>
-        private static bool IsValidFile(FileStream afs, FileTypes.DocFileTypes fType)
+        private static bool IsValidFile(FileStream fs, FileTypes.DocFileTypes fType)
         {
             bool valid;
             try
@@ -40,37 +40,37 @@ namespace Simple.ImageEdit
                     case FileTypes.DocFileTypes.Tif:
                         {
                             TiffDecoder td = new TiffDecoder();
-                            valid = td.IsValidFormat(afs);
+                            valid = td.IsValidFormat(fs);
                             break;
                         }
                     case FileTypes.DocFileTypes.Pdf:
                         {
                             PdfDecoder pd = new PdfDecoder();
-                            valid = pd.IsValidFormat(afs);
+                            valid = pd.IsValidFormat(fs);
                             break;
                         }
                     case FileTypes.DocFileTypes.JPG:
                         {
                             JpegDecoder jd = new Atalasoft.Imaging.Codec.JpegDecoder();
-                            valid = jd.IsValidFormat(afs);
+                            valid = jd.IsValidFormat(fs);
                             break;
                         }
                     case FileTypes.DocFileTypes.GIF:
                         {
                             GifDecoder gd = new Atalasoft.Imaging.Codec.GifDecoder();
-                            valid = gd.IsValidFormat(afs);
+                            valid = gd.IsValidFormat(fs);
                             break;
                         }
                     case FileTypes.DocFileTypes.BMP:
                         {
                             BmpDecoder bd = new Atalasoft.Imaging.Codec.BmpDecoder();
-                            valid = bd.IsValidFormat(afs);
+                            valid = bd.IsValidFormat(fs);
                             break;
                         }
                     case FileTypes.DocFileTypes.PNG:
                         {
                             PngDecoder pngd = new Atalasoft.Imaging.Codec.PngDecoder();
-                            valid = pngd.IsValidFormat(afs);
+                            valid = pngd.IsValidFormat(fs);
                             break;
                         }
                     default:
@@ -111,12 +111,12 @@ namespace Simple.ImageEdit
 
         public static void PopulatePageThumbnails(ThumbnailView thumbView, string FilePath, int PageCount = 0)
         {
-            using (FileStream afs = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
             {
-                if (afs == null) return;
+                if (fs == null) return;
 
                 FileTypes.DocFileTypes doctype = FileTypes.GetFileType(FilePath);
-                if (!ThumbnailEdit.IsValidFile(afs, doctype))
+                if (!ThumbnailEdit.IsValidFile(fs, doctype))
                 {
                     return;
                 }
@@ -124,12 +124,12 @@ namespace Simple.ImageEdit
                 // A PageCount of zero or less means the count is read from the file.
                 if (PageCount <= 0)
                 {
-                    PageCount = GetPageCount(afs, doctype);
+                    PageCount = GetPageCount(fs, doctype);
                 }
                 // Above 100 pages the view is switched to automatic thumbnail loading.
                 if (PageCount > 100) thumbView.LoadMethod = Atalasoft.Imaging.WinControls.ThumbLoadMethod.Automatic;
 
-                afs.Seek(0, SeekOrigin.Begin);
+                fs.Seek(0, SeekOrigin.Begin);
                 for (int page = 0; page < PageCount; page++)
                 {
                     thumbView.Items.Add(FilePath, page, "Page " + (page + 1).ToString());
