@@ -411,22 +411,16 @@ namespace Simple.ImageEdit
 
 		private static QuadrilateralF BoundingQuad(AnnotationUI anno)
 		{
-			System.Drawing.PointF pt1 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt2 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt3 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt4 = default(System.Drawing.PointF);
 			System.Drawing.RectangleF bb = anno.Bounds;
-			QuadrilateralF quad;
 
 			// pt1 and pt2 form the top edge at Bounds.Y, and pt3 and pt4 sit Height below it in
 			// Y-up page terms. The quad is built bottom edge first (pt3, pt4) and then top edge
 			// (pt1, pt2), and that order is the one the caller receives.
-			pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
-			pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
-			pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
-			pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
-			quad = new QuadrilateralF(pt3, pt4, pt1, pt2);
-			return quad;
+			System.Drawing.PointF pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
+			System.Drawing.PointF pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
+			System.Drawing.PointF pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
+			System.Drawing.PointF pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
+			return new QuadrilateralF(pt3, pt4, pt1, pt2);
 		}
 
 		public bool PageIsBlank(FileFramePair index)

@@ -88,8 +88,7 @@ namespace Simple.ImageEdit {
             PointF leftBottom = new PointF(anno.Bounds.X, anno.Bounds.Y - anno.Bounds.Height);
             PointF rightBottom = new PointF(anno.Bounds.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
             PointF rightTop = new PointF(anno.Bounds.X + anno.Bounds.Width, anno.Bounds.Y);
-            QuadrilateralF quad = new QuadrilateralF(leftBottom, rightBottom, quadRotationOrigin, rightTop);
-            return quad;
+            return new QuadrilateralF(leftBottom, rightBottom, quadRotationOrigin, rightTop);
         }
 
         public static System.Windows.Rect GetPDFRect(PdfTextPage p, QuadrilateralF pdfBox, Dpi resolution, int padding) {
