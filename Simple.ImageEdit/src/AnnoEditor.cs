@@ -814,12 +814,10 @@ namespace Simple.ImageEdit
 				// to pixels, the height computed below can come out negative, and GetTextInBox
 				// receives the rectangle as built.
 				var pt1 = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(startPt, PDFdpi).Y);
-				{
-					var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
-					var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
-					System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
-					return page.GetTextInBox(pdfRect);
-				}
+				var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
+				var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
+				System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
+				return page.GetTextInBox(pdfRect);
 			} catch {
 				return string.Empty;
 			}
@@ -842,7 +840,6 @@ namespace Simple.ImageEdit
 		/// </summary>
 		public FileFramePair[] SelectThumbnailsFunc(ThumbnailView ataThumbs, Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool FileMode, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
 		{
-			int i = 0;
 			FileFramePair[] ret = null;
 			try {
 				if ((!FileMode) && MultiPageCompare != null) {
@@ -851,8 +848,7 @@ namespace Simple.ImageEdit
 					// one entry per thumbnail, in page order.
 					base.FileBeingProcessed = ataThumbs.Items[0].FilePath;
 					bool[] ok = MultiPageCompare(base.FileBeingProcessed);
-					i = 0;
-					for (; i < ataThumbs.Items.Count; i++) {
+					for (int i = 0; i < ataThumbs.Items.Count; i++) {
 						if (base.CancelCurrentOp) break;
 						if (ok[i]) ataThumbs.Items[i].Selected = SelectValue;
 						base.CurrentProgress += 1;
