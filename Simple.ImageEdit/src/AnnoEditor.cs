@@ -411,22 +411,16 @@ namespace Simple.ImageEdit
 
 		private static QuadrilateralF BoundingQuad(AnnotationUI anno)
 		{
-			System.Drawing.PointF pt1 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt2 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt3 = default(System.Drawing.PointF);
-			System.Drawing.PointF pt4 = default(System.Drawing.PointF);
 			System.Drawing.RectangleF bb = anno.Bounds;
-			QuadrilateralF quad;
 
 			// pt1 and pt2 form the top edge at Bounds.Y, and pt3 and pt4 sit Height below it in
 			// Y-up page terms. The quad is built bottom edge first (pt3, pt4) and then top edge
 			// (pt1, pt2), and that order is the one the caller receives.
-			pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
-			pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
-			pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
-			pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
-			quad = new QuadrilateralF(pt3, pt4, pt1, pt2);
-			return quad;
+			System.Drawing.PointF pt1 = new System.Drawing.PointF(bb.X, anno.Bounds.Y);
+			System.Drawing.PointF pt2 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y);
+			System.Drawing.PointF pt3 = new System.Drawing.PointF(bb.X, anno.Bounds.Y - anno.Bounds.Height);
+			System.Drawing.PointF pt4 = new System.Drawing.PointF(bb.X + anno.Bounds.Width, anno.Bounds.Y - anno.Bounds.Height);
+			return new QuadrilateralF(pt3, pt4, pt1, pt2);
 		}
 
 		public bool PageIsBlank(FileFramePair index)
@@ -759,10 +753,10 @@ namespace Simple.ImageEdit
 			var pdfPoint = page.ConvertPixelsToPdfUnits(pt, PDFdpi);
 			// The point is converted twice and the X and Y values are taken from separate calls.
 			// Both calls use the same arguments, so the result matches a single conversion.
-			var pixelPoint = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(pt, PDFdpi).Y);
+			var hitPoint = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(pt, PDFdpi).Y);
 			// The value 10 is the tolerance passed to the hit test. A negative index means no
 			// character lies near the point, and the method then returns an empty string.
-			int index = page.GetIndexFromPoint(pixelPoint, 10);
+			int index = page.GetIndexFromPoint(hitPoint, 10);
 
 			if (index >= 0) {
 				int n = index;
@@ -820,12 +814,10 @@ namespace Simple.ImageEdit
 				// to pixels, the height computed below can come out negative, and GetTextInBox
 				// receives the rectangle as built.
 				var pt1 = new System.Drawing.PointF(pdfPoint.X, page.ConvertPixelsToPdfUnits(startPt, PDFdpi).Y);
-				{
-					var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
-					var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
-					System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
-					return page.GetTextInBox(pdfRect);
-				}
+				var pdfPoint2 = page.ConvertPixelsToPdfUnits(stopPt, PDFdpi);
+				var pt2 = new System.Drawing.PointF(pdfPoint2.X, page.ConvertPixelsToPdfUnits(stopPt, PDFdpi).Y);
+				System.Drawing.RectangleF pdfRect = new System.Drawing.RectangleF(pt1.X, pt1.Y, pt2.X - pt1.X, pt2.Y - pt1.Y);
+				return page.GetTextInBox(pdfRect);
 			} catch {
 				return string.Empty;
 			}
@@ -848,7 +840,6 @@ namespace Simple.ImageEdit
 		/// </summary>
 		public FileFramePair[] SelectThumbnailsFunc(ThumbnailView ataThumbs, Func<FileFramePair, bool> ThumbCompare, bool CompareValue, bool FileMode, bool SelectValue, Func<string, bool[]> MultiPageCompare = null)
 		{
-			int i = 0;
 			FileFramePair[] ret = null;
 			try {
 				if ((!FileMode) && MultiPageCompare != null) {
@@ -857,8 +848,7 @@ namespace Simple.ImageEdit
 					// one entry per thumbnail, in page order.
 					base.FileBeingProcessed = ataThumbs.Items[0].FilePath;
 					bool[] ok = MultiPageCompare(base.FileBeingProcessed);
-					i = 0;
-					for (; i < ataThumbs.Items.Count; i++) {
+					for (int i = 0; i < ataThumbs.Items.Count; i++) {
 						if (base.CancelCurrentOp) break;
 						if (ok[i]) ataThumbs.Items[i].Selected = SelectValue;
 						base.CurrentProgress += 1;
