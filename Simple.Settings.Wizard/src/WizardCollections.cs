@@ -91,11 +91,11 @@ namespace Simple.Settings.Wizard
                 string path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), @"Simple Software\SimpleExport\Templates");
                 if (Directory.Exists(path))
                 {
-                    DirectoryInfo dirinfo = new DirectoryInfo(path);
-                    FileInfo[] filinfos = dirinfo.GetFiles("*.set");
-                    foreach (FileInfo filinfo in filinfos)
+                    DirectoryInfo folder = new DirectoryInfo(path);
+                    FileInfo[] found = folder.GetFiles("*.set");
+                    foreach (FileInfo file in found)
                     {
-                        files.Add(filinfo.Name);
+                        files.Add(file.Name);
                     }
                 }
 
@@ -104,11 +104,11 @@ namespace Simple.Settings.Wizard
                 path = Reg32.GetDefaultFolder("Install");
                 if (Directory.Exists(path))
                 {
-                    DirectoryInfo dirinfo = new DirectoryInfo(path);
-                    FileInfo[] filinfos = dirinfo.GetFiles("*.xslt");
-                    foreach (FileInfo filinfo in filinfos)
+                    DirectoryInfo folder = new DirectoryInfo(path);
+                    FileInfo[] found = folder.GetFiles("*.xslt");
+                    foreach (FileInfo file in found)
                     {
-                        files.Add(filinfo.Name);
+                        files.Add(file.Name);
                     }
                 }
             }
@@ -146,7 +146,7 @@ namespace Simple.Settings.Wizard
         /// <returns>Observable Collection of BarcodeSelect</returns>
         public static ObservableCollection<BarcodeSelect> GetBarcodeEngineTypes(string barcodeEngine)
         {
-            List<string> newcol = new List<string>();
+            List<string> typeNames = new List<string>();
             var selectlist = new ObservableCollection<BarcodeSelect>();
             // The engine name is matched case-insensitively and with or without a "bar" prefix, so
             // "DTK", "dtk" and "BarDTK" give the same list. A null name throws here.
@@ -154,25 +154,25 @@ namespace Simple.Settings.Wizard
             {
                 case "pegasus":
                 case "barpegasus":
-                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Patch Code", "PDF417", "PostNet", "QR code", "Royal Post 4 State", "UCC-128/EAN-128", "US Postal 4 State", "UPC-A", "UPC-E" };
+                    typeNames = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Patch Code", "PDF417", "PostNet", "QR code", "Royal Post 4 State", "UCC-128/EAN-128", "US Postal 4 State", "UPC-A", "UPC-E" };
                     break;
                 case "dtk":
                 case "bardtk":
-                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Codabar", "Code 11", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 128", "DataMatrix", "EAN 8", "EAN 13", "IntelligentMail", "Interleaved 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
+                    typeNames = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Codabar", "Code 11", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 128", "DataMatrix", "EAN 8", "EAN 13", "IntelligentMail", "Interleaved 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
                     break;
                 case "voting":
                 case "barvoting":
-                    newcol = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 11", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "IntelligentMail", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
+                    typeNames = new List<string> { "Unknown or all", "Add 2", "Add 5", "Australian Post 4 State", "Aztec", "Datalogic 2 of 5", "BCD Matrix", "Codabar", "Code 11", "Code 32", "Code 39 (3 of 9)", "Code 39 Extended", "Code 93", "Code 93 Extended", "Code 128", "DataLogic 2 of 5", "DataMatrix", "EAN 8", "EAN 13", "EAN 128/UCC 128", "IATA 2 of 5", "Industry 2 of 5", "IntelligentMail", "Interleaved 2 of 5", "INVERT 2 of 5", "Matrix 2 of 5", "Micro QRCode", "Patch Code", "PDF417", "Planet", "PostNet", "QR Code", "Royal Post 4 State", "UPC-A", "UPC-E" };
                     break;
             }
 
             // Every entry starts unselected; callers mark selections after building the
             // collection. Names are matched exactly by display text, so spelling differences
             // between engines ("QR code" against "QR Code") produce distinct names.
-            foreach (string sel in newcol)
+            foreach (string typeName in typeNames)
             {
                 BarcodeSelect select = new BarcodeSelect();
-                select.Name = sel;
+                select.Name = typeName;
                 select.IsSelected = false;
                 selectlist.Add(select);
             }
@@ -407,18 +407,18 @@ namespace Simple.Settings.Wizard
             {
                 if (WizardReferences.AutofillDatasource.Keys.Contains(tableName))
                 {
-                    List<string> templist = WizardReferences.AutofillDatasource[tableName];
+                    List<string> entries = WizardReferences.AutofillDatasource[tableName];
                     newlist = new List<string>();
-                    foreach (string item in templist)
+                    foreach (string item in entries)
                     {
                         // Each stored entry may hold several values joined by '|'; only the first
                         // part, trimmed, is offered. For example "ACME | 12 Main St" becomes
                         // "ACME". Split always returns at least one element, so an entry with no
                         // '|' is used whole.
-                        string[] temparray = item.Split('|');
-                        if (temparray.Count() > 0)
+                        string[] parts = item.Split('|');
+                        if (parts.Count() > 0)
                         {
-                            newlist.Add(temparray[0].Trim());
+                            newlist.Add(parts[0].Trim());
                         }
                     }
                 }
@@ -465,15 +465,15 @@ namespace Simple.Settings.Wizard
             {
                 if (WizardReferences.FieldMappingsDatasource.Keys.Contains(tableName))
                 {
-                    List<string> templist = WizardReferences.FieldMappingsDatasource[tableName];
-                    foreach (string item in templist)
+                    List<string> entries = WizardReferences.FieldMappingsDatasource[tableName];
+                    foreach (string item in entries)
                     {
                         // Only the text before the first '|' of each mapping entry is kept,
                         // trimmed; "Invoice|INV_NO" gives "Invoice".
-                        string[] temparray = item.Split('|');
-                        if (temparray.Count() > 0)
+                        string[] parts = item.Split('|');
+                        if (parts.Count() > 0)
                         {
-                            newlist.Add(temparray[0].Trim());
+                            newlist.Add(parts[0].Trim());
                         }
                     }
                 }
@@ -626,7 +626,7 @@ namespace Simple.Settings.Wizard
             // A HashSet removes duplicates, so a data source defined both machine-wide and for the
             // current user is listed once. Comparison is case-sensitive, so names differing only
             // in case are both kept.
-            HashSet<string> newcol = new HashSet<string>();
+            HashSet<string> dsns = new HashSet<string>();
             // Machine-wide ODBC data sources are read first, then the current user's; each is a
             // value name under Software\ODBC\ODBC.INI\ODBC Data Sources. Any missing key along the
             // path simply skips that hive.
@@ -644,7 +644,7 @@ namespace Simple.Settings.Wizard
                         {
                             foreach (string name in rk.GetValueNames())
                             {
-                                newcol.Add(name);
+                                dsns.Add(name);
                             }
                         }
 
@@ -678,7 +678,7 @@ namespace Simple.Settings.Wizard
                         {
                             foreach (string name in rk.GetValueNames())
                             {
-                                newcol.Add(name);
+                                dsns.Add(name);
                             }
                         }
 
@@ -693,7 +693,7 @@ namespace Simple.Settings.Wizard
                 }
             }
 
-            return newcol;
+            return dsns;
         }
 
         /// <summary>
@@ -708,16 +708,16 @@ namespace Simple.Settings.Wizard
         /// <summary>
         /// Get the list of index field names
         /// </summary>
-        /// <param name="FieldList">SettingsGroup.Configuration.IndexFields observable collection.</param>
+        /// <param name="fieldList">SettingsGroup.Configuration.IndexFields observable collection.</param>
         /// <returns>List of index field names</returns>
-        public static List<string> GetFieldSelectList(ObservableCollection<Wizard.SettingsGroup.IndexField> FieldList)
+        public static List<string> GetFieldSelectList(ObservableCollection<Wizard.SettingsGroup.IndexField> fieldList)
         {
             // Fields are returned in collection order; a null collection gives an empty list.
             List<string> newlist = new List<string>();
 
-            if (FieldList != null)
+            if (fieldList != null)
             {
-                foreach (SettingsGroup.IndexField field in FieldList)
+                foreach (SettingsGroup.IndexField field in fieldList)
                 {
                     // The type is compared as text against the enum name, so a field is skipped
                     // only when its Type string is exactly "Unused" in that casing.
