@@ -14,8 +14,8 @@ namespace Simple.Settings.Wizard
 		private RouteOptionGroupViewModel<DatasourceType> _WizardTypes;
 
 
-		public DatasourcePage1VM(DatasourceSettings a)
-			: base(a)
+		public DatasourcePage1VM(DatasourceSettings d)
+			: base(d)
 		{
 			base.IsCurrentStep = true;
 		}

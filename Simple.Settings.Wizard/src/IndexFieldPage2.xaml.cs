@@ -75,7 +75,7 @@ namespace Simple.Settings.Wizard
         /// </summary>
         public void CreateOptions()
         {
-            List<RouteOptionViewModel<MatchingType>> useRoutePatterns = new List<RouteOptionViewModel<MatchingType>>();
+            List<RouteOptionViewModel<MatchingType>> matchingOptions = new List<RouteOptionViewModel<MatchingType>>();
             RouteOptionViewModel<MatchingType> opt = null;
             
             // None
@@ -92,23 +92,23 @@ namespace Simple.Settings.Wizard
             {
                 opt.ViewTypesToSkip.Add(typeof(IndexFieldDict));
             }
-            useRoutePatterns.Add(opt);
+            matchingOptions.Add(opt);
 
             // Template
             opt = new RouteOptionViewModel<MatchingType>(MatchingType.Template, 1);
             opt.ViewTypesToSkip = new List<Type>();
             // Template skips only the dictionary view, so the template step stays in the route.
             opt.ViewTypesToSkip.Add(typeof(IndexFieldDict)); 
-            useRoutePatterns.Add(opt);
+            matchingOptions.Add(opt);
 
             // Dict
             opt = new RouteOptionViewModel<MatchingType>(MatchingType.Dictionary, 2);
             opt.ViewTypesToSkip = new List<Type>();
             // Dictionary skips only the template view.
             opt.ViewTypesToSkip.Add(typeof(IndexFieldTemplate));
-            useRoutePatterns.Add(opt);
+            matchingOptions.Add(opt);
 
-            foreach (var route in useRoutePatterns)
+            foreach (var route in matchingOptions)
             {
                 // Handlers are attached before the saved choice is selected below, so that
                 // selection runs OptionChanged and syncs the steps.
@@ -116,9 +116,9 @@ namespace Simple.Settings.Wizard
             }
 
             List<IRouteOption> roOption = new List<IRouteOption>();
-            for (int index = 0; index < useRoutePatterns.Count; index++)
+            for (int index = 0; index < matchingOptions.Count; index++)
             {
-                roOption.Add(useRoutePatterns[index]);
+                roOption.Add(matchingOptions[index]);
             }
 
             // Set the route option group
@@ -127,12 +127,12 @@ namespace Simple.Settings.Wizard
             // Now create the group for UI binding.
             _MatchingTypes = new RouteOptionGroupViewModel<MatchingType>("Text Matching Type")
             {
-                RouteOptionViewModels = new System.Collections.ObjectModel.ReadOnlyCollection<RouteOptionViewModel<MatchingType>>(useRoutePatterns),
+                RouteOptionViewModels = new System.Collections.ObjectModel.ReadOnlyCollection<RouteOptionViewModel<MatchingType>>(matchingOptions),
             };
 
 
             // Now check for currently set controls
-            foreach (var mt in useRoutePatterns)
+            foreach (var mt in matchingOptions)
             {
                 // None is chosen when the template editor is hidden, whatever the pattern and
                 // dictionary flags say.

@@ -17,7 +17,7 @@ namespace Simple.Settings.Wizard
         /// Bindings write straight into the passed Index object. Cancel only sets DialogResult and
         /// does not undo edits already made.
         /// </summary>
-        public PDFBookmarkDialog(Index IndexSettings)
+        public PDFBookmarkDialog(Index indexSettings)
         {
 
             InitializeComponent();
@@ -29,7 +29,7 @@ namespace Simple.Settings.Wizard
             }
             catch { }
 
-            DataContext = IndexSettings;
+            DataContext = indexSettings;
         }
 
         /// <summary>
