@@ -19,11 +19,11 @@ namespace Simple.Settings.Wizard
             InitializeComponent();
             Reg32.GetOEMName("SimpleIndex");
 
-            StringBuilder finalString = new StringBuilder();
+            StringBuilder text = new StringBuilder();
 
-            finalString.AppendLine("Select the type of database you want to connect to. For SQL Server, Oracle or MySQL select 'SQL Database' or use ODBC for other database types.");
+            text.AppendLine("Select the type of database you want to connect to. For SQL Server, Oracle or MySQL select 'SQL Database' or use ODBC for other database types.");
             
-            Instructions.Text = finalString.ToString();
+            Instructions.Text = text.ToString();
         }
     }
 }

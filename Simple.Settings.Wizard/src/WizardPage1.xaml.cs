@@ -22,13 +22,13 @@ namespace Simple.Settings.Wizard
             // The product name in the first sentence comes from Reg32.GetOEMName, not fixed text,
             // so the instructions follow whatever name is registered.
             string oem = Reg32.GetOEMName("SimpleIndex");
-            StringBuilder tempBuild = new StringBuilder();
-            tempBuild.AppendLine(oem + " uses job configuration files that define input, processing and export settings for a batch. The wizard will guide you through the configuration process");
+            StringBuilder text = new StringBuilder();
+            text.AppendLine(oem + " uses job configuration files that define input, processing and export settings for a batch. The wizard will guide you through the configuration process");
             // The empty line separates the two paragraphs in the instructions TextBlock.
-            tempBuild.AppendLine();
-            tempBuild.AppendLine("Select 'Scanner' to scan new files when you run the job, 'Folder' to import existing files, or 'Both' scan and import.");
+            text.AppendLine();
+            text.AppendLine("Select 'Scanner' to scan new files when you run the job, 'Folder' to import existing files, or 'Both' scan and import.");
 
-            Instructions.Text = tempBuild.ToString();
+            Instructions.Text = text.ToString();
 
         }
 
