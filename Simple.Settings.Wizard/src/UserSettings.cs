@@ -122,7 +122,7 @@ namespace Simple.Settings.Wizard
                 ConfigFile = (SimpleConfig)serializer.Deserialize(reader);
             }
             ConfigFilePath = fileName;
-            if (ConfigFile.Job.ConfigType >= 0 && ConfigFile.Job.ConfigType <= 2)
+            if (ConfigFile.Job.ConfigType >= (int)WizardType.Scanner && ConfigFile.Job.ConfigType <= (int)WizardType.Both)
                 WizType = (WizardType)ConfigFile.Job.ConfigType;
             IsConfigFileLoaded = true;
             CalculateOutput();
