@@ -42,14 +42,14 @@ namespace Simple.Settings.Wizard
 
             // The business object holds references to the caller's objects, so changes are visible
             // to the caller after the window closes.
-            var viewManager = new WizardViewModel<AutofillSettings>();
-            viewManager.BusinessObject.AutofillField = autofillField;
-            viewManager.BusinessObject.DatabaseField = databaseField;
-            viewManager.BusinessObject.IndexField = indexField;
-            viewManager.BusinessObject.ConfigFilePath = configPath;
+            var viewModel = new WizardViewModel<AutofillSettings>();
+            viewModel.BusinessObject.AutofillField = autofillField;
+            viewModel.BusinessObject.DatabaseField = databaseField;
+            viewModel.BusinessObject.IndexField = indexField;
+            viewModel.BusinessObject.ConfigFilePath = configPath;
             var steps = new List<CompleteStep<AutofillSettings>>();
 
-            var vm1 = new AutofillPage1VM(viewManager.BusinessObject);
+            var vm1 = new AutofillPage1VM(viewModel.BusinessObject);
             // Visited is set because this is the only step.
             var newStep1 = new CompleteStep<AutofillSettings>()
             {
@@ -59,21 +59,21 @@ namespace Simple.Settings.Wizard
             };
             steps.Add(newStep1);
 
-            viewManager.ProvideSteps(steps);
+            viewModel.ProvideSteps(steps);
             // The wizard's close request closes this window. The caller should check IsCancelled
             // after ShowDialog returns.
-            viewManager.RequestClose += new EventHandler(ExitWizard);
+            viewModel.RequestClose += new EventHandler(ExitWizard);
 
-            var viewHost = new WizardView
+            var wizardView = new WizardView
             {
-                DataContext = viewManager,
+                DataContext = viewModel,
                 Width = 640d,
                 Height = 480d
 
             };
 
             //Add the wizard view to the window.
-            wizHost.Children.Add(viewHost);
+            wizHost.Children.Add(wizardView);
 
             try
             {
